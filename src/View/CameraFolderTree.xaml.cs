@@ -1,0 +1,37 @@
+using KeyMissionUtility.Android.KMRT;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace KeyMissionUtility.View
+{
+    public partial class CameraFolderTree : System.Windows.Controls.UserControl
+    {
+        MainWindowView myViewModel;
+
+        public CameraFolderTree()
+        {
+            InitializeComponent();
+            this.Loaded += ViewLoaded;
+        }
+
+        /// <summary>
+        /// DataContext is read at Loaded rather than in the constructor, because it is inherited
+        /// only after the control joins the tree. It is null when that context is not a
+        /// MainWindowView.
+        /// </summary>
+        private void ViewLoaded(object sender, RoutedEventArgs r)
+        {
+            myViewModel = this.DataContext as MainWindowView;
+        }
+
+
+        public RoutedPropertyChangedEventArgs<Object> RoutedPropertyChangedEventArgs;
+        /// <summary>
+        /// Wired to the tree's SelectedItemChanged event in XAML.
+        /// </summary>
+        public void ListFolderCamera_SelectedItemChanged_FirstTime(object sender, RoutedPropertyChangedEventArgs<Object> e)
+        {
+        }
+    }
+}

@@ -1,0 +1,939 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Threading;
+using KeyMissionUtility.View;
+using System.Runtime.ExceptionServices;
+using DialogResult = System.Windows.Forms.DialogResult;
+
+namespace KeyMissionUtility.View
+{
+	public partial class MainWindowView : System.Windows.Window, System.Windows.Markup.IComponentConnector
+	{
+		private int PTP_TransferImageObject(uint objinfoId, string dstPath, object bgw_sender, DoWorkEventArgs bgw_e, BackgroundWorker bgwCamera, HandleCopyFileProgress frmLoading, int iRecCount, ref int iCount)
+		{
+			lock (syncPtpObject)
+			{
+				byte[] array = new byte[GlobelDefine.MAX_LEN];
+				int operation = 4104;
+				uint[] param = new uint[3]{objinfoId, 0, 0};
+				uint result;
+				XcSendOperation((ushort)operation, param, 1, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+				// Only 8193 counts as success. 8201 returns 1 with no files touched, and any other
+				// code throws to the caller.
+				if (result != 8193)
+				{
+					if (result == 8201)
+					{
+						return 1;
+					}
+					throw new IOException();
+				}
+				// The object size is read as a little-endian 32-bit value from bytes 8 to 11 of
+				// the object-info reply. A size of 0 skips every chunk request below.
+				uint num = (uint)((int)array[8] + (int)checked((uint)array[9] << 8) + (int)checked((uint)array[10] << 16) + (int)checked((uint)array[11] << 24));
+				// The object is split into whole chunks of IMAGE_MAX_LEN plus a remainder. For
+				// example, with a chunk length of 1000 and a size of 2500, num2 is 2 and num3 is
+				// 500.
+				uint num2 = checked((uint)unchecked((long)num / GlobelDefine.IMAGE_MAX_LEN));
+				uint num3 = checked((uint)unchecked((long)num % GlobelDefine.IMAGE_MAX_LEN));
+				string path = g_TempImage + "\\tmptransferfile";
+				// An empty object still advances the progress count once, so the caller's total
+				// stays in step.
+				if (num == 0)
+				{
+					bgwCamera.ReportProgress(++iCount, iRecCount);
+					return 0;
+				}
+				int num4 = 0;
+				checked
+				{
+					// Each full chunk goes into its own temporary file named tmptransferfile
+					// followed by its index. createDownLoadFile merges these files by the same
+					// index, so the two naming schemes must stay in step.
+					while ((uint)num4 < (uint)(long)num2)
+					{
+						bgwCamera.ReportProgress(++iCount, iRecCount);
+						byte[] array2 = new byte[GlobelDefine.IMAGE_MAX_LEN];
+						int operation2 = 4123;
+						// The offset is chunk length times index, computed in a checked block. An
+						// offset that passes int.MaxValue throws OverflowException instead of
+						// wrapping.
+						int[] param2 = new int[3]
+						{
+							(int)objinfoId,
+							(int)GlobelDefine.IMAGE_MAX_LEN * num4,
+							(int)GlobelDefine.IMAGE_MAX_LEN
+						};
+						XcSendOperation((ushort)operation2, param2, 3, array2, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+						if (result != 8193)
+						{
+							if (result == 8201)
+							{
+								return 1;
+							}
+							// A failed chunk marks the worker as cancelled and empties the whole
+							// temporary folder, including chunks already saved. It returns -1,
+							// unlike the 8201 case.
+							bgw_e.Cancel = true;
+							deleteFile(g_TempImage);
+							return -1;
+						}
+						BinaryWriter binaryWriter = new BinaryWriter(File.OpenWrite(path + num4));
+						try
+						{
+							binaryWriter.Write(array2);
+						}
+						catch
+						{
+							// The retry loop only ends once the dialog call and the optional
+							// second write finish without throwing. A throw inside the loop shows
+							// the dialog again.
+							bool flag = true;
+							while (flag)
+							{
+								try
+								{
+									DialogResult dialogResult = System.Windows.Forms.DialogResult.No;
+									// The dialog has to run on the UI thread. From a background
+									// worker it goes through a blocking Dispatcher.Invoke, so the
+									// worker waits for the user's answer.
+									Dispatcher dispatcher = System.Windows.Application.Current.Dispatcher;
+									if (dispatcher.CheckAccess())
+									{
+										dialogResult = showRetryDialog(Properties.Resources.M_837.ToString(), false);
+									}
+									else
+									{
+										Func<DialogResult> method = (Func<DialogResult>)delegate
+										{
+											return showRetryDialog(Properties.Resources.M_837.ToString(), false);
+										};
+										dialogResult = dispatcher.Invoke(method);
+									}
+									if (dialogResult == System.Windows.Forms.DialogResult.Yes)
+									{
+										binaryWriter.Write(array2);
+									}
+									flag = false;
+								}
+								catch
+								{
+								}
+							}
+						}
+						finally
+						{
+							binaryWriter.Close();
+							binaryWriter.Dispose();
+						}
+						// Cancellation is checked only after a chunk has been written. A cancel
+						// request takes effect at the next chunk boundary, not during a transfer.
+						if (bgwCamera.CancellationPending)
+						{
+							bgw_e.Cancel = true;
+							deleteFile(g_TempImage);
+							return -1;
+						}
+						num4++;
+					}
+					// The remainder is saved under the fixed suffix "amari". The merge step
+					// appends that file last, only if it exists.
+					if (num3 != 0)
+					{
+						bgwCamera.ReportProgress(++iCount, iRecCount);
+						// The remainder request asks for exactly num3 bytes, starting at the
+						// offset just past the last full chunk.
+						byte[] array3 = new byte[(uint)(long)num3];
+						int operation3 = 4123;
+						uint[] param3 = new uint[3]
+						{
+							objinfoId,
+							(uint)(GlobelDefine.IMAGE_MAX_LEN * num2),
+							num3
+						};
+						XcSendOperation((ushort)operation3, param3, 3, array3, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+						// Here 8201 is not treated apart from other failures: any non-success code
+						// cancels and clears the temporary folder.
+						if (result != 8193)
+						{
+							bgw_e.Cancel = true;
+							deleteFile(g_TempImage);
+							return -1;
+						}
+						BinaryWriter binaryWriter2 = new BinaryWriter(File.OpenWrite(path + "amari"));
+						try
+						{
+							binaryWriter2.Write(array3);
+						}
+						catch
+						{
+							bool flag2 = true;
+							while (flag2)
+							{
+								try
+								{
+									DialogResult dialogResult2 = System.Windows.Forms.DialogResult.No;
+									Dispatcher dispatcher2 = System.Windows.Application.Current.Dispatcher;
+									if (dispatcher2.CheckAccess())
+									{
+										dialogResult2 = showRetryDialog(Properties.Resources.M_837.ToString(), false);
+									}
+									else
+									{
+										Func<DialogResult> method2 = (Func<DialogResult>)delegate
+										{
+											return showRetryDialog(Properties.Resources.M_837.ToString(), false);
+										};
+										dialogResult2 = dispatcher2.Invoke(method2);
+									}
+									if (dialogResult2 == System.Windows.Forms.DialogResult.Yes)
+									{
+										binaryWriter2.Write(array3);
+									}
+									flag2 = false;
+								}
+								catch
+								{
+								}
+							}
+						}
+						finally
+						{
+							binaryWriter2.Close();
+							binaryWriter2.Dispose();
+						}
+					}
+					FileStream writer = null;
+					FileStream reader = null;
+					FileStream readeramari = null;
+					try
+					{
+						// The stream variables are passed by value. createDownLoadFile opens and
+						// closes its own streams, so these locals stay null here.
+						int num5 = createDownLoadFile(writer, reader, readeramari, bgw_e, bgwCamera, dstPath, path, num2, iRecCount, ref iCount);
+						if (num5 == -1)
+						{
+							return num5;
+						}
+						// A result of -2 means the merge threw. The retry runs the whole merge
+						// again, appending to dstPath, which keeps any bytes written by the failed
+						// attempt.
+						if (num5 == -2)
+						{
+							bool flag3 = true;
+							while (flag3)
+							{
+								try
+								{
+									DialogResult dialogResult3 = System.Windows.Forms.DialogResult.No;
+									Dispatcher dispatcher3 = System.Windows.Application.Current.Dispatcher;
+									if (dispatcher3.CheckAccess())
+									{
+										dialogResult3 = showRetryDialog(Properties.Resources.M_837.ToString(), false);
+									}
+									else
+									{
+										Func<DialogResult> method3 = (Func<DialogResult>)delegate
+										{
+											return showRetryDialog(Properties.Resources.M_837.ToString(), false);
+										};
+										dialogResult3 = dispatcher3.Invoke(method3);
+									}
+									if (dialogResult3 == System.Windows.Forms.DialogResult.Yes)
+									{
+										num5 = createDownLoadFile(writer, reader, readeramari, bgw_e, bgwCamera, dstPath, path, num2, iRecCount, ref iCount);
+										// The loop goes on while the merge keeps returning -2 and
+										// the user keeps choosing Yes. A result of -1 ends the
+										// method at once.
+										if (num5 != -2)
+										{
+											flag3 = false;
+										}
+										if (num5 != -1)
+										{
+											continue;
+										}
+										return num5;
+									}
+									// Declining the retry gives up with -1.
+									flag3 = false;
+									return -1;
+								}
+								catch (Exception)
+								{
+								}
+							}
+						}
+					}
+					catch (Exception)
+					{
+						return -1;
+					}
+					return 0;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Appends every numbered chunk file, then the "amari" file, to dstPath in order, deleting
+		/// each temporary file after it is copied. Returns 0 on success, -1 on cancellation and -2
+		/// if any file operation throws.
+		/// </summary>
+		private int createDownLoadFile(FileStream writer, FileStream reader, FileStream readeramari, DoWorkEventArgs bgw_e, BackgroundWorker bgwCamera, string dstPath, string filename, uint repeat, int iRecCount, ref int iCount)
+		{
+			checked
+			{
+				try
+				{
+					// FileMode.Append adds to any file already at dstPath instead of replacing it.
+					// FileShare.None keeps other opens out while the merge runs.
+					writer = new FileStream(dstPath, FileMode.Append, FileAccess.Write, FileShare.None);
+					for (int i = 0; (long)i < (long)(ulong)repeat; i++)
+					{
+						bgwCamera.ReportProgress(++iCount, iRecCount);
+						reader = new FileStream(filename + i, FileMode.Open, FileAccess.Read);
+						int num;
+						// Each file is copied one byte at a time through FileStream's own buffer.
+						while ((num = reader.ReadByte()) != -1)
+						{
+							writer.WriteByte((byte)num);
+						}
+						reader.Close();
+						reader.Dispose();
+						// Each chunk file is deleted as soon as it is merged. On a retry after a
+						// failure, chunks merged earlier are no longer there.
+						File.Delete(filename + i);
+						if (bgwCamera.CancellationPending)
+						{
+							bgw_e.Cancel = true;
+							deleteFile(g_TempImage);
+							return -1;
+						}
+					}
+					// This progress step is counted even when there is no remainder file, so every
+					// call advances by repeat + 1.
+					bgwCamera.ReportProgress(++iCount, iRecCount);
+					if (File.Exists(filename + "amari"))
+					{
+						readeramari = new FileStream(filename + "amari", FileMode.Open, FileAccess.Read);
+						int num2;
+						while ((num2 = readeramari.ReadByte()) != -1)
+						{
+							writer.WriteByte((byte)num2);
+						}
+						readeramari.Close();
+						readeramari.Dispose();
+						File.Delete(filename + "amari");
+					}
+					writer.Close();
+					writer.Dispose();
+					return 0;
+				}
+				catch (Exception)
+				{
+					if (writer != null)
+					{
+						writer.Close();
+						writer.Dispose();
+					}
+					if (reader != null)
+					{
+						reader.Close();
+						reader.Dispose();
+					}
+					if (readeramari != null)
+					{
+						readeramari.Close();
+						readeramari.Dispose();
+					}
+					return -2;
+				}
+			}
+		}
+
+		/// <summary>
+		/// This overload sizes the progress bar itself and counts progress from zero, ignoring any
+		/// caller counter. Write errors here fail with -1 without asking to retry.
+		/// </summary>
+		private int PTP_TransferImageObject(uint objinfoId, string dstPath, object bgw_sender, DoWorkEventArgs bgw_e, BackgroundWorker bgwCamera, HandleCopyFileProgress frmLoading)
+		{
+			lock (syncPtpObject)
+			{
+				byte[] array = new byte[GlobelDefine.MAX_LEN];
+				int operation = 4104;
+				uint[] param = new uint[3]{objinfoId, 0, 0};
+				uint result;
+				XcSendOperation((ushort)operation, param, 1, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+				if (result != 8193)
+				{
+					if (result == 8201)
+					{
+						return 1;
+					}
+					throw new IOException();
+				}
+				uint num = (uint)((int)array[8] + (int)checked((uint)array[9] << 8) + (int)checked((uint)array[10] << 16) + (int)checked((uint)array[11] << 24));
+				uint num2 = checked((uint)unchecked((long)num / GlobelDefine.IMAGE_MAX_LEN));
+				uint num3 = checked((uint)unchecked((long)num % GlobelDefine.IMAGE_MAX_LEN));
+				int num4 = 0;
+				checked
+				{
+					// Each chunk is reported twice, once when it is fetched and once when it is
+					// merged, plus slots for the remainder. For example, 2 full chunks give a
+					// maximum of (2 + 1) * 2 = 6.
+					int iMax = (int)unchecked((ulong)(long)num2 + 1uL) * 2;
+					// BeginInvoke returns right away. The maximum may be set after the first
+					// progress reports have arrived.
+					frmLoading.Dispatcher.BeginInvoke(new Action(delegate
+					{
+						frmLoading.pbBar.Maximum = (double)iMax;
+					}));
+					string path = g_TempImage + "\\tmptransferfile";
+					for (int i = 0; (long)i < (long)(ulong)num2; i++)
+					{
+						bgwCamera.ReportProgress(++num4);
+						byte[] array2 = new byte[GlobelDefine.IMAGE_MAX_LEN];
+						int num5 = 4123;
+						int[] param2 = new int[3]
+						{
+							(int)objinfoId,
+							(int)GlobelDefine.IMAGE_MAX_LEN * i,
+							(int)GlobelDefine.IMAGE_MAX_LEN
+						};
+						XcSendOperation((ushort)num5, param2, 3, array2, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+						if (result != 8193)
+						{
+							if (result == 8201)
+							{
+								return 1;
+							}
+							bgw_e.Cancel = true;
+							deleteFile(g_TempImage);
+							return -1;
+						}
+						BinaryWriter binaryWriter = new BinaryWriter(File.OpenWrite(path + i));
+						binaryWriter.Write(array2);
+						binaryWriter.Close();
+						binaryWriter.Dispose();
+						if (bgwCamera.CancellationPending)
+						{
+							bgw_e.Cancel = true;
+							deleteFile(g_TempImage);
+							return -1;
+						}
+					}
+					if (num3 != 0)
+					{
+						bgwCamera.ReportProgress(++num4);
+						byte[] array3 = new byte[(uint)(long)num3];
+						int num6 = 4123;
+						uint[] param3 = new uint[3]
+						{
+							objinfoId,
+							(uint)(GlobelDefine.IMAGE_MAX_LEN * num2),
+							num3
+						};
+						XcSendOperation((ushort)num6, param3, 3, array3, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+						if (result != 8193)
+						{
+							bgw_e.Cancel = true;
+							deleteFile(g_TempImage);
+							return -1;
+						}
+						BinaryWriter binaryWriter2 = new BinaryWriter(File.OpenWrite(path + "amari"));
+						binaryWriter2.Write(array3);
+						binaryWriter2.Close();
+						binaryWriter2.Dispose();
+					}
+					FileStream fileStream = null;
+					FileStream fileStream2 = null;
+					FileStream fileStream3 = null;
+					try
+					{
+						fileStream = new FileStream(dstPath, FileMode.Append, FileAccess.Write, FileShare.None);
+						for (int j = 0; (long)j < (long)(ulong)num2; j++)
+						{
+							bgwCamera.ReportProgress(++num4);
+							fileStream2 = new FileStream(path + j, FileMode.Open, FileAccess.Read);
+							int num7;
+							while ((num7 = fileStream2.ReadByte()) != -1)
+							{
+								fileStream.WriteByte((byte)num7);
+							}
+							fileStream2.Close();
+							fileStream2.Dispose();
+							File.Delete(path + j);
+							if (bgwCamera.CancellationPending)
+							{
+								bgw_e.Cancel = true;
+								deleteFile(g_TempImage);
+								return -1;
+							}
+						}
+						bgwCamera.ReportProgress(++num4);
+						if (File.Exists(path + "amari"))
+						{
+							fileStream3 = new FileStream(path + "amari", FileMode.Open, FileAccess.Read);
+							int num8;
+							while ((num8 = fileStream3.ReadByte()) != -1)
+							{
+								fileStream.WriteByte((byte)num8);
+							}
+							fileStream3.Close();
+							fileStream3.Dispose();
+							File.Delete(path + "amari");
+						}
+						fileStream.Close();
+						fileStream.Dispose();
+					}
+					catch (Exception)
+					{
+						if (fileStream != null)
+						{
+							fileStream.Close();
+							fileStream.Dispose();
+						}
+						if (fileStream2 != null)
+						{
+							fileStream2.Close();
+							fileStream2.Dispose();
+						}
+						if (fileStream3 != null)
+						{
+							fileStream3.Close();
+							fileStream3.Dispose();
+						}
+						return -1;
+					}
+					return 0;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Deletes only the files directly inside the folder and ignores every error. Subfolders
+		/// and the folder itself are left in place.
+		/// </summary>
+		private void deleteFile(string path)
+		{
+			try
+			{
+				DirectoryInfo directoryInfo = new DirectoryInfo(path);
+				foreach (FileInfo fileInfo in directoryInfo.GetFiles())
+				{
+					fileInfo.Delete();
+				}
+			}
+			catch (Exception)
+			{
+			}
+		}
+
+		private int PTP_TransferThumnailObject(uint objinfoId, ref string dstPath, byte[] data)
+		{
+			lock (syncPtpObject)
+			{
+				int operation = 4106;
+				int[] param = new int[3]{(int)objinfoId, 0, 0};
+				uint result;
+				XcSendOperation((ushort)operation, param, 1, data, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+				// While the reply is 8201, the thumbnail request is sent again with no delay or
+				// limit. Any other code falls through to saving, whatever the data holds.
+				if (result == 8201)
+				{
+					while (result == 8201)
+					{
+						int operation2 = 4106;
+						int[] param2 = new int[3]{(int)objinfoId, 0, 0};
+						XcSendOperation((ushort)operation2, param2, 1, data, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+					}
+				}
+				SaveCameraThumbnail(data, dstPath);
+				return 0;
+			}
+		}
+
+		private static bool PTP_IsMatchedFormatType(ushort ptpObjType, MTP_FORMATCODE type)
+		{
+			// The lock is on the same object the callers already hold. Monitor locks can be taken
+			// again by the same thread, so this does not deadlock.
+			lock (syncPtpObject)
+			{
+				switch (type)
+				{
+				case MTP_FORMATCODE.MTP_FORMATCODE_ALLIMAGES:
+					return ptpObjType == 14337 || ptpObjType == 47490 || ptpObjType == 12299;
+				case MTP_FORMATCODE.MTP_FORMATCODE_ASSOCIATION:
+					return ptpObjType == 12289;
+				default:
+					return false;
+				}
+			}
+		}
+
+		public static int PTP_EnumObjects(uint parentObjId, MTP_FORMATCODE type, List<PTP_ObjectInfo> ret)
+		{
+			lock (syncPtpObject)
+			{
+				try
+				{
+					if (!m_bConnectDeviceForSetting)
+					{
+						// Assigning to the parameter does not reach the caller's list, which stays
+						// as it was passed in.
+						ret = new List<PTP_ObjectInfo>();
+						return -1;
+					}
+					byte[] array = new byte[GlobelDefine.MAX_LEN];
+					int operation = 4103;
+					uint[] param = new uint[3]
+					{
+						uint.MaxValue,
+						0,
+						parentObjId
+					};
+					uint result;
+					XcSendOperation((ushort)operation, param, 3, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+					// Only a result of 0 marks the device as disconnected. Other failure codes go
+					// on to parse the handle array.
+					if (result != 8193 && result == 0)
+					{
+						m_bConnectDevice = false;
+						m_bConnectDeviceForSetting = false;
+						return 1;
+					}
+					byte[] array2 = new byte[GlobelDefine.MAX_LEN];
+					checked
+					{
+						// The handle reply starts with a 32-bit count, followed by that many
+						// 32-bit handles starting at offset 4.
+						for (int i = 1; (long)i <= (long)unchecked((ulong)BitConverter.ToUInt32(array, 0)); i++)
+						{
+							uint objInfoId = BitConverter.ToUInt32(array, i * 4);
+							int operation2 = 4104;
+							uint[] param2 = new uint[3]
+							{
+								objInfoId,
+								0,
+								0
+							};
+							XcSendOperation((ushort)operation2, param2, 1, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+							if (result != 8193)
+							{
+								if (result == 8201)
+								{
+									return 1;
+								}
+								throw new IOException();
+							}
+							// The object's format code is the 16-bit value at offset 4 of the
+							// object-info reply.
+							ushort ptpObjType = BitConverter.ToUInt16(array2, 4);
+							if (PTP_IsMatchedFormatType(ptpObjType, type))
+							{
+								ret.Add(new PTP_ObjectInfo(ref array2, objInfoId));
+							}
+						}
+					}
+				}
+				catch
+				{
+					m_bConnectDevice = false;
+					m_bConnectDeviceForSetting = false;
+				}
+				return 0;
+			}
+		}
+
+		private int PTP_GetFirstPicture(uint parentObjId, ref string outputPath)
+		{
+			List<PTP_ObjectInfo> list = new List<PTP_ObjectInfo>();
+			try
+			{
+				// Folders are searched only when there are no images at this level. The search
+				// goes depth first and stops at the first picture that transfers with 0.
+				if (PTP_EnumObjects(parentObjId, MTP_FORMATCODE.MTP_FORMATCODE_ALLIMAGES, list) == 0 && list.Count > 0)
+				{
+					for (int i = 0; i < list.Count; i++)
+					{
+						PTP_ObjectInfo pTP_ObjectInfo = list[i];
+						if (0 == PTP_TransferObject(ref pTP_ObjectInfo, ref outputPath))
+						{
+							return 1;
+						}
+					}
+				}
+				else if (PTP_EnumObjects(parentObjId, MTP_FORMATCODE.MTP_FORMATCODE_ASSOCIATION, list) == 0 && list.Count > 0)
+				{
+					for (int j = 0; j < list.Count; j++)
+					{
+						if (0 < PTP_GetFirstPicture(list[j].Id, ref outputPath))
+						{
+							return 1;
+						}
+					}
+				}
+			}
+			catch (Exception)
+			{
+				return -1;
+			}
+			return 0;
+		}
+
+		public static unsafe string GetRegistryProperty(int PnPHandle, ref SetupAPI.SP_DEVINFO_DATA DeviceInfoData, SetupAPI.RegPropertyType Property)
+		{
+			int num = 0;
+			SetupAPI.DATA_BUFFER dATA_BUFFER = default(SetupAPI.DATA_BUFFER);
+			// The property is read into a fixed 1024-byte buffer, and the call's result is not
+			// checked.
+			SetupAPI.SetupDiGetDeviceRegistryProperty(PnPHandle, ref DeviceInfoData, Property, null, ref dATA_BUFFER, 1024, ref num);
+			return dATA_BUFFER.Buffer;
+		}
+
+		public void DetectDevice(bool isFirstCheck, IntPtr lparam)
+		{
+			lock (syncPtpObject)
+			{
+				checked
+				{
+					if (!m_bConnectDevice)
+					{
+						uint num = 0u;
+						int num2 = -1;
+						// Enumeration is tried up to 100 times, 10 ms apart, which allows about
+						// one second for the camera to appear.
+						for (int i = 0; i < 100; i++)
+						{
+							num2 = XcEnumerateAllDevices(-1, ref num);
+							if (num2 == 0 && num > 0)
+							{
+								break;
+							}
+							Thread.Sleep(10);
+						}
+						if (num2 == 0 && num > 0)
+						{
+							// Each device name takes a 512-byte slot in the allocated block, but
+							// the read position moves in steps of 256.
+							IntPtr intPtr = Marshal.AllocHGlobal(512 * (int)num);
+							num2 = XcEnumerateAllDevices_2(num, intPtr);
+							if (num2 >= 0)
+							{
+								uint num3 = 0u;
+								int num4 = 0;
+								num3 = 0u;
+								num4 = 0;
+								while (num3 < num)
+								{
+									string text = Marshal.PtrToStringAuto(intPtr + num4);
+									// DeviceNameA is accepted for connection but is stored as
+									// DeviceNameB, so later code sees only DeviceName or
+									// DeviceNameB.
+									if (GlobelDefine.DeviceName.Equals(text) || GlobelDefine.DeviceNameB.Equals(text) || GlobelDefine.DeviceNameA.Equals(text))
+									{
+										num2 = XcChooseDevice(num3);
+										if (num2 >= 0)
+										{
+											// A match with m_deviceName_first also clears that
+											// name, so the branch for it runs only once.
+											if (text.Equals(m_deviceName_first))
+											{
+												m_bConnectDeviceForSetting = true;
+												// m_bConnectDevice depends on a DCIM folder being
+												// present, while the settings flag is set as soon as
+												// the device is chosen.
+												m_bConnectDevice = GetDCIMFolderExistence();
+												if (GlobelDefine.DeviceNameA.Equals(text))
+												{
+													m_deviceName = GlobelDefine.DeviceNameB;
+												}
+												else
+												{
+													m_deviceName = text;
+												}
+												byte[] array = new byte[GlobelDefine.MAX_LEN];
+												int operation = 4097;
+												int[] param = new int[3];
+												uint result;
+												XcSendOperation((ushort)operation, param, 0, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+												PTP_DeviceInfo pTP_DeviceInfo = new PTP_DeviceInfo(ref array);
+												DeviceVersion = pTP_DeviceInfo.DeviceVersion;
+												m_deviceName_first = string.Empty;
+												m_SerialNumber = pTP_DeviceInfo.SerialNumber;
+												break;
+											}
+											m_bConnectDeviceForSetting = true;
+											m_bConnectDevice = GetDCIMFolderExistence();
+											if (GlobelDefine.DeviceNameA.Equals(text))
+											{
+												m_deviceName = GlobelDefine.DeviceNameB;
+											}
+											else
+											{
+												m_deviceName = text;
+											}
+											byte[] array2 = new byte[GlobelDefine.MAX_LEN];
+											int operation2 = 4097;
+											int[] param2 = new int[3];
+											uint result2;
+											XcSendOperation((ushort)operation2, param2, 0, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result2);
+											PTP_DeviceInfo pTP_DeviceInfo2 = new PTP_DeviceInfo(ref array2);
+											DeviceVersion = pTP_DeviceInfo2.DeviceVersion;
+											m_SerialNumber = pTP_DeviceInfo2.SerialNumber;
+											break;
+										}
+									}
+									num3++;
+									num4 += 256;
+								}
+							}
+							Marshal.FreeHGlobal(intPtr);
+							// Event callbacks are registered only when a DCIM folder was found.
+							// Otherwise they are unregistered.
+							if (m_bConnectDevice)
+							{
+								// The delegate is kept in a field so it lives as long as the
+								// native callback can use it.
+								myCameraConnectCallBack = eventCallback;
+								XcRegisterForCallback(myCameraConnectCallBack, CALL_TYPE.EVENT_CALL);
+								XcRegisterForEventNotifications();
+								Camera_Enable(isFirstCheck);
+							}
+							else
+							{
+								m_bConnectDevice = false;
+								XcUnRegisterForCallback();
+								XcUnregisterForEventNotifications();
+							}
+						}
+						else
+						{
+							m_bConnectDevice = false;
+							m_bConnectDeviceForSetting = false;
+							XcUnRegisterForCallback();
+							XcUnregisterForEventNotifications();
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// This follows DetectDevice, but it does not register or unregister event callbacks, and
+		/// it leaves the settings flag alone when no DCIM folder is found.
+		/// </summary>
+		public void DetectDeviceAgain(bool isFirstCheck, IntPtr lparam)
+		{
+			lock (syncPtpObject)
+			{
+				checked
+				{
+					if (!m_bConnectDevice)
+					{
+						uint num = 0u;
+						int num2 = -1;
+						for (int i = 0; i < 100; i++)
+						{
+							num2 = XcEnumerateAllDevices(-1, ref num);
+							if (num2 == 0 && num > 0)
+							{
+								break;
+							}
+							Thread.Sleep(10);
+						}
+						if (num2 == 0 && num > 0)
+						{
+							IntPtr intPtr = Marshal.AllocHGlobal(512 * (int)num);
+							num2 = XcEnumerateAllDevices_2(num, intPtr);
+							if (num2 >= 0)
+							{
+								uint num3 = 0u;
+								int num4 = 0;
+								num3 = 0u;
+								num4 = 0;
+								while (num3 < num)
+								{
+									string text = Marshal.PtrToStringAuto(intPtr + num4);
+									if (GlobelDefine.DeviceName.Equals(text) || GlobelDefine.DeviceNameB.Equals(text) || GlobelDefine.DeviceNameA.Equals(text))
+									{
+										num2 = XcChooseDevice(num3);
+										if (num2 >= 0)
+										{
+											if (text.Equals(m_deviceName_first))
+											{
+												m_bConnectDeviceForSetting = true;
+												m_bConnectDevice = GetDCIMFolderExistence();
+												if (GlobelDefine.DeviceNameA.Equals(text))
+												{
+													m_deviceName = GlobelDefine.DeviceNameB;
+												}
+												else
+												{
+													m_deviceName = text;
+												}
+												byte[] array = new byte[GlobelDefine.MAX_LEN];
+												int operation = 4097;
+												int[] param = new int[3];
+												uint result;
+												XcSendOperation((ushort)operation, param, 0, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+												PTP_DeviceInfo pTP_DeviceInfo = new PTP_DeviceInfo(ref array);
+												DeviceVersion = pTP_DeviceInfo.DeviceVersion;
+												m_deviceName_first = string.Empty;
+												m_SerialNumber = pTP_DeviceInfo.SerialNumber;
+												break;
+											}
+											m_bConnectDeviceForSetting = true;
+											m_bConnectDevice = GetDCIMFolderExistence();
+											if (GlobelDefine.DeviceNameA.Equals(text))
+											{
+												m_deviceName = GlobelDefine.DeviceNameB;
+											}
+											else
+											{
+												m_deviceName = text;
+											}
+											byte[] array2 = new byte[GlobelDefine.MAX_LEN];
+											int operation2 = 4097;
+											int[] param2 = new int[3];
+											uint result2;
+											XcSendOperation((ushort)operation2, param2, 0, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result2);
+											PTP_DeviceInfo pTP_DeviceInfo2 = new PTP_DeviceInfo(ref array2);
+											DeviceVersion = pTP_DeviceInfo2.DeviceVersion;
+											m_SerialNumber = pTP_DeviceInfo2.SerialNumber;
+											break;
+										}
+									}
+									num3++;
+									num4 += 256;
+								}
+							}
+							Marshal.FreeHGlobal(intPtr);
+							if (m_bConnectDevice)
+							{
+								Camera_Enable(isFirstCheck);
+							}
+							else
+							{
+								m_bConnectDevice = false;
+							}
+						}
+						else
+						{
+							m_bConnectDevice = false;
+							m_bConnectDeviceForSetting = false;
+						}
+					}
+				}
+			}
+		}
+	}
+}
