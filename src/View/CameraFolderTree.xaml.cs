@@ -1,4 +1,3 @@
-using KeyMissionUtility.Android.KMRT;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -5,7 +5,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Resources;
 using System.IO;
 using System.Runtime.InteropServices;
-using KeyMissionUtility.Android.KMRT;
 using KeyMissionUtility.Util;
 using KeyMissionUtility.Properties;
 

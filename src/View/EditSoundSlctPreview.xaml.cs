@@ -5,7 +5,6 @@ using System.Windows.Shapes;
 using System.Windows.Controls.Primitives;
 using System.Windows.Resources;
 using System.IO;
-using KeyMissionUtility.Android.KMRT;
 using KeyMissionUtility.Properties;
 using KeyMissionUtility.Util;
 

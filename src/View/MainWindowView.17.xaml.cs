@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using KeyMissionUtility.View;
-using KeyMissionUtility.View.PlaylistControl;
 using System.Windows.Media.Animation;
 using System.Windows.Interop;
 using KeyMissionUtility.Model;
@@ -13,7 +12,6 @@ using KeyMissionUtility.Properties;
 using KeyMissionUtility.Util;
 using System.Windows.Threading;
 using System.Security.Cryptography.X509Certificates;
-using KMPlay.View.VideoControl;
 using KeyMissionUtility.View.Behave;
 
 namespace KeyMissionUtility.View
