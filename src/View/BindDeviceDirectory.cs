@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using KeyMissionUtility.Language;
+using KeyMissionUtility.Utility;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Interop;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using KeyMissionUtility.Language;
 
 
 namespace KeyMissionUtility.View

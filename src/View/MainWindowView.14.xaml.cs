@@ -1,4 +1,5 @@
 using KeyMissionUtility.Util;
+using KeyMissionUtility.Utility;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -912,7 +913,7 @@ namespace KeyMissionUtility.View
                             SetupAPI.SetupDiClassGuidsFromName("WPD", ref guids[0], nGuids, out nGuids);
                         }
 
-                        int deviceInfoSet = SetupAPI.SetupDiGetClassDevs(ref guids[0], null, null, SetupAPI.ClassDevsFlags.DIGCF_PRESENT);
+                        IntPtr deviceInfoSet = SetupAPI.SetupDiGetClassDevs(ref guids[0], null, IntPtr.Zero, SetupAPI.ClassDevsFlags.DIGCF_PRESENT);
                         int dwResult = -1;
                         int dwDeviceIndex = 0;
 

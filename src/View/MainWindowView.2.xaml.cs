@@ -1,5 +1,6 @@
 using KeyMissionUtility.Model;
 using KeyMissionUtility.Properties;
+using KeyMissionUtility.Usb;
 using KeyMissionUtility.Util;
 using KeyMissionUtility.ViewModel;
 using System;

@@ -10,6 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Threading;
 using KeyMissionUtility.View;
+using KeyMissionUtility.Utility;
 using System.Runtime.ExceptionServices;
 using DialogResult = System.Windows.Forms.DialogResult;
 
@@ -689,7 +690,7 @@ namespace KeyMissionUtility.View
 			return 0;
 		}
 
-		public static unsafe string GetRegistryProperty(int PnPHandle, ref SetupAPI.SP_DEVINFO_DATA DeviceInfoData, SetupAPI.RegPropertyType Property)
+		public static unsafe string GetRegistryProperty(IntPtr PnPHandle, ref SetupAPI.SP_DEVINFO_DATA DeviceInfoData, SetupAPI.RegPropertyType Property)
 		{
 			int num = 0;
 			SetupAPI.DATA_BUFFER dATA_BUFFER = default(SetupAPI.DATA_BUFFER);

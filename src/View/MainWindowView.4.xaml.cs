@@ -11,6 +11,7 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Shapes;
 using System.Windows.Threading;
+using KeyMissionUtility.Utility;
 using Path = System.IO.Path;
 
 namespace KeyMissionUtility.View
@@ -638,7 +639,7 @@ namespace KeyMissionUtility.View
 
                         // The volume handle is registered for device notifications so that removal
                         // of that drive is reported to this window.
-                        IntPtr volume = kernelAPI.CreateFile(s, kernelAPI.DesiredAccess.GENERIC_READ, (kernelAPI.ShareMode)(kernelAPI.ShareMode.FILE_SHARE_READ | kernelAPI.ShareMode.FILE_SHARE_WRITE), 0, kernelAPI.CreationDisposition.OPEN_EXISTING, (kernelAPI.FlagsAndAttributes)(kernelAPI.FlagsAndAttributes.FILE_ATTRIBUTE_ARCHIVE | kernelAPI.FlagsAndAttributes.FILE_ATTRIBUTE_NORMAL), IntPtr.Zero);
+                        IntPtr volume = kernelAPI.CreateFile(s, kernelAPI.DesiredAccess.GENERIC_READ, (kernelAPI.ShareMode)(kernelAPI.ShareMode.FILE_SHARE_READ | kernelAPI.ShareMode.FILE_SHARE_WRITE), IntPtr.Zero, kernelAPI.CreationDisposition.OPEN_EXISTING, (kernelAPI.FlagsAndAttributes)(kernelAPI.FlagsAndAttributes.FILE_ATTRIBUTE_ARCHIVE | kernelAPI.FlagsAndAttributes.FILE_ATTRIBUTE_NORMAL), IntPtr.Zero);
 
                         var devBroadcast = new DEV_BROADCAST_HANDLE(volume);
 

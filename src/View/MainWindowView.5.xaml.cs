@@ -12,7 +12,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using KeyMissionUtility.Dialog;
-using KeyMissionUtility.Language;
 using KeyMissionUtility.Properties;
 using KeyMissionUtility.Usb;
 using KeyMissionUtility.Util;

@@ -16,7 +16,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using KeyMissionUtility.Resources;
 using KeyMissionUtility.Utility;
 using KeyMissionUtility.View;
 using System.Net.NetworkInformation;
