@@ -100,6 +100,15 @@ namespace KeyMissionUtility.Util
             return false;
         }
 
+        /// <summary>
+        /// Raises the button's Click event as a click by the user would.
+        /// </summary>
+        /// <param name="button"></param>
+        public static void PerformClick(this Button button)
+        {
+            button.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, button));
+        }
+
         #region Win32Api Utility
         /// <summary>
         /// KeyMission Utilityが使用している最上位Windowハンドルを取得します。

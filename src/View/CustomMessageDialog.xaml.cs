@@ -15,7 +15,7 @@ namespace KeyMissionUtility.View
     /// <summary>
     /// Interaction logic for CustomMessageDialog.xaml.
     /// </summary>
-    public class CustomMessageDialog : Window, IComponentConnector
+    public partial class CustomMessageDialog : Window, IComponentConnector
     {
         /// <summary>
         /// A constant value of - 16.
@@ -37,51 +37,6 @@ namespace KeyMissionUtility.View
         /// </summary>
         private System.Drawing.Icon systemIconData;
         
-        /// <summary>
-        /// Grid object.
-        /// </summary>
-        internal Grid GridCustomMsgDlgMessage;
-
-        /// <summary>
-        /// Image object.
-        /// </summary>
-        internal System.Windows.Controls.Image CustomMsgImg;
-
-        /// <summary>
-        /// Text block of message content.
-        /// </summary>
-        internal TextBlock CustomMsgTextBlock;
-
-        /// <summary>
-        /// Border object.
-        /// </summary>
-        internal Border BdrCustomMsgDlgCtrl;
-
-        /// <summary>
-        /// Grid object.
-        /// </summary>
-        internal Grid GridCustomMsgDlgCtrl;
-
-        /// <summary>
-        /// Button object.
-        /// </summary>
-        internal System.Windows.Controls.Button btnLeft;
-
-        /// <summary>
-        /// Button object.
-        /// </summary>
-        internal System.Windows.Controls.Button btnMid;
-
-        /// <summary>
-        /// Button object.
-        /// </summary>
-        internal System.Windows.Controls.Button btnRight;
-
-        /// <summary>
-        /// A boolean value check content is loaded.
-        /// </summary>
-        private bool _contentLoaded;
-
         /// <summary>
         /// GetWindowLong object.
         /// </summary>
@@ -272,65 +227,6 @@ namespace KeyMissionUtility.View
         {
             this.CustomMessageDialogResult = System.Windows.Forms.DialogResult.None;
             this.Close();
-        }
-
-        /// <summary>
-        /// InitializeComponent.
-        /// </summary>
-        [System.Diagnostics.DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (this._contentLoaded)
-            {
-                return;
-            }
-
-            this._contentLoaded = true;
-            var resourceLocater = new Uri("/KeyMissionUtility;component/view/custommessagedialog.xaml", UriKind.Relative);
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-
-        /// <summary>
-        /// IComponentConnector.Connect.
-        /// </summary>
-        /// <param name="connectionId">An argument of type int.</param>
-        /// <param name="target">An argument of type int.</param>
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [System.Diagnostics.DebuggerNonUserCode]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            int index = connectionId;
-            switch (index)
-            {
-                case 1:
-                    this.GridCustomMsgDlgMessage = (Grid)target;
-                    return;
-                case 2:
-                    this.CustomMsgImg = (System.Windows.Controls.Image)target;
-                    return;
-                case 3:
-                    this.CustomMsgTextBlock = (TextBlock)target;
-                    return;
-                case 4:
-                    this.BdrCustomMsgDlgCtrl = (Border)target;
-                    return;
-                case 5:
-                    this.GridCustomMsgDlgCtrl = (Grid)target;
-                    return;
-                case 6:
-                    this.btnLeft = (System.Windows.Controls.Button)target;
-                    return;
-                case 7:
-                    this.btnMid = (System.Windows.Controls.Button)target;
-                    return;
-                case 8:
-                    this.btnRight = (System.Windows.Controls.Button)target;
-                    return;
-            }
-
-            this._contentLoaded = true;
         }
     }
 }

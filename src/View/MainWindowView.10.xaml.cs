@@ -1179,7 +1179,48 @@ namespace KeyMissionUtility.View
         {
         }
 
+        /// <summary>
+        /// Main window size change; the slider follows through MainWindowView_SizeChanged.
+        /// </summary>
+        private void mainWindow_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Main window activation; nothing to do.
+        /// </summary>
+        private void mainWindow_Activated(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Main window first shown: a file named at launch is taken over like one sent by a
+        /// second launch.
+        /// </summary>
+        private void mainWindow_ContentRendered(object sender, EventArgs e)
+        {
+            if (initialFileList.Count > 0)
+            {
+                ReceiveMessage(initialFileList[0]);
+            }
+        }
+
         #endregion
+
+        /// <summary>
+        /// File menu; each of its items has its own handler.
+        /// </summary>
+        private void MenuItemFile_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Exit: closing runs mainWindow_Closing and mainWindow_Closed.
+        /// </summary>
+        private void miAppEnd_Click(object sender, RoutedEventArgs e)
+        {
+            this.Close();
+        }
 
         /// <summary>
         /// サポートのウェブサイトを表示
@@ -1195,6 +1236,14 @@ namespace KeyMissionUtility.View
             catch
             {
             }
+        }
+
+        /// <summary>
+        /// Software update: there is no update service, so the support website is shown.
+        /// </summary>
+        private void SoftwareUpdate_Click(object sender, RoutedEventArgs e)
+        {
+            BellerioWebsite_Click(sender, e);
         }
 
         /// <summary>

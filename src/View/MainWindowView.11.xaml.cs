@@ -318,7 +318,7 @@ namespace KeyMissionUtility.View
         /// <param name="e">イベント データ</param>
         private void btnStartGL_Click(object sender, RoutedEventArgs e)
         {
-            this.StartOpenGL();
+            StartOpenGL();
         }
 
         /// <summary>

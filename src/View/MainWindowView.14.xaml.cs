@@ -676,6 +676,16 @@ namespace KeyMissionUtility.View
                 }
             }
 
+            // Posted by eventCallback when the camera disconnects: the device is released, so the
+            // next arrival (0x8000) connects it again through DetectDevice.
+            if (msg == 0x270f)
+            {
+                XcReleaseDevice();
+                m_bConnectDevice = false;
+                handled = true;
+                return IntPtr.Zero;
+            }
+
             // マウスホイールの処理
             if (msg == WM_MOUSEWHEEL)
             {

@@ -140,7 +140,7 @@ namespace KeyMissionUtility.View
 			g_TempPathForCamera = string.Empty;
 			m_stViewInfo = default(PlayViewInfo);
 			m_stImageInfo = default(PlayImageInfo);
-			m_lMoveUnit = 5L;
+			m_lMoveUnit = 5;
 			strYouTubeName = string.Empty;
 			dir = string.Empty;
 			latestSelectFileName = string.Empty;

@@ -11,6 +11,7 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Shapes;
 using System.Windows.Threading;
+using KeyMissionUtility.Util;
 using Path = System.IO.Path;
 
 namespace KeyMissionUtility.View
@@ -22,7 +23,7 @@ namespace KeyMissionUtility.View
         {
             // Enumeration runs only while no camera is connected, so a second call after a
             // successful connection does nothing.
-            if (this.m_bConnectDevice == false)
+            if (m_bConnectDevice == false)
             {
                 UInt32 deviceCount = 0;
                 int ret = XcEnumerateAllDevices(-1, ref deviceCount);
@@ -51,12 +52,12 @@ namespace KeyMissionUtility.View
                                 ret = XcChooseDevice(i);
                                 if (ret >= 0)
                                 {
-                                    this.m_bConnectDeviceForSetting = true;
+                                    m_bConnectDeviceForSetting = true;
                                     // Only a camera whose DCIM folder is found counts as connected
                                     // for browsing. m_bConnectDeviceForSetting is set regardless,
                                     // so tag settings can stay available even when media browsing
                                     // cannot.
-                                    this.m_bConnectDevice = GetDCIMFolderExistence();
+                                    m_bConnectDevice = GetDCIMFolderExistence();
                                     
                                     // A DeviceNameA match is stored as DeviceNameB, so later
                                     // comparisons against m_deviceName only need to handle
@@ -130,7 +131,7 @@ namespace KeyMissionUtility.View
                 else
                 {
                     m_bConnectDevice = false;
-                    this.m_bConnectDeviceForSetting = false;
+                    m_bConnectDeviceForSetting = false;
                     XcUnRegisterForCallback();
                     XcUnregisterForEventNotifications();
                 }
@@ -367,29 +368,13 @@ namespace KeyMissionUtility.View
             classWin32 = new ClassWin32();
             WindowHostElement.Child = classWin32;
             classWin32.MessageHook += new HwndSourceHook(ControlMsgFilter);
-            ClearGLWindow();
             SelectFileName = string.Empty;
 
             btnSaveHighlightEdit.IsEnabled = false;
             btnPlay.Visibility = Visibility.Visible;
             btnPause.Visibility = Visibility.Collapsed;
 
-            lbTimeLeft.Visibility = Visibility.Collapsed;
-            lbTimeRight.Visibility = Visibility.Collapsed;
-            sldPlay.Visibility = Visibility.Collapsed;
-            rangeSlider1.Visibility = Visibility.Collapsed;            
-
-            sldPlay.IsEnabled = true;
-            sldPlay.Value = 0;
-
-            btnReward.Visibility = Visibility.Collapsed;
-
-            btnPlay.Visibility = Visibility.Collapsed;
-            btnPause.Visibility = Visibility.Collapsed;
-            btnForward.Visibility = Visibility.Collapsed;
-
-            btnBackHighLight.Visibility = Visibility.Collapsed;
-            btnNextHighLight.Visibility = Visibility.Collapsed;
+            SetLayouInit();
 
             rbSpeed1_2.IsEnabled = false;
             rbSpeed1_1.IsEnabled = false;
@@ -683,6 +668,32 @@ namespace KeyMissionUtility.View
 
         }
 
+        /// <summary>
+        /// Puts the player back as it is with no file shown: the view cleared and the time, slider
+        /// and play buttons hidden.
+        /// </summary>
+        private void SetLayouInit()
+        {
+            ClearGLWindow();
+
+            lbTimeLeft.Visibility = Visibility.Collapsed;
+            lbTimeRight.Visibility = Visibility.Collapsed;
+            sldPlay.Visibility = Visibility.Collapsed;
+            rangeSlider1.Visibility = Visibility.Collapsed;            
+
+            sldPlay.IsEnabled = true;
+            sldPlay.Value = 0;
+
+            btnReward.Visibility = Visibility.Collapsed;
+
+            btnPlay.Visibility = Visibility.Collapsed;
+            btnPause.Visibility = Visibility.Collapsed;
+            btnForward.Visibility = Visibility.Collapsed;
+
+            btnBackHighLight.Visibility = Visibility.Collapsed;
+            btnNextHighLight.Visibility = Visibility.Collapsed;
+        }
+
         private void MainWindowView_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
             mRoutedPropertyChangedEventArgs = e;
@@ -794,6 +805,15 @@ namespace KeyMissionUtility.View
             }
             return tempPath;
 
+        }
+
+        /// <summary>
+        /// The hidden folder that keeps the files read from the camera (mainWindow_Closed deletes
+        /// it).
+        /// </summary>
+        private string InitFolderCameraLocal()
+        {
+            return createTempFolder_GetTempPath("$TempCamera");
         }
 
         /// <summary>

@@ -144,6 +144,12 @@ namespace KeyMissionUtility.ViewModel
                 wMainView.supportUrl = this.supportUrl;
                 wMainView.Show();
             }
+            else
+            {
+                // The notice was closed without linking: the hidden loading window is the last
+                // one, and closing it ends the program.
+                wLoading.Close();
+            }
         }
         #endregion
     }

@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace KeyMissionUtility.View
+namespace KeyMissionUtility.View.Controls
 {
     public partial class CameraFolderTree : System.Windows.Controls.UserControl
     {
@@ -26,6 +26,10 @@ namespace KeyMissionUtility.View
 
 
         public RoutedPropertyChangedEventArgs<Object> RoutedPropertyChangedEventArgs;
+        /// <summary>
+        /// The folder of the file named at launch, set by the main window when it loads.
+        /// </summary>
+        public string ListViewPath { get; set; }
         /// <summary>
         /// Wired to the tree's SelectedItemChanged event in XAML.
         /// </summary>
