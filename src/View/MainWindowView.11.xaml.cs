@@ -322,6 +322,38 @@ namespace KeyMissionUtility.View
         }
 
         /// <summary>
+        /// Last mouse position in the renderer's window, the start of the next drag step.
+        /// </summary>
+        private int mGLMouseX, mGLMouseY;
+
+        /// <summary>
+        /// Messages of the window that hosts the renderer (ClassWin32): its size goes to onSize,
+        /// and a left-button drag turns the view while the move buttons are enabled.
+        /// </summary>
+        private IntPtr ControlMsgFilter(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
+        {
+            // The low word of lParam holds x (the width for WM_SIZE), the high word y (the height).
+            int x = (short)((long)lParam & 0xFFFF);
+            int y = (short)(((long)lParam >> 16) & 0xFFFF);
+            switch (msg)
+            {
+                case WM_SIZE:
+                    onSize(x, y);
+                    break;
+                case WM_MOUSEMOVE:
+                    // wParam bit 0 (MK_LBUTTON) is set while the left button is down.
+                    if (((long)wParam & 1) != 0 && btnMoveUp.IsEnabled)
+                    {
+                        PlayMoveView(mGLMouseX, mGLMouseY, x, y);
+                    }
+                    mGLMouseX = x;
+                    mGLMouseY = y;
+                    break;
+            }
+            return IntPtr.Zero;
+        }
+
+        /// <summary>
         /// ミニマムプレイエリアの次のHighLightへ移動する
         /// </summary>
         private void DisNextHighLight()
