@@ -653,6 +653,17 @@ namespace KeyMissionUtility.View
 			}
 		}
 
+		/// <summary>
+		/// Whether the chosen camera's card holds a DCIM folder at its top level; only then can
+		/// its files be browsed.
+		/// </summary>
+		private bool GetDCIMFolderExistence()
+		{
+			List<PTP_ObjectInfo> list = new List<PTP_ObjectInfo>();
+			PTP_EnumObjects(uint.MaxValue, MTP_FORMATCODE.MTP_FORMATCODE_ASSOCIATION, list);
+			return list.Exists(x => x.FileName == "DCIM");
+		}
+
 		private int PTP_GetFirstPicture(uint parentObjId, ref string outputPath)
 		{
 			List<PTP_ObjectInfo> list = new List<PTP_ObjectInfo>();
@@ -687,17 +698,6 @@ namespace KeyMissionUtility.View
 				return -1;
 			}
 			return 0;
-		}
-
-		/// <summary>
-		/// Whether the chosen camera's card holds a DCIM folder at its top level; only then can
-		/// its files be browsed.
-		/// </summary>
-		private bool GetDCIMFolderExistence()
-		{
-			List<PTP_ObjectInfo> list = new List<PTP_ObjectInfo>();
-			PTP_EnumObjects(uint.MaxValue, MTP_FORMATCODE.MTP_FORMATCODE_ASSOCIATION, list);
-			return list.Exists(x => x.FileName == "DCIM");
 		}
 
 		public static unsafe string GetRegistryProperty(int PnPHandle, ref SetupAPI.SP_DEVINFO_DATA DeviceInfoData, SetupAPI.RegPropertyType Property)

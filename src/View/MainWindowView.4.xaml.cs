@@ -1,3 +1,4 @@
+using KeyMissionUtility.Util;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -11,7 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using KeyMissionUtility.Util;
 using Path = System.IO.Path;
 
 namespace KeyMissionUtility.View
