@@ -60,6 +60,16 @@ namespace KeyMissionUtility.View
 				selectFileName = value;
 				SetEditMenuDisp(value);
 				lnHdFileNm.Text = Path.GetFileName(SelectFileName);
+				// The info list shows the EXIF data of the file now shown.
+				lbExifInfo.Items.Clear();
+				if (IsMovieExtension(value))
+				{
+					ExifDataSetMovie(value);
+				}
+				else if (IsImageExtension(value))
+				{
+					ExifDataSet(value);
+				}
 			}
 		}
 
@@ -140,7 +150,7 @@ namespace KeyMissionUtility.View
 			g_TempPathForCamera = string.Empty;
 			m_stViewInfo = default(PlayViewInfo);
 			m_stImageInfo = default(PlayImageInfo);
-			m_lMoveUnit = 5L;
+			m_lMoveUnit = SPHERE_MOVE_UNIT;
 			strYouTubeName = string.Empty;
 			dir = string.Empty;
 			latestSelectFileName = string.Empty;

@@ -545,6 +545,10 @@ namespace KeyMissionUtility.View
 
             mTimerLongClick.Tick += new EventHandler(timerLongClickTick);
             mTimerLongClick.Interval = TimeSpan.FromSeconds(0.1);
+            longPressNextTimer.Tick += new EventHandler(timerLongClickTick);
+            longPressNextTimer.Interval = TimeSpan.FromSeconds(0.5);
+            longPressBackNextTimer.Tick += new EventHandler(timerLongClickTick);
+            longPressBackNextTimer.Interval = TimeSpan.FromSeconds(0.5);
 
             myPlayStopCallBack = (MainWindowView.CallBack)CallBackFunc;
             StopCallBack(myPlayStopCallBack);

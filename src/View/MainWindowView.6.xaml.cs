@@ -85,6 +85,52 @@ namespace KeyMissionUtility.View
             }
         }
 
+        /// <summary>
+        /// Draws the range chosen with rangeSlider1 on sldPlay (Rectangle1 of its template), placed
+        /// like the highlight tags: the slider width times the value over the slider maximum.
+        /// Nothing is drawn while the range slider is hidden.
+        /// </summary>
+        private void PrintSlider()
+        {
+            Rectangle trace1 = sldPlay.Template.FindName("Rectangle1", sldPlay) as Rectangle;
+            if (trace1 == null)
+            {
+                return;
+            }
+            if (rangeSlider1.Visibility != Visibility.Visible || sldPlay.Maximum <= 0)
+            {
+                trace1.Width = 0;
+                return;
+            }
+            double sldWidth = sldPlay.ActualWidth;
+            double left = sldWidth * rangeSlider1.LowerSlider.Value / sldPlay.Maximum;
+            trace1.Margin = new Thickness(left, trace1.Margin.Top, 0, trace1.Margin.Bottom);
+            trace1.Width = Math.Max(0, sldWidth * rangeSlider1.UpperSlider.Value / sldPlay.Maximum - left);
+        }
+
+        /// <summary>
+        /// The range can be changed only while the movie does not play.
+        /// </summary>
+        private void SetEnabledRangeSlider()
+        {
+            rangeSlider1.IsEnabled = !IsMoviePlay;
+        }
+
+        /// <summary>
+        /// Moves a thumb of rangeSlider1: 0 the lower (start), 1 the upper (end).
+        /// </summary>
+        private void MoveRangeSliderThumb(int thumb, double value)
+        {
+            if (thumb == 0)
+            {
+                rangeSlider1.LowerSlider.Value = value;
+            }
+            else
+            {
+                rangeSlider1.UpperSlider.Value = value;
+            }
+        }
+
 
          /// <summary>
         /// ClipSaveボタンのクリック処理

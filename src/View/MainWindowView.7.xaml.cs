@@ -152,6 +152,125 @@ namespace KeyMissionUtility.View
             return;
         }
 
+        /// <summary>
+        /// Pauses the movie; while the view is recorded, the recording is then stopped and saved
+        /// (PauseRECStop, where a null name stands for the shown file).
+        /// </summary>
+        private void ChangePauseVideo(string oldFileName)
+        {
+            Button_Click_Pause(null, null);
+            if (isRecording)
+            {
+                PauseRECStop(oldFileName);
+            }
+        }
+
+        #region Player controls on and off
+        private void ZoomEnable()
+        {
+            sldZoom.IsEnabled = true;
+            btnZoomIn.IsEnabled = true;
+            btnZoomOut.IsEnabled = true;
+        }
+
+        private void ZoomDisable()
+        {
+            sldZoom.IsEnabled = false;
+            btnZoomIn.IsEnabled = false;
+            btnZoomOut.IsEnabled = false;
+        }
+
+        /// <summary>
+        /// The move buttons and the position guide, which turns the view too.
+        /// </summary>
+        private void MoveEnable()
+        {
+            btnMoveDefault.IsEnabled = true;
+            btnMoveUp.IsEnabled = true;
+            btnMoveDown.IsEnabled = true;
+            btnMoveLeft.IsEnabled = true;
+            btnMoveRight.IsEnabled = true;
+            GridGuide.IsEnabled = true;
+        }
+
+        private void MoveDisable()
+        {
+            btnMoveDefault.IsEnabled = false;
+            btnMoveUp.IsEnabled = false;
+            btnMoveDown.IsEnabled = false;
+            btnMoveLeft.IsEnabled = false;
+            btnMoveRight.IsEnabled = false;
+            GridGuide.IsEnabled = false;
+        }
+
+        private void SizeEnable()
+        {
+            btnSize4x3.IsEnabled = true;
+            btnSize16x9.IsEnabled = true;
+        }
+
+        private void SizeDisable()
+        {
+            btnSize4x3.IsEnabled = false;
+            btnSize16x9.IsEnabled = false;
+        }
+
+        private void ScreenEnable()
+        {
+            btnNormalScreen.IsEnabled = true;
+            btnSplitScreen.IsEnabled = true;
+        }
+
+        private void ScreenDisable()
+        {
+            btnNormalScreen.IsEnabled = false;
+            btnSplitScreen.IsEnabled = false;
+        }
+
+        private void SphereEnable()
+        {
+            chkChangeSphere.IsEnabled = true;
+        }
+
+        private void SphereDisable()
+        {
+            chkChangeSphere.IsEnabled = false;
+        }
+
+        /// <summary>
+        /// The frame step buttons (back and forward).
+        /// </summary>
+        private void ForRewardEnable()
+        {
+            btnReward.IsEnabled = true;
+            btnForward.IsEnabled = true;
+        }
+
+        private void ForRewardDisable()
+        {
+            btnReward.IsEnabled = false;
+            btnForward.IsEnabled = false;
+        }
+
+        /// <summary>
+        /// Recording is offered only while a 360 movie plays (Button_Click_Play).
+        /// </summary>
+        private void RECStartDisable()
+        {
+            btnRECStart.IsEnabled = false;
+            btnRECStart.Opacity = 0.3;
+            lbRecTime.Opacity = 0.3;
+        }
+
+        /// <summary>
+        /// The File menu's Save for YouTube.
+        /// </summary>
+        private void YoutubembDisable()
+        {
+            MenuYouTubeEnabledChanged(false);
+        }
+        #endregion
+
         private int ProgressDialog(string oldName, string newName, int Effecttype,
                                     long lStartTime, long lEndTime, int margin_min,
                                     ProgressDialogType Type)
@@ -861,6 +980,14 @@ namespace KeyMissionUtility.View
         }
 
         /// <summary>
+        /// The REC stop button: pauses the movie, stops the recording and saves it.
+        /// </summary>
+        private void btnRECStop_Click(object sender, RoutedEventArgs e)
+        {
+            ChangePauseVideo(null);
+        }
+
+        /// <summary>
         /// 初回起動時は画面切替を行わず、イベントパラメータのみ保持する
         /// </summary>
         /// <param name="sender"></param>
@@ -881,6 +1008,86 @@ namespace KeyMissionUtility.View
         {
             sChangeSplit = PlateCarreeSetting.SPLIT_PLATECARREE;
             MainWindowView.PlayChangeViewSplit(sChangeSplit);
+        }
+
+        private void btnSize4x3_Checked(object sender, RoutedEventArgs e)
+        {
+            sChangSize = VIDEO_PLAY_SIZE_4x3;
+            PlayChangeSize(sChangSize);
+        }
+
+        private void btnSize16x9_Checked(object sender, RoutedEventArgs e)
+        {
+            sChangSize = VIDEO_PLAY_SIZE_16x9;
+            PlayChangeSize(sChangSize);
+        }
+
+        /// <summary>
+        /// Checked shows the picture as a half (180) sphere, unchecked as the whole (360) sphere.
+        /// </summary>
+        private void chkChangeSphere_Checked(object sender, RoutedEventArgs e)
+        {
+            bChangeSphere = false;
+            PlayChangeSphere(bChangeSphere);
+        }
+
+        private void chkChangeSphere_Unchecked(object sender, RoutedEventArgs e)
+        {
+            bChangeSphere = true;
+            PlayChangeSphere(bChangeSphere);
+        }
+
+        /// <summary>
+        /// The zoom buttons and the mouse wheel (HwndHandler) move sldZoom one step; its value
+        /// goes to the renderer, the higher the closer.
+        /// </summary>
+        private void btnZoomIn_Click(object sender, RoutedEventArgs e)
+        {
+            sldZoom.Value += 1;
+        }
+
+        private void btnZoomOut_Click(object sender, RoutedEventArgs e)
+        {
+            sldZoom.Value -= 1;
+        }
+
+        private void sldZoom_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        {
+            PlayChangeZoom((int)e.NewValue);
+        }
+
+        /// <summary>
+        /// Each press moves the view m_lMoveUnit pixels of the play view: PlayMoveView moves it by
+        /// the difference of its two points, as a mouse drag does (ControlMsgFilter).
+        /// </summary>
+        private void btnMoveUp_Click(object sender, RoutedEventArgs e)
+        {
+            PlayMoveView(0, 0, 0, -m_lMoveUnit);
+            MoveGuideCross();
+        }
+
+        private void btnMoveDown_Click(object sender, RoutedEventArgs e)
+        {
+            PlayMoveView(0, 0, 0, m_lMoveUnit);
+            MoveGuideCross();
+        }
+
+        private void btnMoveLeft_Click(object sender, RoutedEventArgs e)
+        {
+            PlayMoveView(0, 0, -m_lMoveUnit, 0);
+            MoveGuideCross();
+        }
+
+        private void btnMoveRight_Click(object sender, RoutedEventArgs e)
+        {
+            PlayMoveView(0, 0, m_lMoveUnit, 0);
+            MoveGuideCross();
+        }
+
+        private void btnMoveDefault_Click(object sender, RoutedEventArgs e)
+        {
+            PlaySetDefaultView();
+            MoveGuideCross();
         }
 
         /// <summary>

@@ -607,6 +607,269 @@ namespace KeyMissionUtility.View
             lPos = (long)sldPlay.Value;
         }
 
+        /// <summary>
+        /// The play button: plays from the slider position, or from the start when it is at the end.
+        /// </summary>
+        private void Button_Click_Play(object sender, RoutedEventArgs e)
+        {
+            if (lPos >= lMovieTime)
+            {
+                lPos = 0;
+            }
+            if (!WrapPlayStart(lPos, 1))
+            {
+                return;
+            }
+            MediaElementStart(lPos, true);
+            IsMoviePlay = true;
+            SetEnabledRangeSlider();
+            // The timer value is set first, so the slider move is not taken for a seek.
+            TimerSlidValue = lPos;
+            sldPlay.Value = lPos;
+            mTimerPlay.Start();
+
+            btnPlay.Visibility = Visibility.Hidden;
+            btnPause.Visibility = Visibility.Visible;
+            ForRewardDisable();
+            btnDelete.IsEnabled = false;
+            btnDownload.IsEnabled = false;
+            // The view of a 360 movie can be recorded while it plays.
+            if (Is360File())
+            {
+                btnRECStart.IsEnabled = true;
+                btnRECStart.Opacity = 1;
+                lbRecTime.Opacity = 1;
+            }
+        }
+
+        /// <summary>
+        /// The pause button: pauses a playing movie and keeps the slider at the paused position;
+        /// without a playing movie it does nothing.
+        /// </summary>
+        private void Button_Click_Pause(object sender, RoutedEventArgs e)
+        {
+            if (!IsMoviePlay)
+            {
+                return;
+            }
+            mTimerPlay.Stop();
+            lPos = WrapPlayPause(lPos);
+            MediaElementStop();
+            IsMoviePlay = false;
+            SetEnabledRangeSlider();
+            TimerSlidValue = lPos;
+            sldPlay.Value = lPos;
+
+            btnPlay.Visibility = Visibility.Visible;
+            btnPause.Visibility = Visibility.Hidden;
+            ForRewardEnable();
+            btnDelete.IsEnabled = true;
+            if (radioCamera.IsChecked == true)
+            {
+                btnDownload.IsEnabled = true;
+            }
+            RECStartDisable();
+        }
+
+        /// <summary>
+        /// A press of a step button starts mTimerLongClick: held, it steps one frame a tick; let
+        /// go before the first tick, it steps one frame once (mSingleClickR/F).
+        /// </summary>
+        private void Button_MouseLeftDown_Reward(object sender, MouseButtonEventArgs e)
+        {
+            mbLongClickR = true;
+            mSingleClickR = true;
+            mTimerLongClick.Start();
+        }
+
+        private void Button_MouseLeftUp_Reward(object sender, MouseButtonEventArgs e)
+        {
+            mTimerLongClick.Stop();
+            if (mSingleClickR)
+            {
+                timerLongClickTick(mTimerLongClick, EventArgs.Empty);
+            }
+            mbLongClickR = false;
+        }
+
+        private void Button_MouseLeftDown_Forward(object sender, MouseButtonEventArgs e)
+        {
+            mbLongClickF = true;
+            mSingleClickF = true;
+            mTimerLongClick.Start();
+        }
+
+        private void Button_MouseLeftUp_Forward(object sender, MouseButtonEventArgs e)
+        {
+            mTimerLongClick.Stop();
+            if (mSingleClickF)
+            {
+                timerLongClickTick(mTimerLongClick, EventArgs.Empty);
+            }
+            mbLongClickF = false;
+        }
+
+        /// <summary>
+        /// The tick of the long presses: the highlight timers jump to the next or previous tag,
+        /// mTimerLongClick moves the paused movie one frame back or forward.
+        /// </summary>
+        private void timerLongClickTick(object sender, EventArgs e)
+        {
+            if (sender == longPressNextTimer || sender == longPressBackNextTimer)
+            {
+                IsLongPress = true;
+                if (sender == longPressNextTimer)
+                {
+                    DisNextHighLight();
+                }
+                else
+                {
+                    DisPreviousHighLight();
+                }
+                return;
+            }
+
+            uint frame = ChangeSldValueToFrameNum(lPos);
+            if (mbLongClickF)
+            {
+                mSingleClickF = false;
+                frame++;
+            }
+            else if (mbLongClickR && frame > 0)
+            {
+                mSingleClickR = false;
+                frame--;
+            }
+            else
+            {
+                return;
+            }
+            double value = Math.Min(ChangeFrameNumToSldValue(frame), sldPlay.Maximum);
+            // The timer value is set first, so the slider change itself does not seek;
+            // UpdatePlayPosition shows the frame and updates the buttons and times.
+            TimerSlidValue = value;
+            sldPlay.Value = value;
+            UpdatePlayPosition();
+        }
+
+        /// <summary>
+        /// The highlight buttons jump to the previous or next tag on release; held, they jump on
+        /// each tick of their long-press timer.
+        /// </summary>
+        private void btnBackHighLight_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            IsLongPress = false;
+            longPressBackNextTimer.Start();
+        }
+
+        private void btnBackHighLight_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            longPressBackNextTimer.Stop();
+            if (!IsLongPress)
+            {
+                DisPreviousHighLight();
+            }
+        }
+
+        private void btnNextHighLight_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            IsLongPress = false;
+            longPressNextTimer.Start();
+        }
+
+        private void btnNextHighLight_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            longPressNextTimer.Stop();
+            if (!IsLongPress)
+            {
+                DisNextHighLight();
+            }
+        }
+
+        /// <summary>
+        /// The speed buttons of the Play tab; the header's row (rbHdSpeed) shows the same speed.
+        /// </summary>
+        private void RadioButton_xHalf_Click(object sender, RoutedEventArgs e)
+        {
+            rbHdSpeed1_2.IsChecked = true;
+            sChangeSpeed = VIDEO_PLAY_SPEEDx05;
+            PlayChangeSpeed(sChangeSpeed);
+        }
+
+        private void RadioButton_x1_Click(object sender, RoutedEventArgs e)
+        {
+            rbHdSpeed1_1.IsChecked = true;
+            sChangeSpeed = VIDEO_PLAY_SPEEDx1;
+            PlayChangeSpeed(sChangeSpeed);
+        }
+
+        private void RadioButton_x2_Click(object sender, RoutedEventArgs e)
+        {
+            rbHdSpeed2_1.IsChecked = true;
+            sChangeSpeed = VIDEO_PLAY_SPEEDx2;
+            PlayChangeSpeed(sChangeSpeed);
+        }
+
+        private void RadioButton_x5_Click(object sender, RoutedEventArgs e)
+        {
+            rbHdSpeed5_1.IsChecked = true;
+            sChangeSpeed = VIDEO_PLAY_SPEEDx5;
+            PlayChangeSpeed(sChangeSpeed);
+        }
+
+        /// <summary>
+        /// The header's speed buttons check the Play tab's, whose handlers set the speed. The Play
+        /// tab's buttons are connected after these, so they may not exist yet while the XAML loads.
+        /// </summary>
+        private void rbHdSpeed1_2_Checked(object sender, RoutedEventArgs e)
+        {
+            if (rbSpeed1_2 != null)
+            {
+                rbSpeed1_2.IsChecked = true;
+            }
+        }
+
+        private void rbHdSpeed1_1_Checked(object sender, RoutedEventArgs e)
+        {
+            if (rbSpeed1_1 != null)
+            {
+                rbSpeed1_1.IsChecked = true;
+            }
+        }
+
+        private void rbHdSpeed2_1_Checked(object sender, RoutedEventArgs e)
+        {
+            if (rbSpeed2_1 != null)
+            {
+                rbSpeed2_1.IsChecked = true;
+            }
+        }
+
+        private void rbHdSpeed5_1_Checked(object sender, RoutedEventArgs e)
+        {
+            if (rbSpeed5_1 != null)
+            {
+                rbSpeed5_1.IsChecked = true;
+            }
+        }
+
+        /// <summary>
+        /// The frame shown at a slider value (milliseconds).
+        /// </summary>
+        private uint ChangeSldValueToFrameNum(long sldValue)
+        {
+            return (uint)msec2Frame(sldValue);
+        }
+
+        /// <summary>
+        /// The slider value (milliseconds) of a frame, rounded up so that it maps back to the same
+        /// frame.
+        /// </summary>
+        private static uint ChangeFrameNumToSldValue(uint frameNum)
+        {
+            return (uint)Math.Ceiling(frame2Msec(frameNum));
+        }
+
         #endregion
     }
 }
