@@ -1092,12 +1092,13 @@ namespace KeyMissionUtility.View
         }
 
         /// <summary>
-        /// Puts the guide's cross where the renderer looks. The view's centre (GetPlayViewInfo) is
-        /// in degrees: 0-360 across the whole picture from its left edge, 0-180 down from its top.
+        /// Puts the guide's cross where the renderer looks, while the view can be moved (a 360
+        /// file). The view's centre (GetPlayViewInfo) is in degrees: 0-360 across the whole picture
+        /// from its left edge, 0-180 down from its top.
         /// </summary>
         private void MoveGuideCross()
         {
-            if (!mPlayInitFlag)
+            if (!mPlayInitFlag || !btnMoveDefault.IsEnabled)
             {
                 return;
             }

@@ -657,12 +657,13 @@ namespace KeyMissionUtility.View
             MediaElementStop();
             IsMoviePlay = false;
             SetEnabledRangeSlider();
-            TimerSlidValue = lPos;
-            sldPlay.Value = lPos;
 
             btnPlay.Visibility = Visibility.Visible;
             btnPause.Visibility = Visibility.Hidden;
+            // The slider change below leaves the step buttons as its position allows.
             ForRewardEnable();
+            TimerSlidValue = lPos;
+            sldPlay.Value = lPos;
             btnDelete.IsEnabled = true;
             if (radioCamera.IsChecked == true)
             {
