@@ -1044,6 +1044,66 @@ namespace KeyMissionUtility.View
            
         }
 
+        /// <summary>
+        /// Full screen: the window, kept in the _window fields, loses its frame and fills the
+        /// screen, and only the player stays (the title, file list and right panels hide).
+        /// </summary>
+        private void btnFullScreen_Click(object sender, RoutedEventArgs e)
+        {
+            if (_fullWindow != null)
+            {
+                return;
+            }
+            _fullWindow = this;
+            _windowState = WindowState;
+            _windowStyle = WindowStyle;
+            _windowTopMost = Topmost;
+            _windowResizeMode = ResizeMode;
+            _windowRect = RestoreBounds;
+
+            GridTitle.Visibility = Visibility.Collapsed;
+            GridFileList.Visibility = Visibility.Collapsed;
+            GridRightBase.Visibility = Visibility.Collapsed;
+            btnFullScreen.Visibility = Visibility.Collapsed;
+            btnFullScrnBack.Visibility = Visibility.Visible;
+
+            WindowStyle = WindowStyle.None;
+            ResizeMode = ResizeMode.NoResize;
+            Topmost = true;
+            // From Normal, a frameless window maximizes over the task bar too.
+            WindowState = WindowState.Normal;
+            WindowState = WindowState.Maximized;
+        }
+
+        /// <summary>
+        /// Back from full screen to the window as it was.
+        /// </summary>
+        private void btnFullScrnBack_Click(object sender, RoutedEventArgs e)
+        {
+            if (_fullWindow == null)
+            {
+                return;
+            }
+            WindowState = WindowState.Normal;
+            WindowStyle = _windowStyle;
+            ResizeMode = _windowResizeMode;
+            Topmost = _windowTopMost;
+            Left = _windowRect.Left;
+            Top = _windowRect.Top;
+            Width = _windowRect.Width;
+            Height = _windowRect.Height;
+            WindowState = _windowState;
+
+            GridTitle.Visibility = Visibility.Visible;
+            GridFileList.Visibility = Visibility.Visible;
+            GridRightBase.Visibility = Visibility.Visible;
+            btnFullScrnBack.Visibility = Visibility.Collapsed;
+            btnFullScrnBack.IsChecked = false;
+            btnFullScreen.Visibility = Visibility.Visible;
+            btnFullScreen.IsChecked = false;
+            _fullWindow = null;
+        }
+
         #region Position guide
         /// <summary>
         /// Shows the picture (the thumbnail) of a 360 file in the position guide; for any other
@@ -1295,66 +1355,6 @@ namespace KeyMissionUtility.View
         /// <param name="e">イベント引数</param>
         private void mainWindow_LocationChanged(object sender, EventArgs e)
         {
-        }
-
-        /// <summary>
-        /// Full screen: the window, kept in the _window fields, loses its frame and fills the
-        /// screen, and only the player stays (the title, file list and right panels hide).
-        /// </summary>
-        private void btnFullScreen_Click(object sender, RoutedEventArgs e)
-        {
-            if (_fullWindow != null)
-            {
-                return;
-            }
-            _fullWindow = this;
-            _windowState = WindowState;
-            _windowStyle = WindowStyle;
-            _windowTopMost = Topmost;
-            _windowResizeMode = ResizeMode;
-            _windowRect = RestoreBounds;
-
-            GridTitle.Visibility = Visibility.Collapsed;
-            GridFileList.Visibility = Visibility.Collapsed;
-            GridRightBase.Visibility = Visibility.Collapsed;
-            btnFullScreen.Visibility = Visibility.Collapsed;
-            btnFullScrnBack.Visibility = Visibility.Visible;
-
-            WindowStyle = WindowStyle.None;
-            ResizeMode = ResizeMode.NoResize;
-            Topmost = true;
-            // From Normal, a frameless window maximizes over the task bar too.
-            WindowState = WindowState.Normal;
-            WindowState = WindowState.Maximized;
-        }
-
-        /// <summary>
-        /// Back from full screen to the window as it was.
-        /// </summary>
-        private void btnFullScrnBack_Click(object sender, RoutedEventArgs e)
-        {
-            if (_fullWindow == null)
-            {
-                return;
-            }
-            WindowState = WindowState.Normal;
-            WindowStyle = _windowStyle;
-            ResizeMode = _windowResizeMode;
-            Topmost = _windowTopMost;
-            Left = _windowRect.Left;
-            Top = _windowRect.Top;
-            Width = _windowRect.Width;
-            Height = _windowRect.Height;
-            WindowState = _windowState;
-
-            GridTitle.Visibility = Visibility.Visible;
-            GridFileList.Visibility = Visibility.Visible;
-            GridRightBase.Visibility = Visibility.Visible;
-            btnFullScrnBack.Visibility = Visibility.Collapsed;
-            btnFullScrnBack.IsChecked = false;
-            btnFullScreen.Visibility = Visibility.Visible;
-            btnFullScreen.IsChecked = false;
-            _fullWindow = null;
         }
 
         #endregion

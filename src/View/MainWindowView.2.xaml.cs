@@ -150,7 +150,7 @@ namespace KeyMissionUtility.View
 			g_TempPathForCamera = string.Empty;
 			m_stViewInfo = default(PlayViewInfo);
 			m_stImageInfo = default(PlayImageInfo);
-			m_lMoveUnit = SPHERE_MOVE_UNIT;
+			m_lMoveUnit = 5;
 			strYouTubeName = string.Empty;
 			dir = string.Empty;
 			latestSelectFileName = string.Empty;
