@@ -9,6 +9,9 @@ using System.Reflection;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Media.Imaging;
 using System.Windows.Media;
 using System.Windows.Threading;
 using System.ComponentModel;
@@ -17,9 +20,6 @@ using System.Xml;
 using System.Windows.Media.Effects;
 using System.Runtime.CompilerServices;
 using System.Diagnostics;
-using System.Windows.Controls.Primitives;
-using System.Windows.Input;
-using System.Windows.Media.Imaging;
 namespace KeyMissionUtility.View
 {
     /// <summary>
@@ -447,6 +447,180 @@ namespace KeyMissionUtility.View
             }
             MoveGuideCross();
         }
+
+        /// <summary>
+        /// Full screen: the window, kept in the _window fields, loses its frame and fills the
+        /// screen, and only the player stays (the title, file list and right panels hide).
+        /// </summary>
+        private void btnFullScreen_Click(object sender, RoutedEventArgs e)
+        {
+            if (_fullWindow != null)
+            {
+                return;
+            }
+            _fullWindow = this;
+            _windowState = WindowState;
+            _windowStyle = WindowStyle;
+            _windowTopMost = Topmost;
+            _windowResizeMode = ResizeMode;
+            _windowRect = RestoreBounds;
+
+            GridTitle.Visibility = Visibility.Collapsed;
+            GridFileList.Visibility = Visibility.Collapsed;
+            GridRightBase.Visibility = Visibility.Collapsed;
+            btnFullScreen.Visibility = Visibility.Collapsed;
+            btnFullScrnBack.Visibility = Visibility.Visible;
+
+            WindowStyle = WindowStyle.None;
+            ResizeMode = ResizeMode.NoResize;
+            Topmost = true;
+            // From Normal, a frameless window maximizes over the task bar too.
+            WindowState = WindowState.Normal;
+            WindowState = WindowState.Maximized;
+        }
+
+        /// <summary>
+        /// Back from full screen to the window as it was.
+        /// </summary>
+        private void btnFullScrnBack_Click(object sender, RoutedEventArgs e)
+        {
+            if (_fullWindow == null)
+            {
+                return;
+            }
+            WindowState = WindowState.Normal;
+            WindowStyle = _windowStyle;
+            ResizeMode = _windowResizeMode;
+            Topmost = _windowTopMost;
+            Left = _windowRect.Left;
+            Top = _windowRect.Top;
+            Width = _windowRect.Width;
+            Height = _windowRect.Height;
+            WindowState = _windowState;
+
+            GridTitle.Visibility = Visibility.Visible;
+            GridFileList.Visibility = Visibility.Visible;
+            GridRightBase.Visibility = Visibility.Visible;
+            btnFullScrnBack.Visibility = Visibility.Collapsed;
+            btnFullScrnBack.IsChecked = false;
+            btnFullScreen.Visibility = Visibility.Visible;
+            btnFullScreen.IsChecked = false;
+            _fullWindow = null;
+        }
+
+        #region Position guide
+        /// <summary>
+        /// Shows the picture (the thumbnail) of a 360 file in the position guide; for any other
+        /// file, or none, the guide stays empty.
+        /// </summary>
+        private void InitPositionGuideImage(string imagePath, string fileType)
+        {
+            imgPositionGuide.Source = null;
+            if ((fileType == THUMBNAIL_FILETYPE_360_MOVIE || fileType == THUMBNAIL_FILETYPE_360_IMAGE) && File.Exists(imagePath))
+            {
+                BitmapImage image = new BitmapImage();
+                image.BeginInit();
+                // Loaded at once, so the thumbnail file is not kept open.
+                image.CacheOption = BitmapCacheOption.OnLoad;
+                image.UriSource = new Uri(Path.GetFullPath(imagePath));
+                image.EndInit();
+                imgPositionGuide.Source = image;
+            }
+        }
+
+        /// <summary>
+        /// Shows in the guide the file selected in the list of the source now shown (FolderNo).
+        /// </summary>
+        private void ResetPositionGuideImage(int folderNo)
+        {
+            ListBox list = (folderNo == (int)FolderNo.Camera) ? listMediaCamera : listMediaLocal;
+            LVData data = (list.SelectedItems.Count == 1) ? (LVData)list.SelectedItems[0] : null;
+            if (data != null)
+            {
+                InitPositionGuideImage(data.Pic, data.Type);
+            }
+            else
+            {
+                InitPositionGuideImage(string.Empty, string.Empty);
+            }
+            InitGuideCross();
+        }
+
+        /// <summary>
+        /// Puts the guide's cross (the Viewport thumb on imgCross) at the centre, the default view.
+        /// </summary>
+        private void InitGuideCross()
+        {
+            Canvas.SetLeft(Viewport, (imgCross.ActualWidth - Viewport.ActualWidth) / 2);
+            Canvas.SetTop(Viewport, (imgCross.ActualHeight - Viewport.ActualHeight) / 2);
+        }
+
+        /// <summary>
+        /// Puts the guide's cross where the renderer looks, while the view can be moved (a 360
+        /// file). The view's centre (GetPlayViewInfo) is in degrees: 0-360 across the whole picture
+        /// from its left edge, 0-180 down from its top.
+        /// </summary>
+        private void MoveGuideCross()
+        {
+            if (!mPlayInitFlag || !btnMoveDefault.IsEnabled)
+            {
+                return;
+            }
+            GetPlayViewInfo(ref m_stViewInfo);
+            Canvas.SetLeft(Viewport, imgCross.ActualWidth * m_stViewInfo.viewX / 360 - Viewport.ActualWidth / 2);
+            Canvas.SetTop(Viewport, imgCross.ActualHeight * m_stViewInfo.viewY / 180 - Viewport.ActualHeight / 2);
+        }
+
+        /// <summary>
+        /// Turns the view to a point of the guide (imgCross coordinates).
+        /// </summary>
+        private void ChangeViewToGuide(Point point)
+        {
+            double width = imgCross.ActualWidth;
+            double height = imgCross.ActualHeight;
+            if (width <= 0 || height <= 0)
+            {
+                return;
+            }
+            double x = Math.Max(0, Math.Min(point.X, width));
+            double y = Math.Max(0, Math.Min(point.Y, height));
+            PlayChangeView((int)(x * 360 / width), (int)(y * 180 / height));
+            MoveGuideCross();
+        }
+
+        private void ImageButton_PreviewMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            ChangeViewToGuide(e.GetPosition(imgCross));
+        }
+
+        private void ImageButton_PreviewMouseMove(object sender, MouseEventArgs e)
+        {
+            if (e.LeftButton == MouseButtonState.Pressed)
+            {
+                ChangeViewToGuide(e.GetPosition(imgCross));
+            }
+        }
+
+        /// <summary>
+        /// Dragging the guide's cross turns the view with it; the drag cursor stays until it ends.
+        /// </summary>
+        private void thumb_DragStarted(object sender, DragStartedEventArgs e)
+        {
+            Mouse.OverrideCursor = Cursors.SizeAll;
+        }
+
+        private void thumb_DragDelta(object sender, DragDeltaEventArgs e)
+        {
+            ChangeViewToGuide(new Point(Canvas.GetLeft(Viewport) + Viewport.ActualWidth / 2 + e.HorizontalChange,
+                                        Canvas.GetTop(Viewport) + Viewport.ActualHeight / 2 + e.VerticalChange));
+        }
+
+        private void thumb_DragCompleted(object sender, DragCompletedEventArgs e)
+        {
+            Mouse.OverrideCursor = null;
+            MoveGuideCross();
+        }
+        #endregion
 
         /// <summary>
         /// 422がおきた時に表示する
@@ -1043,180 +1217,6 @@ namespace KeyMissionUtility.View
             WindowHostElement.Height = newH;
            
         }
-
-        /// <summary>
-        /// Full screen: the window, kept in the _window fields, loses its frame and fills the
-        /// screen, and only the player stays (the title, file list and right panels hide).
-        /// </summary>
-        private void btnFullScreen_Click(object sender, RoutedEventArgs e)
-        {
-            if (_fullWindow != null)
-            {
-                return;
-            }
-            _fullWindow = this;
-            _windowState = WindowState;
-            _windowStyle = WindowStyle;
-            _windowTopMost = Topmost;
-            _windowResizeMode = ResizeMode;
-            _windowRect = RestoreBounds;
-
-            GridTitle.Visibility = Visibility.Collapsed;
-            GridFileList.Visibility = Visibility.Collapsed;
-            GridRightBase.Visibility = Visibility.Collapsed;
-            btnFullScreen.Visibility = Visibility.Collapsed;
-            btnFullScrnBack.Visibility = Visibility.Visible;
-
-            WindowStyle = WindowStyle.None;
-            ResizeMode = ResizeMode.NoResize;
-            Topmost = true;
-            // From Normal, a frameless window maximizes over the task bar too.
-            WindowState = WindowState.Normal;
-            WindowState = WindowState.Maximized;
-        }
-
-        /// <summary>
-        /// Back from full screen to the window as it was.
-        /// </summary>
-        private void btnFullScrnBack_Click(object sender, RoutedEventArgs e)
-        {
-            if (_fullWindow == null)
-            {
-                return;
-            }
-            WindowState = WindowState.Normal;
-            WindowStyle = _windowStyle;
-            ResizeMode = _windowResizeMode;
-            Topmost = _windowTopMost;
-            Left = _windowRect.Left;
-            Top = _windowRect.Top;
-            Width = _windowRect.Width;
-            Height = _windowRect.Height;
-            WindowState = _windowState;
-
-            GridTitle.Visibility = Visibility.Visible;
-            GridFileList.Visibility = Visibility.Visible;
-            GridRightBase.Visibility = Visibility.Visible;
-            btnFullScrnBack.Visibility = Visibility.Collapsed;
-            btnFullScrnBack.IsChecked = false;
-            btnFullScreen.Visibility = Visibility.Visible;
-            btnFullScreen.IsChecked = false;
-            _fullWindow = null;
-        }
-
-        #region Position guide
-        /// <summary>
-        /// Shows the picture (the thumbnail) of a 360 file in the position guide; for any other
-        /// file, or none, the guide stays empty.
-        /// </summary>
-        private void InitPositionGuideImage(string imagePath, string fileType)
-        {
-            imgPositionGuide.Source = null;
-            if ((fileType == THUMBNAIL_FILETYPE_360_MOVIE || fileType == THUMBNAIL_FILETYPE_360_IMAGE) && File.Exists(imagePath))
-            {
-                BitmapImage image = new BitmapImage();
-                image.BeginInit();
-                // Loaded at once, so the thumbnail file is not kept open.
-                image.CacheOption = BitmapCacheOption.OnLoad;
-                image.UriSource = new Uri(Path.GetFullPath(imagePath));
-                image.EndInit();
-                imgPositionGuide.Source = image;
-            }
-        }
-
-        /// <summary>
-        /// Shows in the guide the file selected in the list of the source now shown (FolderNo).
-        /// </summary>
-        private void ResetPositionGuideImage(int folderNo)
-        {
-            ListBox list = (folderNo == (int)FolderNo.Camera) ? listMediaCamera : listMediaLocal;
-            LVData data = (list.SelectedItems.Count == 1) ? (LVData)list.SelectedItems[0] : null;
-            if (data != null)
-            {
-                InitPositionGuideImage(data.Pic, data.Type);
-            }
-            else
-            {
-                InitPositionGuideImage(string.Empty, string.Empty);
-            }
-            InitGuideCross();
-        }
-
-        /// <summary>
-        /// Puts the guide's cross (the Viewport thumb on imgCross) at the centre, the default view.
-        /// </summary>
-        private void InitGuideCross()
-        {
-            Canvas.SetLeft(Viewport, (imgCross.ActualWidth - Viewport.ActualWidth) / 2);
-            Canvas.SetTop(Viewport, (imgCross.ActualHeight - Viewport.ActualHeight) / 2);
-        }
-
-        /// <summary>
-        /// Puts the guide's cross where the renderer looks, while the view can be moved (a 360
-        /// file). The view's centre (GetPlayViewInfo) is in degrees: 0-360 across the whole picture
-        /// from its left edge, 0-180 down from its top.
-        /// </summary>
-        private void MoveGuideCross()
-        {
-            if (!mPlayInitFlag || !btnMoveDefault.IsEnabled)
-            {
-                return;
-            }
-            GetPlayViewInfo(ref m_stViewInfo);
-            Canvas.SetLeft(Viewport, imgCross.ActualWidth * m_stViewInfo.viewX / 360 - Viewport.ActualWidth / 2);
-            Canvas.SetTop(Viewport, imgCross.ActualHeight * m_stViewInfo.viewY / 180 - Viewport.ActualHeight / 2);
-        }
-
-        /// <summary>
-        /// Turns the view to a point of the guide (imgCross coordinates).
-        /// </summary>
-        private void ChangeViewToGuide(Point point)
-        {
-            double width = imgCross.ActualWidth;
-            double height = imgCross.ActualHeight;
-            if (width <= 0 || height <= 0)
-            {
-                return;
-            }
-            double x = Math.Max(0, Math.Min(point.X, width));
-            double y = Math.Max(0, Math.Min(point.Y, height));
-            PlayChangeView((int)(x * 360 / width), (int)(y * 180 / height));
-            MoveGuideCross();
-        }
-
-        private void ImageButton_PreviewMouseDown(object sender, MouseButtonEventArgs e)
-        {
-            ChangeViewToGuide(e.GetPosition(imgCross));
-        }
-
-        private void ImageButton_PreviewMouseMove(object sender, MouseEventArgs e)
-        {
-            if (e.LeftButton == MouseButtonState.Pressed)
-            {
-                ChangeViewToGuide(e.GetPosition(imgCross));
-            }
-        }
-
-        /// <summary>
-        /// Dragging the guide's cross turns the view with it; the drag cursor stays until it ends.
-        /// </summary>
-        private void thumb_DragStarted(object sender, DragStartedEventArgs e)
-        {
-            Mouse.OverrideCursor = Cursors.SizeAll;
-        }
-
-        private void thumb_DragDelta(object sender, DragDeltaEventArgs e)
-        {
-            ChangeViewToGuide(new Point(Canvas.GetLeft(Viewport) + Viewport.ActualWidth / 2 + e.HorizontalChange,
-                                        Canvas.GetTop(Viewport) + Viewport.ActualHeight / 2 + e.VerticalChange));
-        }
-
-        private void thumb_DragCompleted(object sender, DragCompletedEventArgs e)
-        {
-            Mouse.OverrideCursor = null;
-            MoveGuideCross();
-        }
-        #endregion
 
         /// <summary>
         /// カメララジオボタン 押下イベント
