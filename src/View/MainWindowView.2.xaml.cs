@@ -60,16 +60,6 @@ namespace KeyMissionUtility.View
 				selectFileName = value;
 				SetEditMenuDisp(value);
 				lnHdFileNm.Text = Path.GetFileName(SelectFileName);
-				// The info list shows the EXIF data of the file now shown.
-				lbExifInfo.Items.Clear();
-				if (IsMovieExtension(value))
-				{
-					ExifDataSetMovie(value);
-				}
-				else if (IsImageExtension(value))
-				{
-					ExifDataSet(value);
-				}
 			}
 		}
 
