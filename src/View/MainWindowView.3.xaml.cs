@@ -10,6 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Threading;
 using KeyMissionUtility.View;
+using KeyMissionUtility.Utility;
 using System.Runtime.ExceptionServices;
 using DialogResult = System.Windows.Forms.DialogResult;
 
@@ -653,6 +654,17 @@ namespace KeyMissionUtility.View
 			}
 		}
 
+		/// <summary>
+		/// Whether the chosen camera's card holds a DCIM folder at its top level; only then can
+		/// its files be browsed.
+		/// </summary>
+		private bool GetDCIMFolderExistence()
+		{
+			List<PTP_ObjectInfo> list = new List<PTP_ObjectInfo>();
+			PTP_EnumObjects(uint.MaxValue, MTP_FORMATCODE.MTP_FORMATCODE_ASSOCIATION, list);
+			return list.Exists(x => x.FileName == "DCIM");
+		}
+
 		private int PTP_GetFirstPicture(uint parentObjId, ref string outputPath)
 		{
 			List<PTP_ObjectInfo> list = new List<PTP_ObjectInfo>();
@@ -689,7 +701,7 @@ namespace KeyMissionUtility.View
 			return 0;
 		}
 
-		public static unsafe string GetRegistryProperty(int PnPHandle, ref SetupAPI.SP_DEVINFO_DATA DeviceInfoData, SetupAPI.RegPropertyType Property)
+		public static unsafe string GetRegistryProperty(IntPtr PnPHandle, ref SetupAPI.SP_DEVINFO_DATA DeviceInfoData, SetupAPI.RegPropertyType Property)
 		{
 			int num = 0;
 			SetupAPI.DATA_BUFFER dATA_BUFFER = default(SetupAPI.DATA_BUFFER);
