@@ -547,12 +547,12 @@ namespace KeyMissionUtility.View
         }
 
         /// <summary>
-        /// Puts the guide's cross (the Viewport thumb on imgCross) at the centre, the default view.
+        /// Puts the guide's cross (the Viewport thumb over imgCross, placed by its margin from their
+        /// common top left corner) at the centre, the default view.
         /// </summary>
         private void InitGuideCross()
         {
-            Canvas.SetLeft(Viewport, (imgCross.ActualWidth - Viewport.ActualWidth) / 2);
-            Canvas.SetTop(Viewport, (imgCross.ActualHeight - Viewport.ActualHeight) / 2);
+            Viewport.Margin = new Thickness((imgCross.ActualWidth - Viewport.ActualWidth) / 2, (imgCross.ActualHeight - Viewport.ActualHeight) / 2, 0, 0);
         }
 
         /// <summary>
@@ -567,8 +567,8 @@ namespace KeyMissionUtility.View
                 return;
             }
             GetPlayViewInfo(ref m_stViewInfo);
-            Canvas.SetLeft(Viewport, imgCross.ActualWidth * m_stViewInfo.viewX / 360 - Viewport.ActualWidth / 2);
-            Canvas.SetTop(Viewport, imgCross.ActualHeight * m_stViewInfo.viewY / 180 - Viewport.ActualHeight / 2);
+            Viewport.Margin = new Thickness(imgCross.ActualWidth * m_stViewInfo.viewX / 360 - Viewport.ActualWidth / 2,
+                                            imgCross.ActualHeight * m_stViewInfo.viewY / 180 - Viewport.ActualHeight / 2, 0, 0);
         }
 
         /// <summary>
@@ -611,8 +611,8 @@ namespace KeyMissionUtility.View
 
         private void thumb_DragDelta(object sender, DragDeltaEventArgs e)
         {
-            ChangeViewToGuide(new Point(Canvas.GetLeft(Viewport) + Viewport.ActualWidth / 2 + e.HorizontalChange,
-                                        Canvas.GetTop(Viewport) + Viewport.ActualHeight / 2 + e.VerticalChange));
+            ChangeViewToGuide(new Point(Viewport.Margin.Left + Viewport.ActualWidth / 2 + e.HorizontalChange,
+                                        Viewport.Margin.Top + Viewport.ActualHeight / 2 + e.VerticalChange));
         }
 
         private void thumb_DragCompleted(object sender, DragCompletedEventArgs e)
