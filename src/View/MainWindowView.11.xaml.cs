@@ -345,6 +345,7 @@ namespace KeyMissionUtility.View
                     if (((long)wParam & 1) != 0 && btnMoveUp.IsEnabled)
                     {
                         PlayMoveView(mGLMouseX, mGLMouseY, x, y);
+                        MoveGuideCross();
                     }
                     mGLMouseX = x;
                     mGLMouseY = y;
