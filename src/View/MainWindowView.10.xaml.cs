@@ -449,8 +449,9 @@ namespace KeyMissionUtility.View
         }
 
         /// <summary>
-        /// Full screen: the window, kept in the _window fields, loses its frame and fills the
-        /// screen, and only the player stays (the title, file list and right panels hide).
+        /// Full screen: this window, its state kept in the _window fields, loses its frame and
+        /// fills the screen with the player alone (the title, file list and right panels hide);
+        /// _fullWindow holds it until it is back.
         /// </summary>
         private void btnFullScreen_Click(object sender, RoutedEventArgs e)
         {
@@ -468,6 +469,9 @@ namespace KeyMissionUtility.View
             GridTitle.Visibility = Visibility.Collapsed;
             GridFileList.Visibility = Visibility.Collapsed;
             GridRightBase.Visibility = Visibility.Collapsed;
+            // Their columns close too, so the player takes the whole width.
+            GridMain.ColumnDefinitions[Grid.GetColumn(GridFileList)].MaxWidth = 0;
+            GridMain.ColumnDefinitions[Grid.GetColumn(GridRightBase)].MaxWidth = 0;
             btnFullScreen.Visibility = Visibility.Collapsed;
             btnFullScrnBack.Visibility = Visibility.Visible;
 
@@ -501,6 +505,8 @@ namespace KeyMissionUtility.View
             GridTitle.Visibility = Visibility.Visible;
             GridFileList.Visibility = Visibility.Visible;
             GridRightBase.Visibility = Visibility.Visible;
+            GridMain.ColumnDefinitions[Grid.GetColumn(GridFileList)].ClearValue(ColumnDefinition.MaxWidthProperty);
+            GridMain.ColumnDefinitions[Grid.GetColumn(GridRightBase)].ClearValue(ColumnDefinition.MaxWidthProperty);
             btnFullScrnBack.Visibility = Visibility.Collapsed;
             btnFullScrnBack.IsChecked = false;
             btnFullScreen.Visibility = Visibility.Visible;

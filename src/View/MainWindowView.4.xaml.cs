@@ -512,6 +512,7 @@ namespace KeyMissionUtility.View
             }
 
             btnFullScreen.IsChecked = false;
+            btnFullScrnBack.Visibility = Visibility.Collapsed;
 
             btnRECStart.Visibility = System.Windows.Visibility.Visible;
             btnRECStop.Visibility = System.Windows.Visibility.Collapsed;
