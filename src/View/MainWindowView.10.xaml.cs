@@ -16,6 +16,8 @@ using System.Xml;
 using System.Windows.Media.Effects;
 using System.Runtime.CompilerServices;
 using System.Diagnostics;
+using KeyMissionUtility.Common.Enums;
+using KeyMissionUtility.View.Controls;
 namespace KeyMissionUtility.View
 {
     /// <summary>
@@ -612,7 +614,7 @@ namespace KeyMissionUtility.View
                         {
                             deleteTempFiles(tmpFileNameList, ProgressDialogType.SaveAs);
                         }
-                        ThumnailBackgroundChange();
+                        ThumbnailBackgroundUpdate();
                     };
 
                     frmLoading.btnCancel.Click += (sender2, e2) =>
@@ -631,7 +633,7 @@ namespace KeyMissionUtility.View
 
                     frmLoading.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                     frmLoading.ShowDialog();
-                    ThumnailBackgroundChange();
+                    ThumbnailBackgroundUpdate();
                 }
                 else//静止画なら
                 {
@@ -707,7 +709,7 @@ namespace KeyMissionUtility.View
                         }
 
                         deleteTempFiles(tmpFileNameList, ProgressDialogType.SaveAs);
-                        ThumnailBackgroundChange();
+                        ThumbnailBackgroundUpdate();
                        
 
                     }
@@ -1038,6 +1040,51 @@ namespace KeyMissionUtility.View
             WindowHostElement.Width = newW;
             WindowHostElement.Height = newH;
            
+        }
+
+        /// <summary>
+        /// [Play] tab: the player's controls are shown in place of the edit panels, and the edit
+        /// range is taken back.
+        /// </summary>
+        private void Button_Click_TagPlay(object sender, RoutedEventArgs e)
+        {
+            rbTagPlay.IsChecked = true;
+            GridEdit.Visibility = Visibility.Collapsed;
+            GridPlay.Visibility = Visibility.Visible;
+            setThumbPosition();
+        }
+
+        /// <summary>
+        /// [Edit] tab: the edit panels are shown in place of the player's controls, set up for the
+        /// file shown.
+        /// </summary>
+        private void Button_Click_TagEdit(object sender, RoutedEventArgs e)
+        {
+            rbTagEdit.IsChecked = true;
+            GridPlay.Visibility = Visibility.Collapsed;
+            GridEdit.Visibility = Visibility.Visible;
+            SetEditFunEnable();
+            setThumbPosition();
+        }
+
+        /// <summary>
+        /// The file buttons as the camera tab starts: download and delete wait for a selection.
+        /// </summary>
+        private void SetStatusTabCamera()
+        {
+            btnDownload.Visibility = Visibility.Visible;
+            btnDownload.IsEnabled = false;
+            btnDelete.IsEnabled = false;
+        }
+
+        /// <summary>
+        /// The file buttons as the local tab starts: download takes camera files only, and delete
+        /// waits for a selection.
+        /// </summary>
+        private void SetStatusTabLocal()
+        {
+            btnDownload.Visibility = Visibility.Hidden;
+            btnDelete.IsEnabled = false;
         }
 
         /// <summary>

@@ -14,6 +14,7 @@ namespace KeyMissionUtility.View
     using System.Windows.Resources;
 
     using KeyMissionUtility.Util;
+    using KeyMissionUtility.View.Controls;
     using System.Windows.Shell;
     using System.Drawing.Drawing2D;
     using System.Drawing.Imaging;
@@ -712,7 +713,7 @@ namespace KeyMissionUtility.View
                         this.ProgressDialog_Status = 0;
                     }
 
-                    this.ThumnailBackgroundChange();
+                    this.ThumbnailBackgroundUpdate();
                 }
                 catch (Exception)
                 {

@@ -218,6 +218,108 @@ namespace KeyMissionUtility.View
         }
 
         /// <summary>
+        /// Over the player a dragged .JPG or .MP4 can be dropped, to be shown.
+        /// </summary>
+        private void WindowHostElement_DragEnter(object sender, DragEventArgs e)
+        {
+            e.Effects = this.IsValidPathForDragAndDropWindowHostElement(e.Data.GetData(DataFormats.FileDrop) as string[]) ? DragDropEffects.Copy : DragDropEffects.None;
+            e.Handled = true;
+        }
+
+        private void WindowHostElement_DragOver(object sender, DragEventArgs e)
+        {
+            this.WindowHostElement_DragEnter(sender, e);
+        }
+
+        /// <summary>
+        /// A file dropped on the player is shown as one sent by a second start of the program: its
+        /// folder is chosen in the local tree and the file in the list.
+        /// </summary>
+        private void WindowHostElement_Drop(object sender, DragEventArgs e)
+        {
+            string[] files = e.Data.GetData(DataFormats.FileDrop) as string[];
+            if (this.IsValidPathForDragAndDropWindowHostElement(files))
+            {
+                this.ReceiveMessage(files.First());
+            }
+        }
+
+        /// <summary>
+        /// Before a file handed in is shown, a playing movie is paused.
+        /// </summary>
+        private void DropProcess()
+        {
+            if (this.IsMoviePlay)
+            {
+                this.Button_Click_Pause(null, null);
+            }
+        }
+
+        /// <summary>
+        /// Dragging over the local list or folder tree: files that can be copied into the folder
+        /// shown, or into the folder under the pointer, are accepted. A folder the pointer rests
+        /// on for a second is opened.
+        /// </summary>
+        private void ListLocal_DragOver(object sender, DragEventArgs e)
+        {
+            string[] files = e.Data.GetData(DataFormats.FileDrop) as string[];
+            BindDirectory folder = (e.OriginalSource as FrameworkElement)?.DataContext as BindDirectory;
+            bool isValid = (sender == this.listMediaLocal) ? this.IsValidPathForDragAndDropListMediaLocal(files)
+                                                           : (folder != null && this.IsValidPathForDragAndDropListFolderLocal(folder, files));
+            e.Effects = isValid ? DragDropEffects.Copy : DragDropEffects.None;
+            e.Handled = true;
+
+            if (folder != this.tmpBD)
+            {
+                this.tmpBD = folder;
+                mTimerLocalDrugAndDrop.Stop();
+                mTimerLocalDrugAndDrop.Start();
+            }
+        }
+
+        private void timercheckExpandTick(object sender, EventArgs e)
+        {
+            mTimerLocalDrugAndDrop.Stop();
+            if (this.tmpBD != null)
+            {
+                this.tmpBD.IsExpanded = true;
+            }
+        }
+
+        /// <summary>
+        /// Files dropped on the local list are copied into the folder shown, and on a folder of
+        /// the tree into that folder; the folder's watcher then lists them. A file of the same
+        /// name already there is kept.
+        /// </summary>
+        private void ListLocal_Drop(object sender, DragEventArgs e)
+        {
+            mTimerLocalDrugAndDrop.Stop();
+            string[] files = e.Data.GetData(DataFormats.FileDrop) as string[];
+            BindDirectory folder = (e.OriginalSource as FrameworkElement)?.DataContext as BindDirectory;
+            string targetPath = (sender == this.listMediaLocal) ? this.g_Path : folder?.Path;
+            if (targetPath == null || files == null)
+            {
+                return;
+            }
+
+            try
+            {
+                foreach (string file in files.Where(x => File.Exists(x) && KMUFileUtility.IsValidFileExtension(x)))
+                {
+                    string target = Path.Combine(targetPath, Path.GetFileName(file));
+                    if (target != file && !File.Exists(target))
+                    {
+                        File.Copy(file, target);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                this.ShowErrorDialog(1, 3);
+            }
+        }
+
+        /// <summary>
         /// タグ設定有効 or 無効設定を行う
         /// </summary>
         /// <param name="isEnabled">有効状態</param>
@@ -450,6 +552,27 @@ namespace KeyMissionUtility.View
 
             // Cleared after processing, so each path is applied only once.
             GlobalVar.UpdatePathList.Clear();
+        }
+
+        /// <summary>
+        /// Applies the folder and drive changes the watchers gathered to the local folder tree,
+        /// then lets the watchers gather again.
+        /// </summary>
+        private void timerlistMediaLocalRealTick(object sender, EventArgs e)
+        {
+            mTimerLocalFolderReal.Stop();
+            try
+            {
+                this.makedirectory();
+            }
+            catch (Exception)
+            {
+                // A change the tree cannot place is dropped, and the tree stays as it was.
+                GlobalVar.UpdatePathList.Clear();
+            }
+
+            GlobalVar.Realtimeflag = false;
+            GlobalVar.busy = false;
         }
 
         /// <summary>

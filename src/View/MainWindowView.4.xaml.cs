@@ -673,6 +673,17 @@ namespace KeyMissionUtility.View
             ListFolderCamera.DirectoryTree.SelectedItemChanged -= new RoutedPropertyChangedEventHandler<object>(ListFolderCamera.ListFolderCamera_SelectedItemChanged_FirstTime);
             ListFolderCamera.DirectoryTree.SelectedItemChanged += new RoutedPropertyChangedEventHandler<object>(ListFolderCamera_SelectedItemChanged);
 
+            // The lists show the file chosen in them, and take files dropped on them as the player
+            // does.
+            listMediaLocal.SelectionChanged += new SelectionChangedEventHandler(listMediaLocal_SelectionChanged);
+            listMediaCamera.SelectionChanged += new SelectionChangedEventHandler(listMediaDevice_SelectionChanged);
+            WindowHostElement.AllowDrop = true;
+            listMediaLocal.AllowDrop = true;
+            listMediaLocal.DragOver += new DragEventHandler(ListLocal_DragOver);
+            listMediaLocal.Drop += new DragEventHandler(ListLocal_Drop);
+            ListFolderLocal.DirectoryTree.DragOver += new DragEventHandler(ListLocal_DragOver);
+            ListFolderLocal.DirectoryTree.Drop += new DragEventHandler(ListLocal_Drop);
+
 
             // The name sort is added only once, so reloading does not stack duplicate sort
             // descriptions.
@@ -819,6 +830,96 @@ namespace KeyMissionUtility.View
             return false;
 
         }
+
+        /// <summary>
+        /// Whether files can be written in the folder: a probe file is made and removed there. A
+        /// folder that does not exist gives false.
+        /// </summary>
+        private bool checkDirectoryRight(string path)
+        {
+            try
+            {
+                using (FileStream fs = File.Create(Path.Combine(path, "write_check")))
+                { }
+                File.Delete(Path.Combine(path, "write_check"));
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The size of a file's thumbnail: its picture, as the player reads it, fitted into 192 x 96
+        /// with its proportions kept and even sides (a 360 picture, twice as wide as high, fills it).
+        /// Without a size from the file it is 192 x 96.
+        /// </summary>
+        private void CalcThumbnailSize(string path, ref int width, ref int height)
+        {
+            PlayImageInfo imageInfo = new PlayImageInfo();
+            GetImageInfoFromUrl(path, ref imageInfo);
+            width = 192;
+            height = 96;
+            if (imageInfo.ImageSizeX > 0 && imageInfo.ImageSizeY > 0)
+            {
+                if (imageInfo.ImageSizeX >= imageInfo.ImageSizeY * 2)
+                {
+                    height = Math.Max(2, 192 * imageInfo.ImageSizeY / imageInfo.ImageSizeX / 2 * 2);
+                }
+                else
+                {
+                    width = Math.Max(2, 96 * imageInfo.ImageSizeX / imageInfo.ImageSizeY / 2 * 2);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes a width x height copy of the still src to dst, in the format of the extension
+        /// ext (JPEG when no encoder has it). A still that cannot be read gives no thumbnail.
+        /// </summary>
+        private void SaveThumbnail(string src, string dst, int width, int height, string ext)
+        {
+            try
+            {
+                System.Drawing.Imaging.ImageCodecInfo codec = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders().FirstOrDefault(c => c.FilenameExtension.Split(';').Contains("*" + ext.ToUpper()));
+                using (System.Drawing.Image image = System.Drawing.Image.FromFile(src))
+                using (System.Drawing.Bitmap thumbnail = new System.Drawing.Bitmap(image, width, height))
+                {
+                    if (codec != null)
+                    {
+                        thumbnail.Save(dst, codec, null);
+                    }
+                    else
+                    {
+                        thumbnail.Save(dst, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Saves the thumbnail the camera sent (a JPEG at the start of data) to dstPath as a JPEG.
+        /// Data that holds no picture gives no thumbnail.
+        /// </summary>
+        private void SaveCameraThumbnail(byte[] data, string dstPath)
+        {
+            try
+            {
+                using (MemoryStream stream = new MemoryStream(data))
+                using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
+                {
+                    image.Save(dstPath, System.Drawing.Imaging.ImageFormat.Jpeg);
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
         /// <summary>
         /// This builds the list item for fullpath. If the thumbnail folder is not writable, the
         /// thumbnail is redirected to a hidden $Temp folder under the per-process temp path.

@@ -200,7 +200,7 @@ namespace KeyMissionUtility.View
                             // matches the list.
                             if (!bSelectionChange)
                             {
-                                ThumnailBackgroundChange();
+                                ThumbnailBackgroundUpdate();
                             }
                             else
                             {
@@ -256,7 +256,7 @@ namespace KeyMissionUtility.View
                                     // the selection changed.
                                     if (!bSelectionChange)
                                     {
-                                        ThumnailBackgroundChange();
+                                        ThumbnailBackgroundUpdate();
                                     }
                                     else
                                     {
@@ -642,6 +642,85 @@ namespace KeyMissionUtility.View
                         myTextBlockbd.Background = new SolidColorBrush(Color.FromArgb(0xFF, 0x28, 0x28, 0x28));
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// The local thumbnails lose the mark of the shown file.
+        /// </summary>
+        private void ThumnailRemovePlayIcon()
+        {
+            ThumnailPlayIconChange(listMediaLocal, "txtblocklistMediaLocal", false);
+        }
+
+        /// <summary>
+        /// The camera thumbnails lose the mark of the shown file.
+        /// </summary>
+        private void ThumnailRemovePlayIconCamera()
+        {
+            ThumnailPlayIconChange(listMediaCamera, "txtblocklistMediaCamera", false);
+        }
+
+        /// <summary>
+        /// The selected camera thumbnails get the mark of the shown file again.
+        /// </summary>
+        private void ThumnailAddPlayIconCamera()
+        {
+            ThumnailPlayIconChange(listMediaCamera, "txtblocklistMediaCamera", true);
+        }
+
+        /// <summary>
+        /// Gives the two text blocks of each thumbnail the light fill when isMark and the item is
+        /// selected, else the dark fill. Items without a generated container are passed over.
+        /// </summary>
+        private void ThumnailPlayIconChange(ListBox list, string textBlockName, bool isMark)
+        {
+            foreach (var item in list.Items)
+            {
+                ListBoxItem myListBoxItem = (ListBoxItem)(list.ItemContainerGenerator.ContainerFromItem(item));
+                ContentPresenter myContentPresenter = FindVisualChild<ContentPresenter>(myListBoxItem);
+                if (myContentPresenter != null)
+                {
+                    Color color = (isMark && myListBoxItem.IsSelected) ? Color.FromArgb(0xFF, 0xbb, 0xbb, 0xbb) : Color.FromArgb(0xFF, 0x28, 0x28, 0x28);
+                    ((TextBlock)myContentPresenter.ContentTemplate.FindName(textBlockName, myContentPresenter)).Background = new SolidColorBrush(color);
+                    ((TextBlock)myContentPresenter.ContentTemplate.FindName(textBlockName + "bd", myContentPresenter)).Background = new SolidColorBrush(color);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The first element of type T below obj in the visual tree, depth first; null when there
+        /// is none or obj is null.
+        /// </summary>
+        private T FindVisualChild<T>(DependencyObject obj) where T : DependencyObject
+        {
+            if (obj == null)
+            {
+                return null;
+            }
+
+            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(obj); i++)
+            {
+                DependencyObject child = VisualTreeHelper.GetChild(obj, i);
+                T found = (child as T) ?? FindVisualChild<T>(child);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Scrolls the list back to its first item.
+        /// </summary>
+        private void MoveScrollTop(ListBox list)
+        {
+            ScrollViewer scrollViewer = FindVisualChild<ScrollViewer>(list);
+            if (scrollViewer != null)
+            {
+                scrollViewer.ScrollToTop();
             }
         }
         #endregion

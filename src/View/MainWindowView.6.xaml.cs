@@ -142,7 +142,7 @@ namespace KeyMissionUtility.View
                     ProgressDialog_Status = 0;      //失敗にして終了
                 }
 
-                ThumnailBackgroundChange(); //変更：サムネイル背景の制御
+                ThumbnailBackgroundUpdate(); //変更：サムネイル背景の制御
                 if (ProgressDialog_Status != 0)
                 {
                     FocusControlAfterWithout(); //フォーカス設定 
@@ -355,7 +355,7 @@ namespace KeyMissionUtility.View
 
 
             ProgressDialog_Status = 1;                       //保存終了
-            ThumnailBackgroundChange();                                     //変更：サムネイル背景の制御  
+            ThumbnailBackgroundUpdate();                                     //変更：サムネイル背景の制御  
         }
 
 
@@ -643,7 +643,7 @@ namespace KeyMissionUtility.View
                     isCloseMainWindow = false;
                     ProgressDialog_Status = 0;      //失敗にして終了
                 }
-                ThumnailBackgroundChange();                                     //変更：サムネイル背景の制御  
+                ThumbnailBackgroundUpdate();                                     //変更：サムネイル背景の制御  
                 if (ProgressDialog_Status != 0)
                 {
                     FocusControlAfterWithout(); //フォーカス設定
@@ -820,7 +820,7 @@ namespace KeyMissionUtility.View
                     isCloseMainWindow = false;
                     ProgressDialog_Status = 0;      //失敗にして終了
                 }
-                ThumnailBackgroundChange();                     //サムネイル背景制御 
+                ThumbnailBackgroundUpdate();                     //サムネイル背景制御 
             }
         }
 

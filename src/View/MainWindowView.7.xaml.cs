@@ -110,7 +110,7 @@ namespace KeyMissionUtility.View
                     this.isCloseMainWindow = false;
                     this.ProgressDialog_Status = 0;
                 }
-                ThumnailBackgroundChange();
+                ThumbnailBackgroundUpdate();
             }
             else
             {

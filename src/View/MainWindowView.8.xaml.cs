@@ -794,7 +794,8 @@ namespace KeyMissionUtility.View
 		}
 
 		/// <summary>
-		/// Deletes cached camera files from globalPathFolderCameraLocal. The directory watcher is
+		/// Deletes the selected files on the camera and their cached copies in
+		/// globalPathFolderCameraLocal. The directory watcher is
 		/// turned off while the worker runs and turned back on after the dialog closes.
 		/// </summary>
 		private void DeleteCamerafile(List<LVData> lstPTP_ObjectInfoSelected, bool blnMulti)
@@ -840,12 +841,15 @@ namespace KeyMissionUtility.View
 						fileName = lstPTP_ObjectInfoSelected[iCount].FileId + "_" +
 									lstPTP_ObjectInfoSelected[iCount].Name;
 
+						// The file is deleted on the camera itself; a failure throws into the catch.
+						PTP_DeleteObject(Convert.ToInt32(lstPTP_ObjectInfoSelected[iCount].FileId));
+						listDeleteFileId.Add(Convert.ToInt32(lstPTP_ObjectInfoSelected[iCount].FileId));
+
 						// The delete rules below run here and then again unconditionally. For an
 						// entry that was already removed, the second File.Delete finds nothing to
 						// delete.
 						if (IsExistsFileInCameraLocal(fileName, globalPathFolderCameraLocal))
 						{
-							listDeleteFileId.Add(Convert.ToInt32(lstPTP_ObjectInfoSelected[iCount].FileId));
 							// ExtensionId 12288 deletes the file as it is. Any other id deletes
 							// only JPEG-type names, together with a companion named
 							// "<id>_<name>.mp4", where the full JPEG name includes its extension.
@@ -988,6 +992,14 @@ namespace KeyMissionUtility.View
 			btnDownload.IsEnabled = false;
 
 			resetSelectFileName();
+
+			// The files deleted on the camera leave its list, and the folder's objects are read
+			// anew when next needed.
+			foreach (LVData data in _listFileId.Where(d => listDeleteFileId.Contains(Convert.ToInt32(d.FileId))))
+			{
+				LVDeviceDatas.Remove(data);
+			}
+			objInfoListCamera = null;
 		}
 		/// <summary>
 		/// Deletes local files in the selected folder. ExtensionId 12288 deletes the named file.
@@ -1073,7 +1085,6 @@ namespace KeyMissionUtility.View
 
 				try
 				{
-					LocalFolderTree temCtrl = (LocalFolderTree)this.ListFolderLocal.DirectoryTree;
 					ListFolderLocal.SelectWithMeasuring(folder, 10); // Update Directory.
 
 					// The watched folder may have been removed. The watcher then falls back to the

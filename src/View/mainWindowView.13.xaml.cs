@@ -10,6 +10,7 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Threading;
 using KeyMissionUtility.Util;
+using KeyMissionUtility.Sequence;
 
 using Microsoft.Win32;
 
@@ -23,6 +24,22 @@ namespace KeyMissionUtility.View
     {
 
         #region "Grobal"
+
+        /// <summary>
+        /// log4net log of the camera folder transfer, written to the LogTemp folder that is kept
+        /// between runs.
+        /// </summary>
+        private static readonly log4net.ILog log = CreateLog();
+
+        private static log4net.ILog CreateLog()
+        {
+            log4net.Appender.FileAppender appender = new log4net.Appender.FileAppender();
+            appender.File = Path.Combine(createTempFolder("LogTemp"), "KeyMissionUtility.log");
+            appender.Layout = new log4net.Layout.PatternLayout("%date %-5level %message%newline");
+            appender.ActivateOptions();
+            log4net.Config.BasicConfigurator.Configure(appender);
+            return log4net.LogManager.GetLogger(typeof(MainWindowView));
+        }
 
         /// <summary>
         /// 検索時にHighlight作成ボタンがbreakするため、除外
@@ -361,6 +378,7 @@ namespace KeyMissionUtility.View
             LVDeviceDatas.Clear();
 
             g_dirId = ((BindDeviceDirectory)e.NewValue).DirId;
+            KeyMissionUtility.Sequence.AsyncPath.Instance().Path = globalPathFolderCameraLocal;
             // The download work is started from a timer tick rather than here, so that this
             // selection handler returns first.
             mTimerCameraFolder.Start();
@@ -412,11 +430,6 @@ namespace KeyMissionUtility.View
 
                         try
                         {
-                            LVData objLVDataTemp = (LVData)bgw_e.Argument;
-                            string path360 = objLVDataTemp.Mrk2;
-                            string pathReal = objLVDataTemp.Mrk1;
-                            string fileType = objLVDataTemp.Type;
-
                             // The object list is fetched from the device once and then reused from
                             // objInfoListCamera on later runs.
                             if (objInfoList.Count == 0)
@@ -431,7 +444,10 @@ namespace KeyMissionUtility.View
                                 iMax = objInfoList.Count;
                             }
 
-                            PTP_ObjectInfo objInfo = objInfoList.Where(p => p.Id == objLVDataTemp.FileId).FirstOrDefault();
+                            // Each pass takes the next file of the folder. Listing leaves no single
+                            // file to show: "-1" is the marker the completion handler checks for that.
+                            PTP_ObjectInfo objInfo = (iCount < iMax) ? objInfoList[iCount] : null;
+                            bgw_e.Result = "-1";
                             if (objInfo != null)
                             {
                                 String strPath = string.Empty;
@@ -480,18 +496,16 @@ namespace KeyMissionUtility.View
                                     }
                                 }
 
-                                bgw_e.Result = (objInfo.Id + "#" + objInfo.FileName + "#" + strPath + "#" + path360);
-                                // The Result string is "Id#FileName#tempPath#Mrk1#Mrk2#Type". The
-                                // completion handler splits it on '#' and reads fields 0 to 5 by
-                                // position, so this order must not change. A '#' inside any field
-                                // would shift the fields.
-                                bgw_e.Result = (objInfo.Id + "#" + objInfo.FileName + "#" + strPath + "#" + pathReal + "#" + path360 + "#" + fileType);
-                            }
-                            else
-                            {
-                                // "-1" is the marker the completion handler checks for when no
-                                // file was produced.
-                                bgw_e.Result = "-1";
+                                // The copy takes the plain file name, where the preview looks for it,
+                                // and the file is listed with its thumbnail and the badges of its type.
+                                string localPath = Path.Combine(KeyMissionUtility.Sequence.AsyncPath.Instance().Path, objInfo.FileName);
+                                File.Delete(localPath);
+                                File.Move(strPath, localPath);
+                                PlayImageInfo imageInfo = new PlayImageInfo();
+                                GetImageInfoFromUrl(localPath, ref imageInfo);
+                                LVData objLVData = CreateLVData(localPath, thumbnailPath, ref imageInfo);
+                                objLVData.FileId = objInfo.Id;
+                                LVDeviceDatas.Add(objLVData);
                             }
                             Thread.Sleep(100);
                         }
@@ -519,6 +533,14 @@ namespace KeyMissionUtility.View
 
                 bgwCamera.RunWorkerCompleted += delegate (object bgw_sender, RunWorkerCompletedEventArgs bgw_e)
                 {
+                    // The next file of the folder is taken in a new pass until all are listed or
+                    // the cancel button is pressed.
+                    if (bgw_e.Error == null && !bgw_e.Cancelled && !frmLoading.GetIsCancelClicked() && ++iCount < iMax)
+                    {
+                        bgwCamera.RunWorkerAsync();
+                        return;
+                    }
+
                     frmLoading.Close();
                     if (bgw_e.Error == null)
                     {
@@ -532,9 +554,8 @@ namespace KeyMissionUtility.View
 
                             ThumnailRemovePlayIconCamera();
 
-                            // sender is the control that raised the outer event, not this worker.
-                            // The cast to ListBox only succeeds when that control is a ListBox.
-                            ListBox lb = sender as ListBox;
+                            // The sender of this tick is the timer, so the camera list is named.
+                            ListBox lb = listMediaCamera;
                             lb.UnselectAll();
                         }
                         else
@@ -622,6 +643,7 @@ namespace KeyMissionUtility.View
 
                     lock (this)
                     {
+                        AsyncCommandImpl.Instance().Start(bgwCamera);
                     }
                     Sequence.Sequence.Instance().ThdControl.threadFlag.Set();
                 };
@@ -650,6 +672,99 @@ namespace KeyMissionUtility.View
             }
 
             listMediaCamera.ItemsSource = LVDeviceDatas;
+        }
+
+        private void TreeView_SelectedItemChanged_Local(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            // The selection is read from the tree, because e is null when the window replays the
+            // first selection, and a folder being selected afresh passes through no selection.
+            BindDirectory directory = ListFolderLocal.DirectoryTree.SelectedItem as BindDirectory;
+            if (directory == null || !Directory.Exists(directory.Path))
+            {
+                return;
+            }
+
+            TimerSlidValue = 0;
+            MoveScrollTop(listMediaLocal);
+
+            // The folder is watched for changes, and kept in the config so that the tree opens
+            // here the next time it is made.
+            g_Path = directory.Path;
+            g_TempPath = directory.Path;
+            SetAppConfig("LastPath", g_Path);
+            selectedDirectoryWatcher.Path = g_Path;
+            selectedDirectoryWatcher.EnableRaisingEvents = true;
+
+            LVDatas.Clear();
+            // The files are listed from a timer tick, so that this selection handler returns first.
+            mTimerLocalFolder.Start();
+        }
+
+        /// <summary>
+        /// Lists the supported files of the chosen local folder with their thumbnails, which are
+        /// kept in its hidden $Temp folder. A worker builds them; a listing still running for the
+        /// folder before is cancelled and its items are not added.
+        /// </summary>
+        private void timerlistMediaLocalTick(object sender, EventArgs e)
+        {
+            mTimerLocalFolder.Stop();
+
+            string folder = g_Path;
+            try
+            {
+                Directory.CreateDirectory(g_TempPath + "$Temp");
+                File.SetAttributes(g_TempPath + "$Temp", FileAttributes.Hidden);
+            }
+            catch (Exception)
+            {
+                // A folder that cannot be written gets its thumbnails in the temp folder instead.
+            }
+
+            LVDataCollectionCreateWorker.CancelAsync();
+            BackgroundWorker worker = new BackgroundWorker();
+            worker.WorkerSupportsCancellation = true;
+            worker.WorkerReportsProgress = true;
+            LVDataCollectionCreateWorker = worker;
+
+            worker.DoWork += delegate (object bgw_sender, DoWorkEventArgs bgw_e)
+            {
+                foreach (string file in Directory.GetFiles(folder))
+                {
+                    if (worker.CancellationPending)
+                    {
+                        bgw_e.Cancel = true;
+                        return;
+                    }
+
+                    if (KMUFileUtility.IsValidFileExtension(file))
+                    {
+                        PlayImageInfo imageInfo = new PlayImageInfo();
+                        GetImageInfoFromUrl(file, ref imageInfo);
+                        worker.ReportProgress(0, CreateLVData(file, g_TempPath + "$Temp\\" + Path.GetFileName(file), ref imageInfo));
+                    }
+                }
+            };
+
+            worker.ProgressChanged += delegate (object bgw_sender, ProgressChangedEventArgs bgw_e)
+            {
+                if (!worker.CancellationPending)
+                {
+                    LVDatas.Add((LVData)bgw_e.UserState);
+                }
+            };
+
+            // A file handed in from another folder is shown once its folder is listed.
+            worker.RunWorkerCompleted += delegate (object bgw_sender, RunWorkerCompletedEventArgs bgw_e)
+            {
+                if (!bgw_e.Cancelled && bgw_e.Error == null && !string.IsNullOrEmpty(exDispFilePath)
+                    && (Path.GetDirectoryName(exDispFilePath) + "\\").ToUpper().Equals(folder.ToUpper()))
+                {
+                    dispSelectFile(Path.GetFileName(exDispFilePath));
+                    exDispFilePath = string.Empty;
+                }
+            };
+
+            worker.RunWorkerAsync();
         }
 
         private void SetSelectedBackground()
@@ -1096,6 +1211,148 @@ namespace KeyMissionUtility.View
             }
 
             PrintSlider();
+        }
+
+        private void listMediaLocal_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            TimerSlidValue = 0;
+
+            if (!WindowExtension.IsChecked(radioLocal))
+            {
+                return;
+            }
+
+            this.resetTagsList();
+            // With one file selected it is shown. With none or several the player is emptied,
+            // and several can still be deleted.
+            if (listMediaLocal.SelectedItems.Count != 1)
+            {
+                resetSelectFileName();
+                ResetMainFormAfterDeleteFile();
+                btnDelete.IsEnabled = listMediaLocal.SelectedItems.Count > 1;
+                ThumbnailBackgroundUpdate();
+                return;
+            }
+
+            LVData selectData = (LVData)listMediaLocal.SelectedItems[0];
+            // Selecting the file that is already shown only refreshes the row highlight.
+            if (SelectFileName != g_Path + selectData.Name)
+            {
+                dispSelectFile(selectData.Name);
+            }
+
+            ThumbnailBackgroundUpdate();
+        }
+
+        /// <summary>
+        /// Selects the named file of the local folder in its list and shows it in the player.
+        /// fileName may be a full path; its folder is taken to be the one listed.
+        /// </summary>
+        private void dispSelectFile(string fileName)
+        {
+            string name = Path.GetFileName(fileName);
+
+            // The selection handler is detached, so the selection does not show the file again.
+            listMediaLocal.SelectionChanged -= listMediaLocal_SelectionChanged;
+            SelectedItemInLVData(LVDatas, name);
+            listMediaLocal.SelectionChanged += listMediaLocal_SelectionChanged;
+
+            LVData selectData = listMediaLocal.SelectedItem as LVData;
+            if (selectData != null && selectData.Name == name)
+            {
+                ViewFileMedia(listMediaLocal, g_Path + name, selectData);
+            }
+        }
+
+        /// <summary>
+        /// Shows a camera file, already in the camera's local folder, in the player; then it can
+        /// be downloaded. With isPlay a movie starts playing at once.
+        /// </summary>
+        private void ViewFileMediaCamera(ListBox list, LVData selectData, bool isPlay)
+        {
+            ViewFileMedia(list, globalPathFolderCameraLocal + "\\" + selectData.Name, selectData);
+            btnDownload.IsEnabled = true;
+
+            if (isPlay)
+            {
+                Button_Click_Play(null, null);
+            }
+        }
+
+        /// <summary>
+        /// Opens a file of the list in the player. PlayInit gives a movie's length in
+        /// milliseconds, which the slider then spans; the play controls serve movies and the view
+        /// controls 360 files. The EXIF information and the highlight tags are read from the file.
+        /// </summary>
+        private void ViewFileMedia(ListBox list, string filePath, LVData selectData)
+        {
+            bool isMovie = selectData.Type == THUMBNAIL_FILETYPE_MOVIE || selectData.Type == THUMBNAIL_FILETYPE_360_MOVIE;
+
+            resetSelectFileName();
+            ResetMainFormAfterDeleteFile();
+            SelectFileName = filePath;
+            long status = WrapPlayInit(filePath, bSphereImage, global_X, global_Y);
+            lMovieTime = (isMovie && status > 0) ? status : 0;
+            sldPlay.Maximum = lMovieTime;
+
+            btnDelete.IsEnabled = true;
+            miSaveAs.IsEnabled = true;
+            miSaveAs.Foreground.Opacity = 1;
+            MenuYouTubeEnabledChanged(Is360File());
+
+            if (isMovie)
+            {
+                sldPlay.Visibility = Visibility.Visible;
+                lbTimeLeft.Visibility = Visibility.Visible;
+                lbTimeRight.Visibility = Visibility.Visible;
+                lbTimeLeft.Content = timeLableShow(0);
+                lbTimeRight.Content = timeLableShow(lMovieTime + (999 - lMovieTime % 1000));
+                btnPlay.Visibility = Visibility.Visible;
+                btnPlay.IsEnabled = true;
+                btnPlayRepeat.Visibility = Visibility.Visible;
+                ForRewardEnable();
+                HilightEnable();
+                ExifDataSetMovie(filePath);
+                ShowHighLightTags(selectData, filePath, list.SelectedItems.Count);
+            }
+            else
+            {
+                ExifDataSet(filePath);
+            }
+
+            if (selectData.Type == THUMBNAIL_FILETYPE_360_MOVIE || selectData.Type == THUMBNAIL_FILETYPE_360_IMAGE)
+            {
+                ZoomEnable();
+                SizeEnable();
+                ScreenEnable();
+                MoveEnable();
+                SphereEnable();
+            }
+
+            // In the edit tab the chosen edit is set up again for the new file.
+            if (rbTagEdit.IsChecked == true)
+            {
+                SetEditFunEnable();
+                setThumbPosition();
+            }
+        }
+
+        private bool IsExistsFileInCameraLocal(string fileName, string folderPath)
+        {
+            return File.Exists(Path.Combine(folderPath, fileName));
+        }
+
+        /// <summary>
+        /// No file is shown any more: playing stops, the view is emptied and the name cleared.
+        /// </summary>
+        private void resetSelectFileName()
+        {
+            if (mTimerPlay.Enabled) { mTimerPlay.Stop(); }
+            IsMoviePlay = false;
+            MediaElementStop();
+            WrapPlayStop();
+            ClearGLWindow();
+            SelectFileName = string.Empty;
         }
 
         public void DragUpdateSlider()
