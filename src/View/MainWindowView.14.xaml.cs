@@ -1,4 +1,5 @@
 using KeyMissionUtility.Util;
+using KeyMissionUtility.Utility;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -799,6 +800,16 @@ namespace KeyMissionUtility.View
                 }
             }
 
+            // Posted by eventCallback when the camera disconnects: the device is released, so the
+            // next arrival (0x8000) connects it again through DetectDevice.
+            if (msg == 0x270f)
+            {
+                XcReleaseDevice();
+                m_bConnectDevice = false;
+                handled = true;
+                return IntPtr.Zero;
+            }
+
             // マウスホイールの処理
             if (msg == WM_MOUSEWHEEL)
             {
@@ -1035,7 +1046,7 @@ namespace KeyMissionUtility.View
                             SetupAPI.SetupDiClassGuidsFromName("WPD", ref guids[0], nGuids, out nGuids);
                         }
 
-                        int deviceInfoSet = SetupAPI.SetupDiGetClassDevs(ref guids[0], null, null, SetupAPI.ClassDevsFlags.DIGCF_PRESENT);
+                        IntPtr deviceInfoSet = SetupAPI.SetupDiGetClassDevs(ref guids[0], null, IntPtr.Zero, SetupAPI.ClassDevsFlags.DIGCF_PRESENT);
                         int dwResult = -1;
                         int dwDeviceIndex = 0;
 
