@@ -15,7 +15,6 @@ using KeyMissionUtility.Dialog;
 using KeyMissionUtility.Properties;
 using KeyMissionUtility.Usb;
 using KeyMissionUtility.Util;
-using KMUXCInterface;
 using Path = System.IO.Path;
 using MethodInvoker = System.Windows.Forms.MethodInvoker;
 

@@ -50,12 +50,6 @@ namespace KeyMissionUtility.View
         public double mProgressValue = 0;
 
         bool isFirstCheck;
-
-        /// <summary>
-        /// Position of the player's view passed to PlayInit when a file is opened.
-        /// </summary>
-        int global_X;
-        int global_Y;
         
         public string g_TempOutputPath = "";
         public string g_TempOutputThumbPath = "";

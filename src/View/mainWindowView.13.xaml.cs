@@ -1280,28 +1280,28 @@ namespace KeyMissionUtility.View
         }
 
         /// <summary>
-        /// Opens a file of the list in the player. PlayInit gives a movie's length in
-        /// milliseconds, which the slider then spans; the play controls serve movies and the view
-        /// controls 360 files. The EXIF information and the highlight tags are read from the file.
+        /// Opens a file of the list in the player (PlayInit). A movie gets the play controls and a
+        /// slider that spans it: its frame count, read with its highlight tags, in milliseconds.
+        /// The view controls serve 360 files, and the EXIF information is read from the file.
         /// </summary>
         private void ViewFileMedia(ListBox list, string filePath, LVData selectData)
         {
-            bool isMovie = selectData.Type == THUMBNAIL_FILETYPE_MOVIE || selectData.Type == THUMBNAIL_FILETYPE_360_MOVIE;
-
             resetSelectFileName();
             ResetMainFormAfterDeleteFile();
             SelectFileName = filePath;
-            long status = WrapPlayInit(filePath, bSphereImage, global_X, global_Y);
-            lMovieTime = (isMovie && status > 0) ? status : 0;
-            sldPlay.Maximum = lMovieTime;
+            WrapPlayInit(filePath, bSphereImage, global_X, global_Y);
+            lMovieTime = 0;
 
             btnDelete.IsEnabled = true;
             miSaveAs.IsEnabled = true;
             miSaveAs.Foreground.Opacity = 1;
             MenuYouTubeEnabledChanged(Is360File());
 
-            if (isMovie)
+            if (selectData.Type == THUMBNAIL_FILETYPE_MOVIE || selectData.Type == THUMBNAIL_FILETYPE_360_MOVIE)
             {
+                ShowHighLightTags(selectData, filePath, list.SelectedItems.Count);
+                lMovieTime = (long)frame2Msec(totalFrame);
+                sldPlay.Maximum = lMovieTime;
                 sldPlay.Visibility = Visibility.Visible;
                 lbTimeLeft.Visibility = Visibility.Visible;
                 lbTimeRight.Visibility = Visibility.Visible;
@@ -1310,10 +1310,13 @@ namespace KeyMissionUtility.View
                 btnPlay.Visibility = Visibility.Visible;
                 btnPlay.IsEnabled = true;
                 btnPlayRepeat.Visibility = Visibility.Visible;
+                btnReward.Visibility = Visibility.Visible;
+                btnForward.Visibility = Visibility.Visible;
+                btnBackHighLight.Visibility = Visibility.Visible;
+                btnNextHighLight.Visibility = Visibility.Visible;
                 ForRewardEnable();
                 HilightEnable();
                 ExifDataSetMovie(filePath);
-                ShowHighLightTags(selectData, filePath, list.SelectedItems.Count);
             }
             else
             {
