@@ -238,14 +238,14 @@ namespace KeyMissionUtility.View
 			uint FOF_NOCONFIRMATION = 16u;
 			uint FOF_ALLOWUNDO = 64u;
 			SHFILEOPSTRUCT operationinfo = default(SHFILEOPSTRUCT);
-			operationinfo.wFunc = FO_DELETE;
+			operationinfo.wFunc = (int)FO_DELETE;
 			// SHFileOperation takes a list of paths ended by a double null. Both terminators must
 			// be appended here, or the shell reads past the path.
 			operationinfo.pFrom = path + '\0' + '\0';
 			// Together with FO_DELETE, these flags delete without a confirmation prompt and send
 			// the item to the Recycle Bin rather than removing it outright. The return value is
 			// SHFileOperation's own, where zero means success.
-			operationinfo.fFlags = (ushort)(FOF_NOCONFIRMATION | FOF_ALLOWUNDO);
+			operationinfo.fFlags = (short)(FOF_NOCONFIRMATION | FOF_ALLOWUNDO);
 			return SHFileOperation(ref operationinfo);
 		}
 

@@ -443,6 +443,8 @@ namespace KeyMissionUtility.View
                         break;
                 }
                 globalPathFolderCameraLocal = InitFolderCameraLocal();
+                // The camera's folders, as Camera_Enable lists them for a camera attached later.
+                ListFolderCamera.DirectoryTree.ItemsSource = new BindDeviceDirectoryList();
                 
             }
             else
