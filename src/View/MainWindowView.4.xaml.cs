@@ -661,11 +661,10 @@ namespace KeyMissionUtility.View
             ListFolderCamera.DirectoryTree.SelectedItemChanged -= new RoutedPropertyChangedEventHandler<object>(ListFolderCamera.ListFolderCamera_SelectedItemChanged_FirstTime);
             ListFolderCamera.DirectoryTree.SelectedItemChanged += new RoutedPropertyChangedEventHandler<object>(ListFolderCamera_SelectedItemChanged);
 
-            // The lists show the file chosen in them, and take files dropped on them as the player
-            // does.
+            // The lists show the file chosen in them; the local list and tree copy dropped files
+            // into their folder.
             listMediaLocal.SelectionChanged += new SelectionChangedEventHandler(listMediaLocal_SelectionChanged);
             listMediaCamera.SelectionChanged += new SelectionChangedEventHandler(listMediaDevice_SelectionChanged);
-            WindowHostElement.AllowDrop = true;
             listMediaLocal.AllowDrop = true;
             listMediaLocal.DragOver += new DragEventHandler(ListLocal_DragOver);
             listMediaLocal.Drop += new DragEventHandler(ListLocal_Drop);
