@@ -11,7 +11,6 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
-using KeyMissionUtility.Dialog;
 using KeyMissionUtility.Language;
 using KeyMissionUtility.Properties;
 using KeyMissionUtility.Usb;
@@ -705,11 +704,7 @@ namespace KeyMissionUtility.View
             btnDelete.IsEnabled = false;
             RECStartDisable();
 
-            isEffectSelected = false;
-            isSoundAddSelected = false;
-            isTrimmingClipSelected = false;
-            isFirstEditHighlight = false;
-            isFirstEditHighlightGen = false;
+            ResetEditFlags();
         }
         #endregion
 

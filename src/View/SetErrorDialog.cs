@@ -27,9 +27,9 @@ namespace KeyMissionUtility.View
         // For wpf window of thumbnail
         public SetError(Window owner, System.Int32 type)
         {
-            // Shown at construction against the given owner window; the fields and ShowDialog
-            // below play no part in displaying it.
-            CustomWpfMessageBox.ShowErrorDialog(owner, type);
+            // Shown at construction; the message box takes the top-level window as its owner. The
+            // fields and ShowDialog below play no part in displaying it.
+            new CustomMessageBox().ShowErrorDialog(type);
         }
 
         /// <summary>
@@ -65,8 +65,8 @@ namespace KeyMissionUtility.View
         // For wpf window of setting
         public SettingResult(Window owner, System.Int32 rslt)
         {
-            // Shown at construction against the given owner window.
-            CustomWpfMessageBox.ShowResultDialog(owner, rslt);
+            // Shown at construction; the message box takes the top-level window as its owner.
+            new CustomMessageBox().ShowResultDialog(rslt);
         }
 
         public void ShowDialog()
