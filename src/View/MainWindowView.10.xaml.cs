@@ -1,5 +1,6 @@
 using KeyMissionUtility.ViewModel;
 using KeyMissionUtility.Util;
+using KeyMissionUtility.Common.Enums;
 using System;
 using System.Collections.Generic;
 using System.IO;

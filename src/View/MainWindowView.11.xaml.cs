@@ -189,6 +189,178 @@ namespace KeyMissionUtility.View
         }
 
         /// <summary>
+        /// Shows the sub-menu of the chosen edit function and hides the others.
+        /// </summary>
+        /// <param name="subNo"><c>1</c> trimming, <c>2</c> still cut, <c>3</c> sound, <c>4</c> effect,
+        /// <c>5</c> highlight edit, <c>6</c> save for YouTube, <c>7</c> highlight movie</param>
+        private void ShowEditSubX(int subNo)
+        {
+            GridTrimming.Visibility = (subNo == 1) ? Visibility.Visible : Visibility.Hidden;
+            GridStillCut.Visibility = (subNo == 2) ? Visibility.Visible : Visibility.Hidden;
+            GridSoundAdd.Visibility = (subNo == 3) ? Visibility.Visible : Visibility.Hidden;
+            GridEffectAdd.Visibility = (subNo == 4) ? Visibility.Visible : Visibility.Hidden;
+            GridHighlightEdit.Visibility = (subNo == 5) ? Visibility.Visible : Visibility.Hidden;
+            GridSaveYoutube.Visibility = (subNo == 6) ? Visibility.Visible : Visibility.Hidden;
+            GridHighlightGen.Visibility = (subNo == 7) ? Visibility.Visible : Visibility.Hidden;
+        }
+
+        /// <summary>
+        /// Enables the buttons of the chosen sub-menu, or disables them while a movie plays.
+        /// </summary>
+        /// <param name="subNo">Sub-menu number as ShowEditSubX takes it</param>
+        private void SetEditSubX(int subNo)
+        {
+            bool isEnabled = !this.IsMoviePlay;
+            switch (subNo)
+            {
+                case 1:
+                    TrimmingEnabled(isEnabled);
+                    break;
+                case 2:
+                    SaveFrameEnabledChange(isEnabled);
+                    break;
+                case 3:
+                    SoundEnabledChange(isEnabled);
+                    break;
+                case 4:
+                    EffectEnabledChange(isEnabled);
+                    break;
+                case 5:
+                    EditHighLightTagEnabledChange(isEnabled);
+                    break;
+                case 6:
+                    SaveYouTubeEnabledChange(isEnabled);
+                    break;
+                case 7:
+                    EditHighLightMovieEnabledChange(isEnabled);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Enables the edit menu for the selected file: all of it for a movie, only trimming (the
+        /// crop) for a still, none without a file. The highlight movie follows
+        /// SetHighlightGenEnabled.
+        /// </summary>
+        /// <param name="fileName">Path of the selected file</param>
+        private void SetEditMenuDisp(string fileName)
+        {
+            bool isMovie = KMUFileUtility.IsMovieExtension(fileName);
+            this.rbtn_setIsEnabled(rbtnTrimming, isMovie || KMUFileUtility.IsImageExtension(fileName));
+            this.rbtn_setIsEnabled(rbtnStillCut, isMovie);
+            this.rbtn_setIsEnabled(rbtnSoundAdd, isMovie);
+            this.rbtn_setIsEnabled(rbtnEffectAdd, isMovie);
+            this.rbtn_setIsEnabled(rbtnSaveYoutube, isMovie);
+            this.rbtn_setIsEnabled(rbtnHighlightEdit, isMovie);
+        }
+
+        /// <summary>
+        /// Trimming's start, end and save buttons.
+        /// </summary>
+        private void TrimmingEnabled(bool isEnabled)
+        {
+            startTrim.IsEnabled = isEnabled;
+            endTrim.IsEnabled = isEnabled;
+            btnTrimmingClip.IsEnabled = isEnabled;
+        }
+
+        /// <summary>
+        /// No trimming while not exactly one file is selected; SetEditFunEnable enables it again.
+        /// </summary>
+        private void TrimmingDisabled()
+        {
+            GridTrimming.IsEnabled = false;
+        }
+
+        /// <summary>
+        /// The still cut button.
+        /// </summary>
+        private void SaveFrameEnabledChange(bool isEnabled)
+        {
+            btnStillCut.IsEnabled = isEnabled;
+        }
+
+        /// <summary>
+        /// The sound buttons; the run button only once a sound is chosen.
+        /// </summary>
+        private void SoundEnabledChange(bool isEnabled)
+        {
+            btnSoundAddSel.IsEnabled = isEnabled;
+            startSound.IsEnabled = isEnabled;
+            endSound.IsEnabled = isEnabled;
+            cbSoundLoop.IsEnabled = isEnabled;
+            btnSounAddRun.IsEnabled = isEnabled && !string.IsNullOrEmpty(txbSoundAddFile.Text);
+        }
+
+        /// <summary>
+        /// The effect buttons; the run button only once an effect is chosen.
+        /// </summary>
+        private void EffectEnabledChange(bool isEnabled)
+        {
+            btnEffectAddSel.IsEnabled = isEnabled;
+            startEffect.IsEnabled = isEnabled;
+            endEffect.IsEnabled = isEnabled;
+            btnEffectAddRun.IsEnabled = isEnabled && !string.IsNullOrEmpty(txbEffectAddKind.Text);
+        }
+
+        /// <summary>
+        /// The save-for-YouTube button of the edit tab.
+        /// </summary>
+        private void SaveYouTubeEnabledChange(bool isEnabled)
+        {
+            btnSaveYoutube.IsEnabled = isEnabled;
+        }
+
+        /// <summary>
+        /// The highlight edit buttons: add, delete and save.
+        /// </summary>
+        private void EditHighLightTagEnabledChange(bool isEnabled)
+        {
+            btnHighlightADD.IsEnabled = isEnabled;
+            btnHighlightDEL.IsEnabled = isEnabled;
+            btnSaveHighlightEdit.IsEnabled = isEnabled;
+        }
+
+        /// <summary>
+        /// The highlight movie's length and generate button.
+        /// </summary>
+        private void EditHighLightMovieEnabledChange(bool isEnabled)
+        {
+            cbxHighlightTime.IsEnabled = isEnabled;
+            btnHighlightGen.IsEnabled = isEnabled;
+        }
+
+        /// <summary>
+        /// Enables the buttons that jump to the previous and next highlight.
+        /// </summary>
+        private void HilightEnable()
+        {
+            btnBackHighLight.IsEnabled = true;
+            btnNextHighLight.IsEnabled = true;
+        }
+
+        /// <summary>
+        /// The File menu's save-for-YouTube item.
+        /// </summary>
+        private void MenuYouTubeEnabledChanged(bool isEnabled)
+        {
+            miSaveForYouTube.IsEnabled = isEnabled;
+            miSaveForYouTube.Foreground.Opacity = isEnabled ? 1 : 0.3;
+        }
+
+        /// <summary>
+        /// Clears every pending-edit flag.
+        /// </summary>
+        private void ResetEditFlags()
+        {
+            isEffectSelected = false;
+            isSoundAddSelected = false;
+            isTrimmingClipSelected = false;
+            isFirstEditHighlight = false;
+            isFirstEditHighlightGen = false;
+        }
+
+        /// <summary>
         /// ファイルタイプを取得する
         /// </summary>
         /// <returns><c>-1</c>：複数ファイルを選択<br/>
@@ -381,9 +553,9 @@ namespace KeyMissionUtility.View
         /// </summary>
         /// <param name="sender">イベント発生元のオブジェクト</param>
         /// <param name="e">イベント データ</param>
-        private void objWFMessage_BtnSaveClick(object sender, EventArgs e)
+        private void btnSaveHighlightEdit_Click(object sender, EventArgs e)
         {
-            WFMessage objWFMessage = (WFMessage)sender;
+            WFMessage objWFMessage = sender as WFMessage;
             if (objWFMessage != null)
             {
                 objWFMessage.Close();

@@ -812,6 +812,15 @@ namespace KeyMissionUtility.View
         }
 
         /// <summary>
+        /// Whether the current call comes from a button of the save prompt (WFMessage).
+        /// </summary>
+        private bool IsCallerWFMessage()
+        {
+            return new System.Diagnostics.StackTrace().GetFrames()
+                .Any(frame => frame.GetMethod()?.DeclaringType == typeof(WFMessage));
+        }
+
+        /// <summary>
         /// A Label inside the rbTagEdit tab is part of the edit tab itself, so clicking it does not
         /// count as leaving the edit.
         /// </summary>

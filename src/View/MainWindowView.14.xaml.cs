@@ -272,6 +272,15 @@ namespace KeyMissionUtility.View
         }
 
         /// <summary>
+        /// Enables or disables an edit menu radio button, dimming it when disabled.
+        /// </summary>
+        private void rbtn_setIsEnabled(RadioButton radioButton, bool isEnabled)
+        {
+            radioButton.IsEnabled = isEnabled;
+            radioButton.Opacity = isEnabled ? 1.0 : 0.3;
+        }
+
+        /// <summary>
         /// Local画面にフォルダを表示させるための準備
         /// </summary>
         private void makedirectory()

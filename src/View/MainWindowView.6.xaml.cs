@@ -156,6 +156,61 @@ namespace KeyMissionUtility.View
         }
 
 
+        /// <summary>
+        /// Trimming radio button: shows the trimming sub-menu with the range slider.
+        /// </summary>
+        private void rbtnTrimming_Checked(object sender, RoutedEventArgs e)
+        {
+            ChangeEditSub(1);
+        }
+
+
+        /// <summary>
+        /// Start button of trimming, sound and effect: moves the range's lower thumb to the play
+        /// position.
+        /// </summary>
+        private void startTrim_Click(object sender, RoutedEventArgs e)
+        {
+            MoveRangeSliderThumb(0, sldPlay.Value);
+        }
+
+
+        /// <summary>
+        /// End button of trimming, sound and effect: moves the range's upper thumb to the play
+        /// position.
+        /// </summary>
+        private void endTrim_Click(object sender, RoutedEventArgs e)
+        {
+            MoveRangeSliderThumb(1, sldPlay.Value);
+        }
+
+
+        /// <summary>
+        /// Switches to the trimming, YouTube or highlight-movie sub-menu; of these only trimming
+        /// uses the range slider.
+        /// </summary>
+        /// <param name="subNo">Sub-menu number as ShowEditSubX takes it</param>
+        private void ChangeEditSub(int subNo)
+        {
+            delList.Clear();
+            addList.Clear();
+            Button_Click_Pause(null, null);
+            // In the edit tab the range is reset to the whole clip (and hidden where unused)
+            if ((rbTagEdit.IsChecked == true) && (sldPlay.Visibility == Visibility.Visible))
+            {
+                if (subNo != 1)
+                {
+                    rangeSlider1.Visibility = Visibility.Hidden;
+                }
+                setThumbPosition();
+            }
+
+            SetEditFunEnable();
+            ShowEditSubX(subNo);
+            SetEditSubX(subNo);
+        }
+
+
 
         /// <summary>
         /// ⑤切り出しラジオボタンのイベント処理
@@ -697,6 +752,16 @@ namespace KeyMissionUtility.View
 
 
         /// <summary>
+        /// Sound loop check box: a looped sound no longer limits the range to the sound's length
+        /// (RangeSlider limits it only for SoundPlay_Shot).
+        /// </summary>
+        private void cbSoundLoop_Click(object sender, RoutedEventArgs e)
+        {
+            Soundtype = (cbSoundLoop.IsChecked == true) ? (int)SoundPlayType.SoundPlay_Loop : (int)SoundPlayType.SoundPlay_Shot;
+        }
+
+
+        /// <summary>
         /// ⑨エフェクト付加ラジオボタンのイベント処理
         /// </summary>
         private void rbtnEffectAdd_Checked(object sender, RoutedEventArgs e)
@@ -822,6 +887,24 @@ namespace KeyMissionUtility.View
                 }
                 ThumnailBackgroundChange();                     //サムネイル背景制御 
             }
+        }
+
+
+        /// <summary>
+        /// Save-for-YouTube radio button: shows its sub-menu.
+        /// </summary>
+        private void rbtnSaveYoutube_Checked(object sender, RoutedEventArgs e)
+        {
+            ChangeEditSub(6);
+        }
+
+
+        /// <summary>
+        /// Save-for-YouTube button of the edit tab: the same save as the File menu item.
+        /// </summary>
+        private void btnSaveYoutube_Click(object sender, RoutedEventArgs e)
+        {
+            miSaveForYouTube_Click(sender, e);
         }
 
 
@@ -975,6 +1058,9 @@ namespace KeyMissionUtility.View
             {
                 highLightData.TotalTags = totalTag; //現在格納されているラベル数  
             }
+            // The tags as read from the file, against which IsEditHighLightTag detects an edit
+            originalData = retList.Take(highLightData.TotalTags).Select(a => ChangeFrameNumToSldValue(a)).ToList();
+            IsOriginalHasTag = highLightData.TotalTags > 0;
 
             //ハイライト編集(ADD/DELボタン)のボタンの有効無効を設定
             SetHighlightGenEnabled();
@@ -1054,6 +1140,22 @@ namespace KeyMissionUtility.View
             }
             highLightListTags.Clear();
 
+        }
+
+        /// <summary>
+        /// Moves the tag marks to their frames after the play slider changed its width.
+        /// </summary>
+        private void updateDisplayHighlightTags()
+        {
+            // No movie's tags read yet
+            if (totalFrame == 0)
+            {
+                return;
+            }
+            foreach (TagCanvas tag in highLightListTags)
+            {
+                tag.setLeft(sldPlay.ActualWidth * tag.FrameNumber / totalFrame);
+            }
         }
 
 
@@ -1171,6 +1273,90 @@ namespace KeyMissionUtility.View
                     isFirstEditHighlight = true;
                 }
             });
+        }
+
+
+        /// <summary>
+        /// Highlight-movie radio button: shows its sub-menu.
+        /// </summary>
+        private void rbtnHighlightGen_Checked(object sender, RoutedEventArgs e)
+        {
+            ChangeEditSub(7);
+            // The length that "continue without saving" goes back to; nothing is pending yet
+            ComboItemMemo = cbxHighlightTime.SelectedItem as ComboBoxItem;
+            isFirstEditHighlightGen = false;
+        }
+
+
+        /// <summary>
+        /// A length chosen from the drop-down: a length other than the remembered one is an edit
+        /// pending until the movie is generated.
+        /// </summary>
+        private void cbxHighlightLen_DropDownClosed(object sender, EventArgs e)
+        {
+            isFirstEditHighlightGen = (rbtnHighlightGen.IsChecked == true) && (cbxHighlightTime.SelectedItem != ComboItemMemo);
+        }
+
+
+        /// <summary>
+        /// A length changed with the drop-down closed (keys, "continue without saving") is judged
+        /// the same way; while it is open the choice is judged when it closes.
+        /// </summary>
+        private void cbxHighlightTime_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (!cbxHighlightTime.IsDropDownOpen)
+            {
+                cbxHighlightLen_DropDownClosed(sender, e);
+            }
+        }
+
+
+        /// <summary>
+        /// Generate button: writes the highlight movie through the progress dialog.
+        /// </summary>
+        private void btnHighlightGen_Click(object sender, RoutedEventArgs e)
+        {
+            if (false == System.IO.File.Exists(SelectFileName))
+            {
+                ShowErrorDialog(1, 0);
+                return;
+            }
+
+            // Length in minutes: c1, c3, c5
+            int marginMin = 1;
+            if (cbxHighlightTime.SelectedItem == c3)
+            {
+                marginMin = 3;
+            }
+            else if (cbxHighlightTime.SelectedItem == c5)
+            {
+                marginMin = 5;
+            }
+
+            string newName = string.Empty;
+            GetFileNameBySaveFileDialog(selectFileName, ref newName, true, false, TypeSaveAsFile.FileName);
+            if (!string.IsNullOrEmpty(newName))
+            {
+                int procRes = ProgressDialog(SelectFileName, newName, 6, 0, 0, marginMin, ProgressDialogType.GenerateHighlightTagVideo);
+                if (procRes == 0)
+                {
+                    // The generated length becomes the remembered one
+                    ComboItemMemo = cbxHighlightTime.SelectedItem as ComboBoxItem;
+                    isFirstEditHighlightGen = false;
+                    isCloseMainWindow = true;
+                    ProgressDialog_Status = 1;
+                }
+                else
+                {
+                    isCloseMainWindow = false;
+                    ProgressDialog_Status = 0;
+                }
+                ThumnailBackgroundChange();
+            }
+            else
+            {
+                CommonSaveDialog_Status = 0;
+            }
         }
         #endregion
 

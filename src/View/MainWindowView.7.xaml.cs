@@ -13,6 +13,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Forms;
 using KeyMissionUtility.Util;
+using KeyMissionUtility.Common.Enums;
 using Application = System.Windows.Application;
 using ListView = System.Windows.Controls.ListView;
 using MessageBox = System.Windows.MessageBox;
