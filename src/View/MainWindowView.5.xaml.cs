@@ -11,7 +11,6 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
-using KeyMissionUtility.Language;
 using KeyMissionUtility.Properties;
 using KeyMissionUtility.Usb;
 using KeyMissionUtility.Util;
