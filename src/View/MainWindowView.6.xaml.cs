@@ -1351,7 +1351,7 @@ namespace KeyMissionUtility.View
                     isCloseMainWindow = false;
                     ProgressDialog_Status = 0;
                 }
-                ThumnailBackgroundChange();
+                ThumbnailBackgroundUpdate();
             }
             else
             {
