@@ -1316,6 +1316,12 @@ namespace KeyMissionUtility.View
                 btnNextHighLight.Visibility = Visibility.Visible;
                 ForRewardEnable();
                 HilightEnable();
+                // The play speed can be chosen for a movie.
+                foreach (RadioButton speed in new[] { rbSpeed1_2, rbSpeed1_1, rbSpeed2_1, rbSpeed5_1 })
+                {
+                    speed.IsEnabled = true;
+                    speed.Opacity = 1;
+                }
                 ExifDataSetMovie(filePath);
             }
             else
@@ -1330,6 +1336,8 @@ namespace KeyMissionUtility.View
                 ScreenEnable();
                 MoveEnable();
                 SphereEnable();
+                InitPositionGuideImage(selectData.Pic, selectData.Type);
+                MoveGuideCross();
             }
 
             // In the edit tab the chosen edit is set up again for the new file.
