@@ -145,11 +145,7 @@ namespace KeyMissionUtility.Model
             {
                 ret |= 0x00080000;
             }
-            // monitorBrightness is compared with an offset of one: this side's value plus one must
-            // equal the argument's value. For example, 2 here and 3 in the argument count as
-            // unchanged, while 3 and 3 set 0x00100000. Equal models therefore always report this
-            // bit.
-            if (this.monitorBrightness + 1 != BodyData.monitorBrightness)
+            if (this.monitorBrightness != BodyData.monitorBrightness)
             {
                 ret |= 0x00100000;
             }

@@ -706,6 +706,61 @@ namespace KeyMissionUtility.View
         }
 
         /// <summary>
+        /// Opens the camera settings screen; when it closes, the tab that was open before is
+        /// checked again (the edit tab while its grid shows).
+        /// </summary>
+        private void Button_Click_TagSetting(object sender, RoutedEventArgs e)
+        {
+            CameraSettingView = new CameraSettingView(this);
+            CameraSettingView.Owner = this;
+            CameraSettingView.ShowDialog();
+            CameraSettingView = null;
+
+            if (GridEdit.Visibility == System.Windows.Visibility.Visible)
+            {
+                rbTagEdit.IsChecked = true;
+            }
+            else
+            {
+                rbTagPlay.IsChecked = true;
+            }
+        }
+
+        /// <summary>
+        /// Closes the camera settings screen if it is open.
+        /// </summary>
+        private void CloseSettingDialog()
+        {
+            if (CameraSettingView != null)
+            {
+                CameraSettingView.Close();
+                CameraSettingView = null;
+            }
+        }
+
+        /// <summary>
+        /// Formats the camera's card (FormatStore), then rebuilds the camera folders and lists as
+        /// after a reconnect.
+        /// </summary>
+        public void executeCardFormat()
+        {
+            uint nRet;
+
+            lock (syncPtpObject)
+            {
+                uint responder = 0u;
+                int[] inParametor = new int[3] { (int)PTP_STORAGEID.MAIN_SLOT_AVAILABLE, 0, 0 };
+                XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_FORMATSTORE, inParametor, 1, ref responder, VARENUM.VT_VOID, MTP_DIRECTION.DIRECT_NA, out nRet);
+            }
+            if (nRet != 8193u)
+            {
+                SetError set_error = new SetError(0);
+                set_error.ShowDialog();
+            }
+            Camera_Enable(false);
+        }
+
+        /// <summary>
         /// Config and LogTemp are kept between runs. Any other existing folder has its top-level
         /// files deleted, and subfolders are left in place. Errors are rethrown to the caller.
         /// </summary>

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using System.Runtime.InteropServices;
 using KeyMissionUtility.Model;
 using KeyMissionUtility.View;
@@ -9,7 +11,8 @@ using System.Windows.Input;
 namespace KeyMissionUtility.ViewModel
 {
     /// <summary>
-    /// View model that pushes edited settings to the camera as S1_SET_PROP_VALUE commands. Each
+    /// View model that reads the camera's settings with GetDevicePropValue (the Read* methods)
+    /// and pushes edited settings to the camera as S1_SET_PROP_VALUE commands. Each
     /// Send* method works through the bits set in ChangeParam, sends one property per bit, and
     /// returns 0 only if every response was RC_OK.
     /// </summary>
@@ -444,11 +447,9 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set wind noise reduction
             if ((ChangeParam & 64) == 64)
             {
-                // This reads VIDEO_MODE with the unshifted index, because the shift above has
-                // already been undone. In 360 mode it can therefore test a different table entry
-                // than the one that was sent as the movie mode. Wind noise reduction is skipped
-                // when that entry equals 1.
-                if (GlobelDefine.VIDEO_MODE[UpdateData.MovieModeIndex] != 1)
+                // Wind noise reduction is skipped when the movie mode sent above is 1; in 360 mode
+                // that entry is 2 places later, as for the movie mode itself.
+                if (GlobelDefine.VIDEO_MODE[(UpdateData.flg360 == true && UpdateData.MovieModeIndex > 0) ? UpdateData.MovieModeIndex + 2 : UpdateData.MovieModeIndex] != 1)
                 {
                     uiData = (uint)GlobelDefine.MOVIE_WIND_NOISE_REDUCTION[UpdateData.NoiseReduceIndex];
                     XcSendOperationWrap( 
@@ -1155,6 +1156,190 @@ namespace KeyMissionUtility.ViewModel
             nResult |= (uiResp == (ushort)(GBL_RESPONSE_CODE.RC_OK)) ? 0 : 1;
 
             Mouse.OverrideCursor = oldCursor;
+            return nResult;
+        }
+
+        //--------------------------------------
+        // Read one property value (GetDevicePropValue) at the width the writer sends it;
+        // false when the camera did not answer RC_OK
+        private bool ReadPropValue(int PropCode, VARENUM vt, out uint Value, ref int nResult)
+        {
+            uint uiResp;
+
+            Value = 0;
+            XcSendOperationWrap(
+                       (ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEPROPVALUE, // Operation Code
+                       new int[3] { PropCode, 0, 0 }, //Operation parameter area
+                       1, //Number of operation parameters
+                       ref Value, // Read data storage destination
+                       vt, //Variant type
+                       MTP_DIRECTION.DIRECT_RI, //Read direction
+                       out uiResp                   //Response Code Storage
+                       );
+            nResult |= (uiResp == (ushort)(GBL_RESPONSE_CODE.RC_OK)) ? 0 : 1;
+            return (uiResp == (ushort)(GBL_RESPONSE_CODE.RC_OK));
+        }
+
+        // Read one property and give the index of its value in the table the writer looks it up
+        // in; a failed read or a value outside the table keeps Index
+        private int ReadPropIndex<T>(int PropCode, VARENUM vt, IList<T> Table, int Index, ref int nResult)
+        {
+            uint uiData;
+            // Signed table values (exposure bias) travel as their low bytes
+            uint uiMask = (vt == VARENUM.VT_UI1) ? 0xFFu : ((vt == VARENUM.VT_UI2) ? 0xFFFFu : 0xFFFFFFFFu);
+
+            if (ReadPropValue(PropCode, vt, out uiData, ref nResult))
+            {
+                for (int i = 0; i < Table.Count; i++)
+                {
+                    if ((unchecked((uint)Convert.ToInt64(Table[i])) & uiMask) == uiData)
+                    {
+                        return i;
+                    }
+                }
+            }
+            return Index;
+        }
+
+        // Read one string property (the PTP string body the writer sends); a failed read keeps Value
+        private string ReadPropString(int PropCode, string Value, ref int nResult)
+        {
+            uint uiResp;
+            byte[] byData = new byte[GlobelDefine.MAX_LEN];
+
+            XcSendOperationWrap(
+                       (ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEPROPVALUE, // Operation Code
+                       new int[3] { PropCode, 0, 0 }, //Operation parameter area
+                       1, //Number of operation parameters
+                       byData, // Read data storage destination
+                       VARENUM.VT_BSTR, //Variant type
+                       MTP_DIRECTION.DIRECT_RI, //Read direction
+                       out uiResp                   //Response Code Storage
+                       );
+            if (uiResp != (ushort)(GBL_RESPONSE_CODE.RC_OK))
+            {
+                nResult |= 1;
+                return Value;
+            }
+            // UTF-16LE characters up to the terminating NUL
+            string str = Encoding.Unicode.GetString(byData);
+            return str.Substring(0, str.IndexOf('\0'));
+        }
+
+        // Read shooting data (the properties SendUpdateShootingData sends)
+        public int ReadShootingData(KeyMissionUtility.Model.ShootingModel UpdateData)
+        {
+            int nResult = 0;
+            int index;
+
+            // Movie mode: in 360 mode the writer shifts every index but 0 up by 2, so the codes
+            // at table indexes 1 and 2 have no 360 index
+            index = ReadPropIndex(0xD304, VARENUM.VT_UI1, GlobelDefine.VIDEO_MODE, -1, ref nResult);
+            if (UpdateData.flg360 == true && index > 0)
+            {
+                index = (index > 2) ? index - 2 : -1;
+            }
+            if (index >= 0)
+            {
+                UpdateData.MovieModeIndex = index;
+            }
+            UpdateData.SuperLapseIndex = ReadPropIndex(0xD322, VARENUM.VT_UI4, GlobelDefine.VIDEO_SUPERLAPSE_SPEED, UpdateData.SuperLapseIndex, ref nResult);
+
+            // Loop recording is sent as the loop time value itself
+            index = ReadPropIndex(0xD323, VARENUM.VT_UI4, GlobelDefine.VIDEO_LOOP_TIME, -1, ref nResult);
+            if (index >= 0)
+            {
+                UpdateData.LoopAnimSelectedIndex = (int)GlobelDefine.VIDEO_LOOP_TIME[index];
+            }
+            UpdateData.TimeLapsIndex = ReadPropIndex(0xD324, VARENUM.VT_UI4, GlobelDefine.VIDEO_LAPSE_TIME, UpdateData.TimeLapsIndex, ref nResult);
+
+            // flg360 stands for the device name the writer checks (set by the screen from it)
+            UpdateData.ResolutionIndex = ReadPropIndex(0xD0A0, VARENUM.VT_UI2, (UpdateData.flg360 == true) ? GlobelDefine.VIDEO_RESOLUTION : GlobelDefine.VIDEO_RESOLUTION170, UpdateData.ResolutionIndex, ref nResult);
+            UpdateData.AELIndex = ReadPropIndex(0xD349, VARENUM.VT_UI1, GlobelDefine.AEL, UpdateData.AELIndex, ref nResult);
+            UpdateData.TVStandardIndex = ReadPropIndex(0xD325, VARENUM.VT_UI1, GlobelDefine.VIDEO_FORMAT_STANDARD, UpdateData.TVStandardIndex, ref nResult);
+            UpdateData.NoiseReduceIndex = ReadPropIndex(0xD0AA, VARENUM.VT_UI1, GlobelDefine.MOVIE_WIND_NOISE_REDUCTION, UpdateData.NoiseReduceIndex, ref nResult);
+            UpdateData.PixelSizeIndex = ReadPropIndex(0xD326, VARENUM.VT_UI4, GlobelDefine.IMAGE_SIZE, UpdateData.PixelSizeIndex, ref nResult);
+            UpdateData.ElectronicVR = ReadPropIndex(0xD314, VARENUM.VT_UI1, GlobelDefine.ELECTRONICVR, UpdateData.ElectronicVR, ref nResult);
+            UpdateData.StillCaptureMode = ReadPropIndex(0x5013, (UpdateData.flg360 == true) ? VARENUM.VT_UI1 : VARENUM.VT_UI2, GlobelDefine.STILLCAPTUREMODE, UpdateData.StillCaptureMode, ref nResult);
+            UpdateData.MovieWithImageTimer = ReadPropIndex(0xD348, VARENUM.VT_UI4, GlobelDefine.MOVIEWITHIMAGETIMER, UpdateData.MovieWithImageTimer, ref nResult);
+            UpdateData.SelfTimer = ReadPropIndex(0xD345, VARENUM.VT_UI1, GlobelDefine.SELFTIMER, UpdateData.SelfTimer, ref nResult);
+
+            return nResult;
+        }
+
+        // Read ShootingParam data (the properties SendUpdateShootingParamData sends)
+        public int ReadShootingParamData(KeyMissionUtility.Model.ShootingParamModel UpdateData)
+        {
+            int nResult = 0;
+
+            UpdateData.ActDLightIndex = ReadPropIndex(0xD327, VARENUM.VT_UI1, GlobelDefine.ACTIVE_DLIGHTING, UpdateData.ActDLightIndex, ref nResult);
+            UpdateData.WaterMode = ReadPropIndex(0xD321, VARENUM.VT_UI1, GlobelDefine.WATERMODE, UpdateData.WaterMode, ref nResult);
+            UpdateData.ColorIndex = ReadPropIndex(0xD328, VARENUM.VT_UI1, GlobelDefine.IMAGE_COLOR, UpdateData.ColorIndex, ref nResult);
+            UpdateData.WhiteBalance = ReadPropIndex(0x5005, VARENUM.VT_UI2, GlobelDefine.WHITE_BALANCE, UpdateData.WhiteBalance, ref nResult);
+            UpdateData.ExpsCmpnstnIndex = ReadPropIndex(0x5010, VARENUM.VT_UI2, GlobelDefine.EXPOSURE_BIAS_COMPENSATION, UpdateData.ExpsCmpnstnIndex, ref nResult);
+
+            return nResult;
+        }
+
+        // Read body data (the properties SendUpdateBodyData sends)
+        public int ReadBodyData(KeyMissionUtility.Model.BodyModel UpdateData)
+        {
+            int nResult = 0;
+
+            UpdateData.SynchronousIndex = ReadPropIndex(0xD329, VARENUM.VT_UI1, GlobelDefine.SYNC_TIME_WITH_SMARTPHONE, UpdateData.SynchronousIndex, ref nResult);
+            UpdateData.OprtnSoundIndex = ReadPropIndex(0xD320, VARENUM.VT_UI1, GlobelDefine.BUTTON_SOUND_VOL, UpdateData.OprtnSoundIndex, ref nResult);
+            UpdateData.AutoPowerOffIndex = ReadPropIndex(0xD331, VARENUM.VT_UI4, GlobelDefine.AUTO_POWER_OFF, UpdateData.AutoPowerOffIndex, ref nResult);
+            UpdateData.LEDBrightnessIndex = ReadPropIndex(0xD332, VARENUM.VT_UI1, GlobelDefine.LED_LUMINACE_LEVEL, UpdateData.LEDBrightnessIndex, ref nResult);
+            UpdateData.PCConnectChargeIndex = ReadPropIndex(0xD333, VARENUM.VT_UI1, GlobelDefine.CHARGE_WITH_PC, UpdateData.PCConnectChargeIndex, ref nResult);
+            UpdateData.SmartPhoneFromIndex = ReadPropIndex(0xD334, VARENUM.VT_UI1, GlobelDefine.GET_LOCATION_FROM_SMARTPHONE, UpdateData.SmartPhoneFromIndex, ref nResult);
+            UpdateData.PictureSendIndex = ReadPropIndex(0xD335, VARENUM.VT_UI1, GlobelDefine.AUTO_SEND_PIC_AFTER_CAPTURE, UpdateData.PictureSendIndex, ref nResult);
+            UpdateData.PowerOffCmmIndex = ReadPropIndex(0xD347, VARENUM.VT_UI1, GlobelDefine.ENABLE_BT_IN_POWEROFF, UpdateData.PowerOffCmmIndex, ref nResult);
+            UpdateData.DisplayDateFormat = ReadPropIndex(0xD330, VARENUM.VT_UI1, GlobelDefine.DISPLAYDATEFORMAT, UpdateData.DisplayDateFormat, ref nResult);
+            UpdateData.btnControl = ReadPropIndex(0xDF65, VARENUM.VT_UI1, GlobelDefine.BUTTON_STATUS_IN_MOVIEW_CAPTURE, UpdateData.btnControl, ref nResult);
+            UpdateData.lcdAutoOff = ReadPropIndex(0xDF66, VARENUM.VT_UI4, GlobelDefine.MONITOR_POWEROFF_IN_MOVIE_CAPTURE, UpdateData.lcdAutoOff, ref nResult);
+            UpdateData.inverted = ReadPropIndex(0xD319, VARENUM.VT_UI1, GlobelDefine.UPDOWNSENSOR, UpdateData.inverted, ref nResult);
+            UpdateData.language = ReadPropIndex(0xD34F, VARENUM.VT_UI2, GlobelDefine.MENULANGUAGE, UpdateData.language, ref nResult);
+            UpdateData.imageReviewStatus = ReadPropIndex(0xD34A, VARENUM.VT_UI1, GlobelDefine.IMAGEREVIEWSTATUS, UpdateData.imageReviewStatus, ref nResult);
+            UpdateData.monitorBrightness = ReadPropIndex(0xD34B, VARENUM.VT_UI1, GlobelDefine.MONITORBRIGHTNESS, UpdateData.monitorBrightness, ref nResult);
+            UpdateData.monitor = ReadPropIndex(0xD34C, VARENUM.VT_UI1, GlobelDefine.MONITOR, UpdateData.monitor, ref nResult);
+            UpdateData.remoteControllerStatus = ReadPropIndex(0xD344, VARENUM.VT_UI1, GlobelDefine.REMOTECONTROLLERSTATUS, UpdateData.remoteControllerStatus, ref nResult);
+            UpdateData.remoteControlFunctionButton = ReadPropIndex(0xD34E, VARENUM.VT_UI1, GlobelDefine.REMOTECONTROLFUNCTIONBUTTON, UpdateData.remoteControlFunctionButton, ref nResult);
+            UpdateData.pictureTrans = ReadPropIndex(0xD350, VARENUM.VT_UI2, GlobelDefine.AUTOUPLOADIMAGETYPE, UpdateData.pictureTrans, ref nResult);
+            UpdateData.BluetoohComIndex = ReadPropIndex(0xD346, VARENUM.VT_UI1, GlobelDefine.ENABLE_BT_IN_POWEROFF, UpdateData.BluetoohComIndex, ref nResult);
+
+            return nResult;
+        }
+
+        // Read WiFi data (the properties SendUpdateWiFiData sends, as ConnectSetting shows them)
+        public int ReadWiFiData(KeyMissionUtility.Model.BodyModel UpdateData)
+        {
+            int nResult = 0;
+            int index;
+
+            UpdateData.SSID = ReadPropString(0xD338, UpdateData.SSID, ref nResult);
+            index = ReadPropIndex(0xD339, VARENUM.VT_UI1, GlobelDefine.WLAN_SECURITY_METHOD, -1, ref nResult);
+            if (index >= 0)
+            {
+                UpdateData.SecrtMthd = GlobelDefine.WLAN_SECURITY_METHOD[index];
+            }
+            index = ReadPropIndex(0xD341, VARENUM.VT_UI2, GlobelDefine.WLAN_CHANNEL, -1, ref nResult);
+            if (index >= 0)
+            {
+                UpdateData.Channel = GlobelDefine.WLAN_CHANNEL[index];
+            }
+            UpdateData.SubnetMask = ReadPropString(0xD343, UpdateData.SubnetMask, ref nResult);
+            UpdateData.DhcpServer = ReadPropString(0xD342, UpdateData.DhcpServer, ref nResult);
+            UpdateData.Password = ReadPropString(0xD340, UpdateData.Password, ref nResult);
+
+            return nResult;
+        }
+
+        // Read date time (yyyyMMddTHHmmss, as SendUpdateDateTimeData sends it)
+        public int ReadDateTimeData(ref string DateTime)
+        {
+            int nResult = 0;
+
+            DateTime = ReadPropString(0x5011, DateTime, ref nResult);
             return nResult;
         }
 
