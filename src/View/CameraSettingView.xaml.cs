@@ -54,7 +54,16 @@ namespace KeyMissionUtility.View
             InitializeComponent();
             mMain = main;
             mCameraSettingViewModel = new CameraSettingViewModel();
-            close_event.PropertyChanged += (sender, e) => Close();
+            close_event.PropertyChanged += CloseEvent_PropertyChanged;
+        }
+
+        private void CloseEvent_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            // Several disconnect paths may tell a screen that has already closed
+            if (IsVisible)
+            {
+                Close();
+            }
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)

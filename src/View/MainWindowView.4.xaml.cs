@@ -727,15 +727,15 @@ namespace KeyMissionUtility.View
         }
 
         /// <summary>
-        /// Closes the camera settings screen if it is open.
+        /// Closes the camera settings screen if it is still open (a "reject" may have closed it).
         /// </summary>
         private void CloseSettingDialog()
         {
-            if (CameraSettingView != null)
+            if (CameraSettingView != null && CameraSettingView.IsVisible)
             {
                 CameraSettingView.Close();
-                CameraSettingView = null;
             }
+            CameraSettingView = null;
         }
 
         /// <summary>
