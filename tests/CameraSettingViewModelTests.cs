@@ -5,13 +5,16 @@ using KeyMissionUtility.View;
 using KeyMissionUtility.ViewModel;
 using Xunit;
 
+// The camera stand-in is one per process (its card folder variable and its properties), so the
+// test classes that use it run one after another
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace KeyMissionUtility.Tests
 {
     /// <summary>
     /// The Setting tab's readers against the camera stand-in: values set on the camera the way
     /// the Send* methods set them come back into the models at the writers' table indexes.
     /// </summary>
-    [Collection("XcMtpApi stand-in")]
     public class CameraSettingViewModelTests
     {
         readonly CameraSettingViewModel vm = new CameraSettingViewModel();
