@@ -9,6 +9,9 @@ using System.Reflection;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Media.Imaging;
 using System.Windows.Media;
 using System.Windows.Threading;
 using System.ComponentModel;
@@ -17,6 +20,8 @@ using System.Xml;
 using System.Windows.Media.Effects;
 using System.Runtime.CompilerServices;
 using System.Diagnostics;
+using KeyMissionUtility.Common.Enums;
+using KeyMissionUtility.View.Controls;
 namespace KeyMissionUtility.View
 {
     /// <summary>
@@ -446,6 +451,186 @@ namespace KeyMissionUtility.View
         }
 
         /// <summary>
+        /// Full screen: this window, its state kept in the _window fields, loses its frame and
+        /// fills the screen with the player alone (the title, file list and right panels hide);
+        /// _fullWindow holds it until it is back.
+        /// </summary>
+        private void btnFullScreen_Click(object sender, RoutedEventArgs e)
+        {
+            if (_fullWindow != null)
+            {
+                return;
+            }
+            _fullWindow = this;
+            _windowState = WindowState;
+            _windowStyle = WindowStyle;
+            _windowTopMost = Topmost;
+            _windowResizeMode = ResizeMode;
+            _windowRect = RestoreBounds;
+
+            GridTitle.Visibility = Visibility.Collapsed;
+            GridFileList.Visibility = Visibility.Collapsed;
+            GridRightBase.Visibility = Visibility.Collapsed;
+            // Their columns close too, so the player takes the whole width.
+            GridMain.ColumnDefinitions[Grid.GetColumn(GridFileList)].MaxWidth = 0;
+            GridMain.ColumnDefinitions[Grid.GetColumn(GridRightBase)].MaxWidth = 0;
+            btnFullScreen.Visibility = Visibility.Collapsed;
+            btnFullScrnBack.Visibility = Visibility.Visible;
+
+            WindowStyle = WindowStyle.None;
+            ResizeMode = ResizeMode.NoResize;
+            Topmost = true;
+            // From Normal, a frameless window maximizes over the task bar too.
+            WindowState = WindowState.Normal;
+            WindowState = WindowState.Maximized;
+        }
+
+        /// <summary>
+        /// Back from full screen to the window as it was.
+        /// </summary>
+        private void btnFullScrnBack_Click(object sender, RoutedEventArgs e)
+        {
+            if (_fullWindow == null)
+            {
+                return;
+            }
+            WindowState = WindowState.Normal;
+            WindowStyle = _windowStyle;
+            ResizeMode = _windowResizeMode;
+            Topmost = _windowTopMost;
+            Left = _windowRect.Left;
+            Top = _windowRect.Top;
+            Width = _windowRect.Width;
+            Height = _windowRect.Height;
+            WindowState = _windowState;
+
+            GridTitle.Visibility = Visibility.Visible;
+            GridFileList.Visibility = Visibility.Visible;
+            GridRightBase.Visibility = Visibility.Visible;
+            GridMain.ColumnDefinitions[Grid.GetColumn(GridFileList)].ClearValue(ColumnDefinition.MaxWidthProperty);
+            GridMain.ColumnDefinitions[Grid.GetColumn(GridRightBase)].ClearValue(ColumnDefinition.MaxWidthProperty);
+            btnFullScrnBack.Visibility = Visibility.Collapsed;
+            btnFullScrnBack.IsChecked = false;
+            btnFullScreen.Visibility = Visibility.Visible;
+            btnFullScreen.IsChecked = false;
+            _fullWindow = null;
+        }
+
+        #region Position guide
+        /// <summary>
+        /// Shows the picture (the thumbnail) of a 360 file in the position guide; for any other
+        /// file, or none, the guide stays empty.
+        /// </summary>
+        private void InitPositionGuideImage(string imagePath, string fileType)
+        {
+            imgPositionGuide.Source = null;
+            if ((fileType == THUMBNAIL_FILETYPE_360_MOVIE || fileType == THUMBNAIL_FILETYPE_360_IMAGE) && File.Exists(imagePath))
+            {
+                BitmapImage image = new BitmapImage();
+                image.BeginInit();
+                // Loaded at once, so the thumbnail file is not kept open.
+                image.CacheOption = BitmapCacheOption.OnLoad;
+                image.UriSource = new Uri(Path.GetFullPath(imagePath));
+                image.EndInit();
+                imgPositionGuide.Source = image;
+            }
+        }
+
+        /// <summary>
+        /// Shows in the guide the file selected in the list of the source now shown (FolderNo).
+        /// </summary>
+        private void ResetPositionGuideImage(int folderNo)
+        {
+            ListBox list = (folderNo == (int)FolderNo.Camera) ? listMediaCamera : listMediaLocal;
+            LVData data = (list.SelectedItems.Count == 1) ? (LVData)list.SelectedItems[0] : null;
+            if (data != null)
+            {
+                InitPositionGuideImage(data.Pic, data.Type);
+            }
+            else
+            {
+                InitPositionGuideImage(string.Empty, string.Empty);
+            }
+            InitGuideCross();
+        }
+
+        /// <summary>
+        /// Puts the guide's cross (the Viewport thumb over imgCross, placed by its margin from their
+        /// common top left corner) at the centre, the default view.
+        /// </summary>
+        private void InitGuideCross()
+        {
+            Viewport.Margin = new Thickness((imgCross.ActualWidth - Viewport.ActualWidth) / 2, (imgCross.ActualHeight - Viewport.ActualHeight) / 2, 0, 0);
+        }
+
+        /// <summary>
+        /// Puts the guide's cross where the renderer looks, while the view can be moved (a 360
+        /// file). The view's centre (GetPlayViewInfo) is in degrees: 0-360 across the whole picture
+        /// from its left edge, 0-180 down from its top.
+        /// </summary>
+        private void MoveGuideCross()
+        {
+            if (!mPlayInitFlag || !btnMoveDefault.IsEnabled)
+            {
+                return;
+            }
+            GetPlayViewInfo(ref m_stViewInfo);
+            Viewport.Margin = new Thickness(imgCross.ActualWidth * m_stViewInfo.viewX / 360 - Viewport.ActualWidth / 2,
+                                            imgCross.ActualHeight * m_stViewInfo.viewY / 180 - Viewport.ActualHeight / 2, 0, 0);
+        }
+
+        /// <summary>
+        /// Turns the view to a point of the guide (imgCross coordinates).
+        /// </summary>
+        private void ChangeViewToGuide(Point point)
+        {
+            double width = imgCross.ActualWidth;
+            double height = imgCross.ActualHeight;
+            if (width <= 0 || height <= 0)
+            {
+                return;
+            }
+            double x = Math.Max(0, Math.Min(point.X, width));
+            double y = Math.Max(0, Math.Min(point.Y, height));
+            PlayChangeView((int)(x * 360 / width), (int)(y * 180 / height));
+            MoveGuideCross();
+        }
+
+        private void ImageButton_PreviewMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            ChangeViewToGuide(e.GetPosition(imgCross));
+        }
+
+        private void ImageButton_PreviewMouseMove(object sender, MouseEventArgs e)
+        {
+            if (e.LeftButton == MouseButtonState.Pressed)
+            {
+                ChangeViewToGuide(e.GetPosition(imgCross));
+            }
+        }
+
+        /// <summary>
+        /// Dragging the guide's cross turns the view with it; the drag cursor stays until it ends.
+        /// </summary>
+        private void thumb_DragStarted(object sender, DragStartedEventArgs e)
+        {
+            Mouse.OverrideCursor = Cursors.SizeAll;
+        }
+
+        private void thumb_DragDelta(object sender, DragDeltaEventArgs e)
+        {
+            ChangeViewToGuide(new Point(Viewport.Margin.Left + Viewport.ActualWidth / 2 + e.HorizontalChange,
+                                        Viewport.Margin.Top + Viewport.ActualHeight / 2 + e.VerticalChange));
+        }
+
+        private void thumb_DragCompleted(object sender, DragCompletedEventArgs e)
+        {
+            Mouse.OverrideCursor = null;
+            MoveGuideCross();
+        }
+        #endregion
+
+        /// <summary>
         /// 422がおきた時に表示する
         /// </summary>
         /// <param name="filename">アクセスしたファイルパス</param>
@@ -613,7 +798,7 @@ namespace KeyMissionUtility.View
                         {
                             deleteTempFiles(tmpFileNameList, ProgressDialogType.SaveAs);
                         }
-                        ThumnailBackgroundChange();
+                        ThumbnailBackgroundUpdate();
                     };
 
                     frmLoading.btnCancel.Click += (sender2, e2) =>
@@ -632,7 +817,7 @@ namespace KeyMissionUtility.View
 
                     frmLoading.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                     frmLoading.ShowDialog();
-                    ThumnailBackgroundChange();
+                    ThumbnailBackgroundUpdate();
                 }
                 else//静止画なら
                 {
@@ -708,7 +893,7 @@ namespace KeyMissionUtility.View
                         }
 
                         deleteTempFiles(tmpFileNameList, ProgressDialogType.SaveAs);
-                        ThumnailBackgroundChange();
+                        ThumbnailBackgroundUpdate();
                        
 
                     }
@@ -1039,6 +1224,51 @@ namespace KeyMissionUtility.View
             WindowHostElement.Width = newW;
             WindowHostElement.Height = newH;
            
+        }
+
+        /// <summary>
+        /// [Play] tab: the player's controls are shown in place of the edit panels, and the edit
+        /// range is taken back.
+        /// </summary>
+        private void Button_Click_TagPlay(object sender, RoutedEventArgs e)
+        {
+            rbTagPlay.IsChecked = true;
+            GridEdit.Visibility = Visibility.Collapsed;
+            GridPlay.Visibility = Visibility.Visible;
+            setThumbPosition();
+        }
+
+        /// <summary>
+        /// [Edit] tab: the edit panels are shown in place of the player's controls, set up for the
+        /// file shown.
+        /// </summary>
+        private void Button_Click_TagEdit(object sender, RoutedEventArgs e)
+        {
+            rbTagEdit.IsChecked = true;
+            GridPlay.Visibility = Visibility.Collapsed;
+            GridEdit.Visibility = Visibility.Visible;
+            SetEditFunEnable();
+            setThumbPosition();
+        }
+
+        /// <summary>
+        /// The file buttons as the camera tab starts: download and delete wait for a selection.
+        /// </summary>
+        private void SetStatusTabCamera()
+        {
+            btnDownload.Visibility = Visibility.Visible;
+            btnDownload.IsEnabled = false;
+            btnDelete.IsEnabled = false;
+        }
+
+        /// <summary>
+        /// The file buttons as the local tab starts: download takes camera files only, and delete
+        /// waits for a selection.
+        /// </summary>
+        private void SetStatusTabLocal()
+        {
+            btnDownload.Visibility = Visibility.Hidden;
+            btnDelete.IsEnabled = false;
         }
 
         /// <summary>

@@ -443,6 +443,8 @@ namespace KeyMissionUtility.View
                         break;
                 }
                 globalPathFolderCameraLocal = InitFolderCameraLocal();
+                // The camera's folders, as Camera_Enable lists them for a camera attached later.
+                ListFolderCamera.DirectoryTree.ItemsSource = new BindDeviceDirectoryList();
                 
             }
             else
@@ -512,6 +514,7 @@ namespace KeyMissionUtility.View
             }
 
             btnFullScreen.IsChecked = false;
+            btnFullScrnBack.Visibility = Visibility.Collapsed;
 
             btnRECStart.Visibility = System.Windows.Visibility.Visible;
             btnRECStop.Visibility = System.Windows.Visibility.Collapsed;
@@ -531,6 +534,10 @@ namespace KeyMissionUtility.View
 
             mTimerLongClick.Tick += new EventHandler(timerLongClickTick);
             mTimerLongClick.Interval = TimeSpan.FromSeconds(0.1);
+            longPressNextTimer.Tick += new EventHandler(timerLongClickTick);
+            longPressNextTimer.Interval = TimeSpan.FromSeconds(0.5);
+            longPressBackNextTimer.Tick += new EventHandler(timerLongClickTick);
+            longPressBackNextTimer.Interval = TimeSpan.FromSeconds(0.5);
 
             myPlayStopCallBack = (MainWindowView.CallBack)CallBackFunc;
             StopCallBack(myPlayStopCallBack);
@@ -659,6 +666,16 @@ namespace KeyMissionUtility.View
             ListFolderCamera.DirectoryTree.SelectedItemChanged -= new RoutedPropertyChangedEventHandler<object>(ListFolderCamera.ListFolderCamera_SelectedItemChanged_FirstTime);
             ListFolderCamera.DirectoryTree.SelectedItemChanged += new RoutedPropertyChangedEventHandler<object>(ListFolderCamera_SelectedItemChanged);
 
+            // The lists show the file chosen in them; the local list and tree copy dropped files
+            // into their folder.
+            listMediaLocal.SelectionChanged += new SelectionChangedEventHandler(listMediaLocal_SelectionChanged);
+            listMediaCamera.SelectionChanged += new SelectionChangedEventHandler(listMediaDevice_SelectionChanged);
+            listMediaLocal.AllowDrop = true;
+            listMediaLocal.DragOver += new DragEventHandler(ListLocal_DragOver);
+            listMediaLocal.Drop += new DragEventHandler(ListLocal_Drop);
+            ListFolderLocal.DirectoryTree.DragOver += new DragEventHandler(ListLocal_DragOver);
+            ListFolderLocal.DirectoryTree.Drop += new DragEventHandler(ListLocal_Drop);
+
 
             // The name sort is added only once, so reloading does not stack duplicate sort
             // descriptions.
@@ -715,6 +732,61 @@ namespace KeyMissionUtility.View
                 }
             }
             rbTagSetting.IsEnabled = isEnabled;
+        }
+
+        /// <summary>
+        /// Opens the camera settings screen; when it closes, the tab that was open before is
+        /// checked again (the edit tab while its grid shows).
+        /// </summary>
+        private void Button_Click_TagSetting(object sender, RoutedEventArgs e)
+        {
+            CameraSettingView = new CameraSettingView(this);
+            CameraSettingView.Owner = this;
+            CameraSettingView.ShowDialog();
+            CameraSettingView = null;
+
+            if (GridEdit.Visibility == System.Windows.Visibility.Visible)
+            {
+                rbTagEdit.IsChecked = true;
+            }
+            else
+            {
+                rbTagPlay.IsChecked = true;
+            }
+        }
+
+        /// <summary>
+        /// Closes the camera settings screen if it is still open (a "reject" may have closed it).
+        /// </summary>
+        private void CloseSettingDialog()
+        {
+            if (CameraSettingView != null && CameraSettingView.IsVisible)
+            {
+                CameraSettingView.Close();
+            }
+            CameraSettingView = null;
+        }
+
+        /// <summary>
+        /// Formats the camera's card (FormatStore), then rebuilds the camera folders and lists as
+        /// after a reconnect.
+        /// </summary>
+        public void executeCardFormat()
+        {
+            uint nRet;
+
+            lock (syncPtpObject)
+            {
+                uint responder = 0u;
+                int[] inParametor = new int[3] { (int)PTP_STORAGEID.MAIN_SLOT_AVAILABLE, 0, 0 };
+                XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_FORMATSTORE, inParametor, 1, ref responder, VARENUM.VT_VOID, MTP_DIRECTION.DIRECT_NA, out nRet);
+            }
+            if (nRet != 8193u)
+            {
+                SetError set_error = new SetError(0);
+                set_error.ShowDialog();
+            }
+            Camera_Enable(false);
         }
 
         /// <summary>
@@ -840,6 +912,96 @@ namespace KeyMissionUtility.View
             return false;
 
         }
+
+        /// <summary>
+        /// Whether files can be written in the folder: a probe file is made and removed there. A
+        /// folder that does not exist gives false.
+        /// </summary>
+        private bool checkDirectoryRight(string path)
+        {
+            try
+            {
+                using (FileStream fs = File.Create(Path.Combine(path, "write_check")))
+                { }
+                File.Delete(Path.Combine(path, "write_check"));
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The size of a file's thumbnail: its picture, as the player reads it, fitted into 192 x 96
+        /// with its proportions kept and even sides (a 360 picture, twice as wide as high, fills it).
+        /// Without a size from the file it is 192 x 96.
+        /// </summary>
+        private void CalcThumbnailSize(string path, ref int width, ref int height)
+        {
+            PlayImageInfo imageInfo = new PlayImageInfo();
+            GetImageInfoFromUrl(path, ref imageInfo);
+            width = 192;
+            height = 96;
+            if (imageInfo.ImageSizeX > 0 && imageInfo.ImageSizeY > 0)
+            {
+                if (imageInfo.ImageSizeX >= imageInfo.ImageSizeY * 2)
+                {
+                    height = Math.Max(2, 192 * imageInfo.ImageSizeY / imageInfo.ImageSizeX / 2 * 2);
+                }
+                else
+                {
+                    width = Math.Max(2, 96 * imageInfo.ImageSizeX / imageInfo.ImageSizeY / 2 * 2);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes a width x height copy of the still src to dst, in the format of the extension
+        /// ext (JPEG when no encoder has it). A still that cannot be read gives no thumbnail.
+        /// </summary>
+        private void SaveThumbnail(string src, string dst, int width, int height, string ext)
+        {
+            try
+            {
+                System.Drawing.Imaging.ImageCodecInfo codec = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders().FirstOrDefault(c => c.FilenameExtension.Split(';').Contains("*" + ext.ToUpper()));
+                using (System.Drawing.Image image = System.Drawing.Image.FromFile(src))
+                using (System.Drawing.Bitmap thumbnail = new System.Drawing.Bitmap(image, width, height))
+                {
+                    if (codec != null)
+                    {
+                        thumbnail.Save(dst, codec, null);
+                    }
+                    else
+                    {
+                        thumbnail.Save(dst, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Saves the thumbnail the camera sent (a JPEG at the start of data) to dstPath as a JPEG.
+        /// Data that holds no picture gives no thumbnail.
+        /// </summary>
+        private void SaveCameraThumbnail(byte[] data, string dstPath)
+        {
+            try
+            {
+                using (MemoryStream stream = new MemoryStream(data))
+                using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
+                {
+                    image.Save(dstPath, System.Drawing.Imaging.ImageFormat.Jpeg);
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
         /// <summary>
         /// This builds the list item for fullpath. If the thumbnail folder is not writable, the
         /// thumbnail is redirected to a hidden $Temp folder under the per-process temp path.
@@ -904,11 +1066,11 @@ namespace KeyMissionUtility.View
 
             var now = System.IO.Directory.GetCurrentDirectory();
             
-            // The relative placeholder path depends on the working directory set in
+            // The relative placeholder path is taken from the working directory set in
             // mainWindow_Loaded.
             if (!System.IO.File.Exists(fullname_thumbnail))
             {
-                fullname_thumbnail = "..\\Images\\image_type\\(image_type)thumnail_null_192x96 - Copy.png";
+                fullname_thumbnail = Path.GetFullPath("..\\Images\\image_type\\(image_type)thumnail_null_192x96 - Copy.png");
             }
 
             // A 360° movie gets both the movie and 360 markers. A 360° image gets only the 360
