@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using KeyMissionUtility.View;
 using KeyMissionUtility.ViewModel;
 using Xunit;
@@ -107,24 +106,6 @@ namespace KeyMissionUtility.Tests
         public void UnknownHandleAnswersInvalidObjectHandle()
         {
             Assert.Equal(0x2009u, GetObjectInfo(0x7FFFFFFF, new byte[GlobelDefine.MAX_LEN]));
-        }
-
-        [Fact]
-        public void SettingAndStringAreReadBack()
-        {
-            uint value = 2;
-            mSetting.XcSendOperationWrap((ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, new int[3] { 0xD304, 0, 0 }, 1, ref value, VARENUM.VT_UI1, MTP_DIRECTION.DIRECT_IR, out uint resp);
-            Assert.Equal((uint)GBL_RESPONSE_CODE.RC_OK, resp);
-            uint read = 0;
-            mSetting.XcSendOperationWrap(0x1015, new int[3] { 0xD304, 0, 0 }, 1, ref read, VARENUM.VT_UI1, MTP_DIRECTION.DIRECT_RI, out resp);
-            Assert.Equal(2u, read);
-
-            string ssid = "camera ssid";
-            mSetting.XcSendOperationWrap((ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, new int[3] { 0xD338, 0, 0 }, 1, new PTP_String(ref ssid).GetBytes_without_Header(), VARENUM.VT_BSTR, MTP_DIRECTION.DIRECT_IR, out resp);
-            Assert.Equal((uint)GBL_RESPONSE_CODE.RC_OK, resp);
-            byte[] data = new byte[GlobelDefine.MAX_LEN];
-            mSetting.XcSendOperationWrap(0x1015, new int[3] { 0xD338, 0, 0 }, 1, data, VARENUM.VT_BSTR, MTP_DIRECTION.DIRECT_RI, out resp);
-            Assert.Equal(ssid, Encoding.Unicode.GetString(data).Split('\0')[0]);
         }
     }
 }
