@@ -10,6 +10,7 @@
  * and so does this file. Exports are undecorated C functions matching the [DllImport] declarations.
  */
 #include <errno.h>
+#include <math.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -31,6 +32,15 @@ struct PlayImageInfo
     int ImageSizeY;
 };
 
+/* The view's centre in degrees (0-360 across, 0-180 down) and the host window's size. */
+struct PlayViewInfo
+{
+    int viewX;
+    int viewY;
+    int windowWidth;
+    int windowHeight;
+};
+
 struct media
 {
     int movie, width, height;
@@ -43,6 +53,8 @@ static volatile int g_cancel;
 static int (*g_stop_cb)(void);
 static double g_pos, g_t0, g_length, g_speed = 1;
 static int g_playing;
+static struct PlayViewInfo g_view;
+static double g_vx = 180, g_vy = 90;
 
 static uint32_t get_be(const unsigned char *p, int n)
 {
@@ -344,11 +356,46 @@ void StartOpenGL(void) {}
 void ClearGLWindow(void) {}
 void Change_Swstatus(int sw) {}
 void PlayChangeZoom(int nAngle) {}
-void PlayMoveView(int oX, int oY, int iX, int iY) {}
-void PlaySetDefaultView(void) {}
 void PlayChangeSphere(int fSphere) {}
 void PlayChangeViewSplit(int nViewNum) {}
 void setEffectInfo(int etnum, int64_t llEffectStartTime, int64_t llEffectEndTime, int64_t llVideoTimePos) {}
+
+void onSize(int width, int height)
+{
+    g_view.windowWidth = width;
+    g_view.windowHeight = height;
+}
+
+/* Turns the view to a point given in degrees; across wraps round, down stops at the poles. */
+static void turn_view(double x, double y)
+{
+    g_vx = fmod(fmod(x, 360) + 360, 360);
+    g_vy = y < 0 ? 0 : y > 180 ? 180 : y;
+}
+
+void PlayChangeView(int iX, int iY)
+{
+    turn_view(iX, iY);
+}
+
+/* A drag from (oX, oY) to (iX, iY) in window pixels; the window spans 90 degrees across. */
+void PlayMoveView(int oX, int oY, int iX, int iY)
+{
+    double degrees = 90.0 / (g_view.windowWidth > 0 ? g_view.windowWidth : 360);
+    turn_view(g_vx + (iX - oX) * degrees, g_vy + (iY - oY) * degrees);
+}
+
+void PlaySetDefaultView(void)
+{
+    turn_view(180, 90);
+}
+
+void GetPlayViewInfo(struct PlayViewInfo *info)
+{
+    g_view.viewX = (int)g_vx;
+    g_view.viewY = (int)g_vy;
+    *info = g_view;
+}
 
 int PlayChangeSize(int size)
 {
