@@ -1,5 +1,6 @@
 #region using
 
+using KeyMissionUtility.Common.Enums;
 using KeyMissionUtility.Util;
 using KeyMissionUtility.UtilityClass;
 using KeyMissionUtility.ViewModel;
@@ -168,9 +169,9 @@ namespace KeyMissionUtility.View
                     res = ProgressDialog(SelectFileName, Outfilename, 6, (long)rangeSlider1.LowerSlider.Value, (long)rangeSlider1.UpperSlider.Value, 0, ProgressDialogType.ImageClipRectWithExif);
                 }
 
-                // A progress result of 0 is success. Anything else is recorded as failure in
-                // ProgressDialog_Status, which decides whether focus is restored below.
-                if (res == 0)
+                // A movie's trim succeeds with SUCCEEDED, a still's crop with TRUE. Anything else is
+                // recorded as failure in ProgressDialog_Status, which decides whether focus is restored below.
+                if (res == (((type == 1) || (type == 2)) ? (int)RETURN_CODE_00.RETURN_CODE_SUCCEEDED : (int)RETURN_CODE_01.RETURN_CODE_TRUE))
                 {
                     //トリミング選択状態を戻す
                     isTrimmingClipSelected = false;     
