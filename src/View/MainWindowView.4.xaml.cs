@@ -518,6 +518,7 @@ namespace KeyMissionUtility.View
 
             btnRECStart.Visibility = System.Windows.Visibility.Visible;
             btnRECStop.Visibility = System.Windows.Visibility.Collapsed;
+            RECStartDisable();
 
             mTimerPlay.Elapsed += new ElapsedEventHandler(mTimerPlay_Elapsed);
 
