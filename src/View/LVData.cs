@@ -25,9 +25,10 @@ namespace KeyMissionUtility.View
         public uint FileId { get; set; }
 
         /// <summary>
-        /// Object format of a camera file; 12288 (undefined) is deleted by its name alone.
+        /// Object format of the file; 12288 (undefined), which nothing sets otherwise, is deleted
+        /// by its name alone (other formats delete only a JPEG and its movie).
         /// </summary>
-        public int ExtensionId { get; set; }
+        public int ExtensionId { get; set; } = 12288;
 
         public string Name
         {
