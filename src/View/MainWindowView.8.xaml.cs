@@ -124,6 +124,12 @@ namespace KeyMissionUtility.View
 							{
 								File.Delete(bakName);
 							}
+							// The transfer appends to the temp file, so one left by an earlier
+							// download of the same name goes first.
+							if (File.Exists(tmpFileName))
+							{
+								File.Delete(tmpFileName);
+							}
 							int result;
 							try
 							{
