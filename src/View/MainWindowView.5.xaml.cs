@@ -350,7 +350,7 @@ namespace KeyMissionUtility.View
                             }
                             else if (KMUFileUtility.IsMovieExtension(e.Name))
                             {
-                                Mp4ToImage.MP4ToJPG(e.FullPath, thumbWork, width_dummy, height_dummy);
+                                Util.Mp4ToImage.MP4ToJPG(e.FullPath, thumbWork, width_dummy, height_dummy);
                             }
                         }
                         else
@@ -365,7 +365,7 @@ namespace KeyMissionUtility.View
                             }
                             else if (KMUFileUtility.IsMovieExtension(e.Name))
                             {
-                                Mp4ToImage.MP4ToJPG(e.FullPath, thumbWork, width_dummy, height_dummy);
+                                Util.Mp4ToImage.MP4ToJPG(e.FullPath, thumbWork, width_dummy, height_dummy);
                             }
                         }
 
@@ -545,7 +545,7 @@ namespace KeyMissionUtility.View
                                 if (KMUFileUtility.IsMovieExtension(e.Name))
                                 {
                                     CalcThumbnailSize(e.FullPath, ref width, ref height);
-                                    Mp4ToImage.MP4ToJPG(e.FullPath, thumb_name, width, height);
+                                    Util.Mp4ToImage.MP4ToJPG(e.FullPath, thumb_name, width, height);
                                 }
                             }
 

@@ -490,7 +490,7 @@ namespace KeyMissionUtility.View
                                                 int videoW = 0;
                                                 int videoH = 0;
                                                 CalcThumbnailSize(strPath, ref videoW, ref videoH);
-                                                Mp4ToImage.MP4ToJPG(strPath, thumbnailPath, videoW, videoH);
+                                                Util.Mp4ToImage.MP4ToJPG(strPath, thumbnailPath, videoW, videoH);
                                             }
                                         }
                                     }
@@ -996,7 +996,7 @@ namespace KeyMissionUtility.View
                                         int videoW = 0;
                                         int videoH = 0;
                                         CalcThumbnailSize(strPath, ref videoW, ref videoH);
-                                        Mp4ToImage.MP4ToJPG(strPath, thumbnailPath, videoW, videoH);
+                                        Util.Mp4ToImage.MP4ToJPG(strPath, thumbnailPath, videoW, videoH);
                                     }
                                 }
                             }
