@@ -1288,6 +1288,9 @@ namespace KeyMissionUtility.View
         {
             resetSelectFileName();
             ResetMainFormAfterDeleteFile();
+            // The reset shows the trimming panel; the panel of the edit chosen is shown again.
+            RadioButton[] edits = { rbtnTrimming, rbtnStillCut, rbtnSoundAdd, rbtnEffectAdd, rbtnHighlightEdit, rbtnSaveYoutube, rbtnHighlightGen };
+            ShowEditSubX(Array.FindIndex(edits, edit => edit.IsChecked == true) + 1);
             SelectFileName = filePath;
             WrapPlayInit(filePath, bSphereImage, global_X, global_Y);
             lMovieTime = 0;
