@@ -20,7 +20,6 @@ using System.Xml;
 using System.Windows.Media.Effects;
 using System.Runtime.CompilerServices;
 using System.Diagnostics;
-using KeyMissionUtility.Common.Enums;
 using KeyMissionUtility.View.Controls;
 namespace KeyMissionUtility.View
 {
