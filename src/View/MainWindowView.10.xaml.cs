@@ -858,7 +858,7 @@ namespace KeyMissionUtility.View
                                 int width = 0;
                                 int height = 0;
                                 CalcThumbnailSize(localFilePath, ref width, ref height);
-                                Mp4ToImage.MP4ToJPG(localFilePath, localThumPathJpg, width, height);
+                                Util.Mp4ToImage.MP4ToJPG(localFilePath, localThumPathJpg, width, height);
 
                             }
                             

@@ -396,7 +396,7 @@ namespace KeyMissionUtility.View
                             int nThumbWidth = 0;
                             int nThumbHeight = 0;
                             CalcThumbnailSize(savefile, ref nThumbWidth, ref nThumbHeight);
-                            Mp4ToImage.MP4ToJPG(savefile, thumbName, nThumbWidth, nThumbHeight);
+                            Util.Mp4ToImage.MP4ToJPG(savefile, thumbName, nThumbWidth, nThumbHeight);
                         }
 
                         // サムネイルリスト再設定

@@ -803,7 +803,7 @@ namespace KeyMissionUtility.View
 
                             CalcThumbnailSize(beforeFile, ref width, ref height);
 
-                            Mp4ToImage.MP4ToJPG(beforeFile, bakPicName, width, height);
+                            Util.Mp4ToImage.MP4ToJPG(beforeFile, bakPicName, width, height);
                         }
                     }
                 }
