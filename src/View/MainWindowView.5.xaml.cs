@@ -647,7 +647,7 @@ namespace KeyMissionUtility.View
         /// </summary>
         private void ThumnailRemovePlayIcon()
         {
-            ThumnailPlayIconChange(listMediaLocal, "txtblocklistMediaLocal", false);
+            ThumnailPlayIconChange(listMediaLocal, "txtblocklistMediaLocal");
         }
 
         /// <summary>
@@ -655,7 +655,7 @@ namespace KeyMissionUtility.View
         /// </summary>
         private void ThumnailRemovePlayIconCamera()
         {
-            ThumnailPlayIconChange(listMediaCamera, "txtblocklistMediaCamera", false);
+            ThumnailPlayIconChange(listMediaCamera, "txtblocklistMediaCamera");
         }
 
         /// <summary>
@@ -663,14 +663,14 @@ namespace KeyMissionUtility.View
         /// </summary>
         private void ThumnailAddPlayIconCamera()
         {
-            ThumnailPlayIconChange(listMediaCamera, "txtblocklistMediaCamera", true);
+            SetSelectedBackground();
         }
 
         /// <summary>
-        /// Gives the two text blocks of each thumbnail the light fill when isMark and the item is
-        /// selected, else the dark fill. Items without a generated container are passed over.
+        /// Gives the two text blocks of each thumbnail the dark fill. Items without a generated
+        /// container are passed over.
         /// </summary>
-        private void ThumnailPlayIconChange(ListBox list, string textBlockName, bool isMark)
+        private void ThumnailPlayIconChange(ListBox list, string textBlockName)
         {
             foreach (var item in list.Items)
             {
@@ -678,7 +678,7 @@ namespace KeyMissionUtility.View
                 ContentPresenter myContentPresenter = FindVisualChild<ContentPresenter>(myListBoxItem);
                 if (myContentPresenter != null)
                 {
-                    Color color = (isMark && myListBoxItem.IsSelected) ? Color.FromArgb(0xFF, 0xbb, 0xbb, 0xbb) : Color.FromArgb(0xFF, 0x28, 0x28, 0x28);
+                    Color color = Color.FromArgb(0xFF, 0x28, 0x28, 0x28);
                     ((TextBlock)myContentPresenter.ContentTemplate.FindName(textBlockName, myContentPresenter)).Background = new SolidColorBrush(color);
                     ((TextBlock)myContentPresenter.ContentTemplate.FindName(textBlockName + "bd", myContentPresenter)).Background = new SolidColorBrush(color);
                 }
