@@ -1247,6 +1247,7 @@ namespace KeyMissionUtility.View
             GridPlay.Visibility = Visibility.Collapsed;
             GridEdit.Visibility = Visibility.Visible;
             SetEditFunEnable();
+            SetHighlightGenEnabled();
             setThumbPosition();
         }
 
@@ -1431,6 +1432,7 @@ namespace KeyMissionUtility.View
         {
             if (initialFileList.Count > 0)
             {
+                exDispFilePath = initialFileList[0];
                 ReceiveMessage(initialFileList[0]);
             }
         }

@@ -753,11 +753,11 @@ namespace KeyMissionUtility.View
                 }
             };
 
-            // A file handed in from another folder is shown once its folder is listed.
+            // A file handed in is shown once its folder is listed.
             worker.RunWorkerCompleted += delegate (object bgw_sender, RunWorkerCompletedEventArgs bgw_e)
             {
                 if (!bgw_e.Cancelled && bgw_e.Error == null && !string.IsNullOrEmpty(exDispFilePath)
-                    && (Path.GetDirectoryName(exDispFilePath) + "\\").ToUpper().Equals(folder.ToUpper()))
+                    && Path.GetDirectoryName(exDispFilePath).TrimEnd('\\').ToUpper().Equals(folder.TrimEnd('\\').ToUpper()))
                 {
                     dispSelectFile(Path.GetFileName(exDispFilePath));
                     exDispFilePath = string.Empty;
