@@ -11,8 +11,8 @@ namespace KeyMissionUtility
     /// <summary>
     /// The start. A second launch hands its file to the running instance and ends; the first
     /// shows the loading window, which goes on to the link notice and the main window. The
-    /// program ends when the last window closes (the loading window is the first one, so it is not
-    /// the main window here) or when the main window's Closed kills the process.
+    /// program ends when the last window closes or when the main window's Closed kills the
+    /// process.
     /// </summary>
     public partial class App : Application
     {

@@ -300,21 +300,6 @@ static int clip_still(const char *org, const char *out)
     return is_movie(org) ? write_blank_bmp(out) : write_copy(org, out, -1, NULL, 0);
 }
 
-static void write_log(const char *level, const char *str)
-{
-    char path[PATH_LEN + 32], when[32];
-    time_t t = time(NULL);
-    struct tm tm;
-    FILE *f;
-
-    snprintf(path, sizeof path, "%s\\PlateCarreeForPC.log", g_temp);
-    f = g_temp[0] ? fopen(path, "a") : NULL;
-    strftime(when, sizeof when, "%Y-%m-%d %H:%M:%S", localtime_r(&t, &tm));
-    fprintf(f ? f : stderr, "%s %s [%s] %s\n", when, g_app, level, str ? str : "");
-    if (f)
-        fclose(f);
-}
-
 static double now_ms(void)
 {
     struct timespec t;
@@ -627,21 +612,4 @@ int AddEffectImage(void)
 
     snprintf(path, sizeof path, "%s\\tmp_%d.bmp", g_temp, g_effect);
     return write_blank_bmp(path);
-}
-
-/* Log: appended to PlateCarreeForPC.log in the temporary path (stderr before it is set) */
-
-void debugLog(const char *str)
-{
-    write_log("DEBUG", str);
-}
-
-void errorLog(const char *str)
-{
-    write_log("ERROR", str);
-}
-
-void warnningLog(const char *str)
-{
-    write_log("WARNING", str);
 }

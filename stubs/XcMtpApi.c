@@ -26,7 +26,6 @@
 #define RC_OPNOTSUPPORTED 0x2005
 #define RC_PARAMNOTSUPPORTED 0x2006
 #define RC_INVALIDHANDLE 0x2009
-#define RC_NOTHUMBNAIL 0x2010
 #define RC_PARTIALDELETION 0x2012
 
 /* MTP_DIRECTION (src/MtpDefinitions.cs): RI is device to host, IR host to device */
@@ -39,9 +38,8 @@
 #define VT_UI2 18
 #define VT_UI4 19
 
-/* Buffer sizes the callers pass (GlobelDefine.MAX_LEN, THUMB_MAX_LEN) */
+/* Buffer size the callers pass (GlobelDefine.MAX_LEN) */
 #define MAX_LEN 0x10000
-#define THUMB_MAX_LEN 0x40000000
 #define PROP_DATETIME 0x5011
 #define MAX_PROPS 128
 
@@ -189,7 +187,7 @@ static uint8_t *put_codes(uint8_t *p, const uint16_t *c, int n)
 /* GetDeviceInfo: the serial number is made from the card folder, so it stays for the same card. */
 static int get_device_info(uint8_t *p, const char *card)
 {
-    static const uint16_t ops[] = { 0x1001, 0x1007, 0x1008, 0x100A, 0x100B, 0x100F, 0x1015, 0x1016, 0x101B };
+    static const uint16_t ops[] = { 0x1001, 0x1007, 0x1008, 0x100B, 0x100F, 0x1015, 0x1016, 0x101B };
     static const uint16_t formats[] = { 0x3001, 0x3801, 0xB982 };
     const char *name = getenv("XCMTP_CAMERA_NAME");
     uint16_t props[MAX_PROPS];
@@ -309,7 +307,7 @@ static int get_object_info(uint8_t *p, uint32_t h, const char *card)
     return RC_OK;
 }
 
-/* Copies up to len bytes of a file from offset into p (GetPartialObject, GetThumb). */
+/* Copies up to len bytes of a file from offset into p (GetPartialObject). */
 static int read_object(uint8_t *p, uint32_t h, uint32_t offset, uint32_t len, const char *card)
 {
     struct stat st;
@@ -513,12 +511,6 @@ int XcSendOperation(uint16_t op, const int32_t *param, int32_t count, void *data
         break;
     case 0x101B:
         rc = dir == DIRECT_RI ? read_object(data, p[0], p[1], p[2], card) : RC_GENERALERROR;
-        break;
-    case 0x100A:
-        /* The whole JPEG serves as its thumbnail; the callers pass THUMB_MAX_LEN buffers. */
-        path = path_of(p[0], card, &st);
-        rc = path != NULL && format_of(path, &st) != 0x3801 ? RC_NOTHUMBNAIL
-             : dir == DIRECT_RI ? read_object(data, p[0], 0, THUMB_MAX_LEN, card) : RC_GENERALERROR;
         break;
     case 0x100B:
         path = path_of(p[0], card, &st);

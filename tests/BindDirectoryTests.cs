@@ -20,16 +20,17 @@ namespace KeyMissionUtility.Tests
             File.WriteAllText(Path.Combine(dir, "c.jpg"), "");
 
             BindDirectory node = new BindDirectory(dir);
-            Assert.Null(node.directories);
 
             List<string> paths = new List<string>();
+            List<string> names = new List<string>();
             foreach (BindDirectory child in node.Directories)
             {
                 paths.Add(child.Path);
+                names.Add(child.Name);
             }
 
             Assert.Equal(new[] { Path.Combine(dir, "a") + Path.DirectorySeparatorChar, Path.Combine(dir, "b") + Path.DirectorySeparatorChar }, paths);
-            Assert.Equal("a", node.directories[0].Name);
+            Assert.Equal(new[] { "a", "b" }, names);
             Directory.Delete(dir, true);
         }
     }

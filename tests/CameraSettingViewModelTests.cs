@@ -15,15 +15,20 @@ namespace KeyMissionUtility.Tests
     /// The Setting tab's readers against the camera stand-in: values set on the camera the way
     /// the Send* methods set them come back into the models at the writers' table indexes.
     /// </summary>
-    public class CameraSettingViewModelTests
+    public class CameraSettingViewModelTests : IDisposable
     {
         readonly CameraSettingViewModel vm = new CameraSettingViewModel();
+        readonly string card = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
         public CameraSettingViewModelTests()
         {
-            string card = Path.Combine(Path.GetTempPath(), "kmu-setting-card");
             Directory.CreateDirectory(card);
             Environment.SetEnvironmentVariable("XCMTP_CAMERA_DIR", card);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(card, true);
         }
 
         void Set(int code, VARENUM vt, uint value)

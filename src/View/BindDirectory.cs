@@ -105,9 +105,7 @@ namespace KeyMissionUtility.View
         /// <summary>
         /// "D:\Pics" and "D:\Pics\" both give Path "D:\Pics\" and Name "Pics"; a drive root keeps
         /// its path as its name. The node of the last folder starts selected and the nodes on its
-        /// way open. Fields are set directly, so no change notice fires here. Declared before the
-        /// shell's constructor: Mono, which runs the tests, matches constructors in order and
-        /// cannot read ClassWin32's types.
+        /// way open. Fields are set directly, so no change notice fires here.
         /// </summary>
         internal BindDirectory(string path)
         {

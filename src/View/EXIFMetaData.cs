@@ -93,8 +93,8 @@ namespace KeyMissionUtility.View
         }
 
         /// <summary>
-        /// Reads the EXIF data of a still, with the white balance and vibration reduction of a
-        /// Nikon-style maker note.
+        /// Reads the EXIF data of a still, with the white balance and vibration reduction of the
+        /// camera's maker note.
         /// </summary>
         public MetadataJpeg GetEXIFMetaDataJpeg(string fileName)
         {
@@ -233,7 +233,7 @@ namespace KeyMissionUtility.View
         }
 
         /// <summary>
-        /// A Nikon-style maker note is "Nikon\0", 4 bytes of version and a TIFF header from which
+        /// The camera's maker note is a 6-byte signature, 4 bytes of version and a TIFF header from which
         /// its offsets count; its tag 0x0005 is the white balance text and byte 4 of its tag
         /// 0x001F (VR info) the vibration reduction, 1 meaning on.
         /// </summary>

@@ -15,7 +15,7 @@ namespace KeyMissionUtility.View
         private string type;
 
         /// <summary>
-        /// Full path of the local file; empty for a camera file.
+        /// Full path of the local file; for a camera file, the path of its cached copy.
         /// </summary>
         public string filePath { get; set; }
 

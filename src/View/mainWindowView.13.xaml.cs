@@ -26,20 +26,9 @@ namespace KeyMissionUtility.View
         #region "Grobal"
 
         /// <summary>
-        /// log4net log of the camera folder transfer, written to the LogTemp folder that is kept
-        /// between runs.
+        /// log4net log of the camera folder transfer.
         /// </summary>
-        private static readonly log4net.ILog log = CreateLog();
-
-        private static log4net.ILog CreateLog()
-        {
-            log4net.Appender.FileAppender appender = new log4net.Appender.FileAppender();
-            appender.File = Path.Combine(createTempFolder("LogTemp"), "KeyMissionUtility.log");
-            appender.Layout = new log4net.Layout.PatternLayout("%date %-5level %message%newline");
-            appender.ActivateOptions();
-            log4net.Config.BasicConfigurator.Configure(appender);
-            return log4net.LogManager.GetLogger(typeof(MainWindowView));
-        }
+        private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(MainWindowView));
 
         /// <summary>
         /// 検索時にHighlight作成ボタンがbreakするため、除外
@@ -554,7 +543,7 @@ namespace KeyMissionUtility.View
 
                             ThumnailRemovePlayIconCamera();
 
-                            // The sender of this tick is the timer, so the camera list is named.
+                            // The camera list's selection is cleared.
                             ListBox lb = listMediaCamera;
                             lb.UnselectAll();
                         }

@@ -6,6 +6,6 @@ namespace KeyMissionUtility.Common.Enums
     /// </summary>
     public enum RETURN_CODE_00
     {
-        RETURN_CODE_SUCCEEDED = 0,  // the value the library (stubs/PlateCarreeForPC.c) returns
+        RETURN_CODE_SUCCEEDED = 0,  // the call succeeded
     }
 }

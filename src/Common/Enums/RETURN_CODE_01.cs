@@ -6,6 +6,6 @@ namespace KeyMissionUtility.Common.Enums
     /// </summary>
     public enum RETURN_CODE_01
     {
-        RETURN_CODE_TRUE = 1,  // the value the library (stubs/PlateCarreeForPC.c) returns
+        RETURN_CODE_TRUE = 1,  // the call succeeded
     }
 }

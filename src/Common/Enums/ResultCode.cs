@@ -5,6 +5,6 @@ namespace KeyMissionUtility.Common.Enums
     /// </summary>
     public enum ResultCode
     {
-        SUCCESS = 1,  // SaveYouTubeTag's success, RETURN_CODE_01.RETURN_CODE_TRUE (stubs/PlateCarreeForPC.c)
+        SUCCESS = 1,  // SaveYouTubeTag succeeded, the same value as RETURN_CODE_01.RETURN_CODE_TRUE
     }
 }
