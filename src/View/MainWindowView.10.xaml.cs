@@ -1321,11 +1321,15 @@ namespace KeyMissionUtility.View
 
 
                     // Resets the label backgrounds of every camera list item to the unselected
-                    // color. This depends on each item already having a container generated.
+                    // color. An item with no generated container yet is passed over.
                     foreach (LVData data in listMediaCamera.Items)
                     {
                         ListBoxItem item = (ListBoxItem)listMediaCamera.ItemContainerGenerator.ContainerFromItem(data);
                         ContentPresenter contentPresenter = this.FindVisualChild<ContentPresenter>(item);
+                        if (contentPresenter == null)
+                        {
+                            continue;
+                        }
 
                         DataTemplate dataTemplate = contentPresenter.ContentTemplate;
                         TextBlock selectedLabel1 = (TextBlock)dataTemplate.FindName("txtblocklistMediaCamera", contentPresenter);

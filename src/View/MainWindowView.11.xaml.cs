@@ -40,12 +40,12 @@ namespace KeyMissionUtility.View
             {
                 //編集タブ：トリミング
                 GridTrimming.IsEnabled = true;
-                // For trimming with an image type, the first local selected item is read even when
-                // the camera list is active. In both inner cases the panel stays as set above,
-                // true, except for the two listed types.
+                // For trimming with an image type, the selected item of the active list is read.
+                // In both inner cases the panel stays as set above, true, except for the two
+                // listed types.
                 if (FileType == 0)
                 {
-                    LVData selectItem = (LVData)this.listMediaLocal.SelectedItems[0];
+                    LVData selectItem = (LVData)(this.radioCamera.IsChecked == true ? this.listMediaCamera : this.listMediaLocal).SelectedItems[0];
                     if (selectItem.Type == THUMBNAIL_FILETYPE_MOVIE || selectItem.Type == THUMBNAIL_FILETYPE_IMAGE)
                     {
                         GridTrimming.IsEnabled = false;

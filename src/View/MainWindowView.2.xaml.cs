@@ -835,8 +835,10 @@ namespace KeyMissionUtility.View
 			{
 			case 8193u:
 			{
-				BinaryWriter bw = new BinaryWriter(File.OpenWrite("c:\\test.jpg"));
-				bw.Write(result);
+				using (BinaryWriter bw = new BinaryWriter(File.Create(dstPath)))
+				{
+					bw.Write(result);
+				}
 				return 0;
 			}
 			case 8201u:

@@ -96,7 +96,7 @@ namespace KeyMissionUtility.View
 						{
 							// The retry loop only ends once the dialog call and the optional
 							// second write finish without throwing. A throw inside the loop shows
-							// the dialog again.
+							// the dialog again; No gives the transfer up.
 							bool flag = true;
 							while (flag)
 							{
@@ -122,6 +122,14 @@ namespace KeyMissionUtility.View
 									if (dialogResult == System.Windows.Forms.DialogResult.Yes)
 									{
 										binaryWriter.Write(array2);
+									}
+									else
+									{
+										// Without the chunk the file would be cut short.
+										binaryWriter.Close();
+										bgw_e.Cancel = true;
+										deleteFile(g_TempImage);
+										return -1;
 									}
 									flag = false;
 								}
@@ -199,6 +207,13 @@ namespace KeyMissionUtility.View
 									{
 										binaryWriter2.Write(array3);
 									}
+									else
+									{
+										binaryWriter2.Close();
+										bgw_e.Cancel = true;
+										deleteFile(g_TempImage);
+										return -1;
+									}
 									flag2 = false;
 								}
 								catch
@@ -225,8 +240,7 @@ namespace KeyMissionUtility.View
 							return num5;
 						}
 						// A result of -2 means the merge threw. The retry runs the whole merge
-						// again, appending to dstPath, which keeps any bytes written by the failed
-						// attempt.
+						// again from the kept chunk files into an emptied dstPath.
 						if (num5 == -2)
 						{
 							bool flag3 = true;
@@ -250,6 +264,7 @@ namespace KeyMissionUtility.View
 									}
 									if (dialogResult3 == System.Windows.Forms.DialogResult.Yes)
 									{
+										File.Delete(dstPath);
 										num5 = createDownLoadFile(writer, reader, readeramari, bgw_e, bgwCamera, dstPath, path, num2, iRecCount, ref iCount);
 										// The loop goes on while the merge keeps returning -2 and
 										// the user keeps choosing Yes. A result of -1 ends the
@@ -266,6 +281,7 @@ namespace KeyMissionUtility.View
 									}
 									// Declining the retry gives up with -1.
 									flag3 = false;
+									deleteFile(g_TempImage);
 									return -1;
 								}
 								catch (Exception)
@@ -285,7 +301,7 @@ namespace KeyMissionUtility.View
 
 		/// <summary>
 		/// Appends every numbered chunk file, then the "amari" file, to dstPath in order, deleting
-		/// each temporary file after it is copied. Returns 0 on success, -1 on cancellation and -2
+		/// the temporary files once all are copied. Returns 0 on success, -1 on cancellation and -2
 		/// if any file operation throws.
 		/// </summary>
 		private int createDownLoadFile(FileStream writer, FileStream reader, FileStream readeramari, DoWorkEventArgs bgw_e, BackgroundWorker bgwCamera, string dstPath, string filename, uint repeat, int iRecCount, ref int iCount)
@@ -309,11 +325,9 @@ namespace KeyMissionUtility.View
 						}
 						reader.Close();
 						reader.Dispose();
-						// Each chunk file is deleted as soon as it is merged. On a retry after a
-						// failure, chunks merged earlier are no longer there.
-						File.Delete(filename + i);
 						if (bgwCamera.CancellationPending)
 						{
+							writer.Close();
 							bgw_e.Cancel = true;
 							deleteFile(g_TempImage);
 							return -1;
@@ -332,10 +346,15 @@ namespace KeyMissionUtility.View
 						}
 						readeramari.Close();
 						readeramari.Dispose();
-						File.Delete(filename + "amari");
 					}
 					writer.Close();
 					writer.Dispose();
+					// The chunk files stay until the whole merge is written, so a retry finds them.
+					for (int i = 0; (long)i < (long)(ulong)repeat; i++)
+					{
+						File.Delete(filename + i);
+					}
+					File.Delete(filename + "amari");
 					return 0;
 				}
 				catch (Exception)
@@ -420,10 +439,10 @@ namespace KeyMissionUtility.View
 							deleteFile(g_TempImage);
 							return -1;
 						}
-						BinaryWriter binaryWriter = new BinaryWriter(File.OpenWrite(path + i));
-						binaryWriter.Write(array2);
-						binaryWriter.Close();
-						binaryWriter.Dispose();
+						using (BinaryWriter binaryWriter = new BinaryWriter(File.OpenWrite(path + i)))
+						{
+							binaryWriter.Write(array2);
+						}
 						if (bgwCamera.CancellationPending)
 						{
 							bgw_e.Cancel = true;
@@ -449,10 +468,10 @@ namespace KeyMissionUtility.View
 							deleteFile(g_TempImage);
 							return -1;
 						}
-						BinaryWriter binaryWriter2 = new BinaryWriter(File.OpenWrite(path + "amari"));
-						binaryWriter2.Write(array3);
-						binaryWriter2.Close();
-						binaryWriter2.Dispose();
+						using (BinaryWriter binaryWriter2 = new BinaryWriter(File.OpenWrite(path + "amari")))
+						{
+							binaryWriter2.Write(array3);
+						}
 					}
 					FileStream fileStream = null;
 					FileStream fileStream2 = null;
@@ -474,6 +493,7 @@ namespace KeyMissionUtility.View
 							File.Delete(path + j);
 							if (bgwCamera.CancellationPending)
 							{
+								fileStream.Close();
 								bgw_e.Cancel = true;
 								deleteFile(g_TempImage);
 								return -1;
@@ -547,7 +567,7 @@ namespace KeyMissionUtility.View
 				uint result;
 				XcSendOperation((ushort)operation, param, 1, data, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
 				// While the reply is 8201, the thumbnail request is sent again with no delay or
-				// limit. Any other code falls through to saving, whatever the data holds.
+				// limit. Only a success answer is saved.
 				if (result == 8201)
 				{
 					while (result == 8201)
@@ -556,6 +576,10 @@ namespace KeyMissionUtility.View
 						int[] param2 = new int[3]{(int)objinfoId, 0, 0};
 						XcSendOperation((ushort)operation2, param2, 1, data, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
 					}
+				}
+				if (result != 8193)
+				{
+					return 1;
 				}
 				SaveCameraThumbnail(data, dstPath);
 				return 0;
@@ -649,6 +673,7 @@ namespace KeyMissionUtility.View
 				{
 					m_bConnectDevice = false;
 					m_bConnectDeviceForSetting = false;
+					return 1;
 				}
 				return 0;
 			}

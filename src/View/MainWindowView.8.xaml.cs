@@ -111,7 +111,7 @@ namespace KeyMissionUtility.View
 						// A copy already cached in the camera-local folder is copied directly and
 						// no transfer takes place.
 						if (IsExistsFileInCameraLocal((lvData.FileId + "_" + lvData.Name), globalPathFolderCameraLocal))
-							File.Copy(globalPathFolderCameraLocal + "\\" + lvData.FileId + "_" + lvData.Name, fullPathFileName);
+							File.Copy(globalPathFolderCameraLocal + "\\" + lvData.FileId + "_" + lvData.Name, fullPathFileName, isSave);
 						else
 						{
 							new_file = Path.GetFileName(fullPathFileName);
@@ -154,14 +154,20 @@ namespace KeyMissionUtility.View
 								result = -1;
 							}
 
-							if (!isSave)
+							if (!isSave && result != -1)
 							{
 								try
 								{
 									if (globalflag == 0)
 									{
 										File.Copy(tmpFileName, fullPathFileName);
-										globalindex = lstPTP_ObjectInfoSelected.IndexOf(lvData) + 1;
+										File.Delete(tmpFileName);
+										// Only a run of leading entries counts, so an earlier
+										// overwrite entry is still moved by the completed handler.
+										if (globalindex == lstPTP_ObjectInfoSelected.IndexOf(lvData))
+										{
+											globalindex++;
+										}
 									}
 								}
 								catch
@@ -171,10 +177,9 @@ namespace KeyMissionUtility.View
 							}
 							if (result == -1)
 							{
-								// Only a failed new-file temp is removed here. An overwrite temp
-								// is left for the completed handler, which deletes it through
-								// tmpFileNameList.
-								if (!isSave && File.Exists(tmpFileName))
+								// A failed temp is removed here, so the completed handler moves
+								// no partial file into place.
+								if (File.Exists(tmpFileName))
 								{
 									File.Delete(tmpFileName);
 								}
