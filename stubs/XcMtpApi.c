@@ -421,7 +421,7 @@ static int get_prop(uint16_t code, uint8_t *data, int vt)
 
 /*
  * Called as (0xFFFFFFFF, &count) for the number of devices, then as (count, buffer of count * 512
- * bytes) for their names, NUL-terminated at a 256-byte stride. Names are UTF-8, which is what
+ * bytes) for their names, NUL-terminated at a 512-byte stride. Names are UTF-8, which is what
  * Marshal.PtrToStringAuto reads on Mono/Linux.
  */
 int XcEnumerateAllDevices(uint32_t id, void *desc)

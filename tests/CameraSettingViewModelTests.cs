@@ -89,6 +89,12 @@ namespace KeyMissionUtility.Tests
             Assert.Equal(2, body.OprtnSoundIndex);
             Assert.Equal(4, body.lcdAutoOff);
             Assert.Equal(9, body.language);
+
+            // The tab's change check: a copy is unchanged, another brightness is reported
+            BodyModel edited = body.Clone();
+            Assert.Equal(0, body.Diff(edited));
+            edited.monitorBrightness++;
+            Assert.Equal(0x00100000, body.Diff(edited));
         }
 
         [Fact]

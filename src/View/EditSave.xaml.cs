@@ -35,17 +35,18 @@ namespace KeyMissionUtility.View
         #region Custom Event Handler
         private void btnSave_Click(object sender, RoutedEventArgs e)
         {
+            mResult = SavePrcs.PRCS_OVER_OK;
             this.Close();
         }
 
         private void btnNoSave_Click(object sender, RoutedEventArgs e)
         {
+            mResult = SavePrcs.PRCS_NOSAVE;
             this.Close();
         }
 
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
-            // Cancel is the only button here that records an outcome before closing.
             mResult = SavePrcs.PRCS_CANCEL;
             this.Close();
         }

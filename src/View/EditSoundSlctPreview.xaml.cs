@@ -79,7 +79,7 @@ namespace KeyMissionUtility.View
             this.meView.Source = new Uri(strPath);
             this.meView.Play();
             lblPlayStatus.Content = KeyMissionUtility.Properties.Resources.I_5077.ToString() + " \n " + this.lstPreviewList.SelectedItem.ToString();
-            imgHorn.Visibility = Visibility.Hidden;
+            imgHorn.Visibility = Visibility.Visible;
         }
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
@@ -121,6 +121,7 @@ namespace KeyMissionUtility.View
 
         private void btPreview_Unchecked(object sender, RoutedEventArgs e)
         {
+            imgHorn.Visibility = Visibility.Hidden;
             meViewStop();
         }
         /// <summary>

@@ -886,7 +886,7 @@ namespace KeyMissionUtility.View
                                 System.Windows.Forms.DialogResult res;
                                 do
                                 {
-                                    res = showdialog422(SelectFileName, false);
+                                    res = showdialog422(SelectFileName, true);
                                 } while (res == System.Windows.Forms.DialogResult.Yes);
                             }
                         }
@@ -906,7 +906,7 @@ namespace KeyMissionUtility.View
                             System.Windows.Forms.DialogResult res;
                             do
                             {
-                                res = showdialog422(SelectFileName,false);
+                                res = showdialog422(SelectFileName,true);
                             } while (res == System.Windows.Forms.DialogResult.Yes);
                         }
                         else

@@ -684,10 +684,15 @@ namespace KeyMissionUtility.View
                     if (!frmLoading.cancel)
                     {
                         // A disk-full result skips saveFile and keeps the temp files. Other
-                        // non-zero result codes still go on to saveFile.
+                        // non-zero result codes, whose temp file is gone, show the edit error.
                         if (resultCode == ERROR_DISK_FULL)
                         {
                             ShowErrorDialog(1, 6);
+                            return;
+                        }
+                        else if (resultCode != 0)
+                        {
+                            ShowErrorDialog(1, 3);
                             return;
                         }
                         // saveFile returns 0 on success and 1 when the disk is full. Any other

@@ -759,8 +759,7 @@ namespace KeyMissionUtility.View
 						}
 						if (num2 == 0 && num > 0)
 						{
-							// Each device name takes a 512-byte slot in the allocated block, but
-							// the read position moves in steps of 256.
+							// Each device name takes a 512-byte slot in the allocated block.
 							IntPtr intPtr = Marshal.AllocHGlobal(512 * (int)num);
 							num2 = XcEnumerateAllDevices_2(num, intPtr);
 							if (num2 >= 0)
@@ -830,7 +829,7 @@ namespace KeyMissionUtility.View
 										}
 									}
 									num3++;
-									num4 += 256;
+									num4 += 512;
 								}
 							}
 							Marshal.FreeHGlobal(intPtr);
@@ -950,7 +949,7 @@ namespace KeyMissionUtility.View
 										}
 									}
 									num3++;
-									num4 += 256;
+									num4 += 512;
 								}
 							}
 							Marshal.FreeHGlobal(intPtr);

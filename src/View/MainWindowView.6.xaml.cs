@@ -769,8 +769,9 @@ namespace KeyMissionUtility.View
 
             int ret = -1;
             // The checkbox is read through its Dispatcher, so this method can be called from a
-            // non-UI thread. A null IsChecked counts as unchecked, which means a single pass.
-            if (this.cbSoundLoop.Dispatcher.Invoke(
+            // non-UI thread. A null IsChecked counts as unchecked, which means a single pass, as
+            // does a sound whose length is unknown (0).
+            if (this.mlSoundTime > 0 && this.cbSoundLoop.Dispatcher.Invoke(
                 new Func<bool?>(() => { return this.cbSoundLoop.IsChecked; })).GetValueOrDefault())
             {
                 // ループボタンが押されていたら繰り返し数 N を計算する
@@ -1237,9 +1238,9 @@ namespace KeyMissionUtility.View
                     highLightListTags = highLightListTags.OrderBy(o => o.FrameNumber).ToList();  //LINQで昇順に並び替え
                     btnHighlightADD.Visibility = System.Windows.Visibility.Visible;
                     btnHighlightDEL.Visibility = System.Windows.Visibility.Hidden;
-                    if (delList.Contains(oldTag.FrameNumber))
+                    if (addList.Contains(oldTag.FrameNumber))
                     {
-                        delList.Add(oldTag.FrameNumber);
+                        addList.Remove(oldTag.FrameNumber);
                     }
 
                     // 初期状態に対してのチェック

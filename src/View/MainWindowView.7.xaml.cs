@@ -696,9 +696,8 @@ namespace KeyMissionUtility.View
                     {
                         try
                         {
-                            // The backup is moved to oldName rather than back to newName. Either
-                            // way, the result is still a failure.
-                            File.Move(bakName, oldName);
+                            // The backup is moved back to newName; the result is still a failure.
+                            File.Move(bakName, newName);
                             return 2;
                         }
                         catch

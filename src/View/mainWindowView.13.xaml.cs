@@ -255,13 +255,15 @@ namespace KeyMissionUtility.View
             // after a rejected path.
             string defaultFileName = saveFileDialog.FileName;
             bool isValidPath = GetFileNameBySaveFileDialogAddExtension(saveFileDialog, ref fileNameFull, extension);
-            // A warning is shown only when a name was chosen but rejected. A cancelled dialog
-            // leaves fileNameFull empty, so it passes through silently.
-            if (!isValidPath && !string.IsNullOrEmpty(fileNameFull))
+            // A warning is shown only when a name was chosen but rejected, and the dialog opens
+            // again. A cancelled dialog leaves fileNameFull empty, so it passes through silently.
+            while (!isValidPath && !string.IsNullOrEmpty(fileNameFull))
             {
                 CustomMessageBox messageBox = new CustomMessageBox();
                 messageBox.Show(Properties.Resources.T_0136, string.Empty, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                 saveFileDialog.FileName = Path.GetFileNameWithoutExtension(defaultFileName);
+                fileNameFull = string.Empty;
+                isValidPath = GetFileNameBySaveFileDialogAddExtension(saveFileDialog, ref fileNameFull, extension);
             }
         }
 

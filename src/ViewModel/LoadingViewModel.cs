@@ -80,9 +80,9 @@ namespace KeyMissionUtility.ViewModel
                 {
                     uint i = 0;
                     int ptr = 0;
-                    // Names are read at a 256-byte stride, so the third entry starts at lpDesc +
-                    // 512.
-                    for (i = 0, ptr = 0; i < (uint)(DevCount); i++, ptr += 256)
+                    // Names are read at the same 512-byte stride, so the third entry starts at
+                    // lpDesc + 1024.
+                    for (i = 0, ptr = 0; i < (uint)(DevCount); i++, ptr += 512)
                     {
                         // On Windows, PtrToStringAuto reads a null-terminated UTF-16 string.
                         string temp2 = System.Runtime.InteropServices.Marshal.PtrToStringAuto(lpDesc + ptr);

@@ -81,7 +81,7 @@ namespace KeyMissionUtility.View.Controls
             long vend = (long)this.UpperSlider.Value;
 
             // Effect type 6 and an empty effect kind do not update effect info.
-            if (mainWindow.rbtnEffectAdd.IsChecked.HasValue)
+            if (mainWindow.rbtnEffectAdd.IsChecked == true)
             {
                 if (!string.IsNullOrEmpty(mainWindow.txbEffectAddKind.Text) &&
                     mainWindow.Effecttype != 6)
@@ -143,7 +143,7 @@ namespace KeyMissionUtility.View.Controls
             long vstart = (long)this.LowerSlider.Value;
             long vend = (long)this.UpperSlider.Value;
 
-            if (mainWindow.rbtnEffectAdd.IsChecked.HasValue)
+            if (mainWindow.rbtnEffectAdd.IsChecked == true)
             {
                 if (!string.IsNullOrEmpty(mainWindow.txbEffectAddKind.Text) &&
                     mainWindow.Effecttype != 6)

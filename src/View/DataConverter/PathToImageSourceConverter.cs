@@ -47,10 +47,10 @@ namespace KeyMissionUtility.View.DataConverter
                 }
                 catch (Exception e)
                 {
-                    // A missing or unreadable file only writes its message to the console, and the
-                    // caller still receives the bitmap object.
+                    // A missing or unreadable file writes its message to the console and shows no
+                    // image.
                     System.Console.WriteLine(e.Message);
-                    return bitmap;
+                    return null;
                 }
             }
             else
