@@ -1,4 +1,5 @@
 using System.IO;
+using System.Threading.Tasks;
 using KeyMissionUtility.Util;
 using Xunit;
 
@@ -25,6 +26,14 @@ namespace KeyMissionUtility.Tests
             Assert.Equal(Path.Combine(dir, "a{+}b.jpg"), KMUFileUtility.ReplaceValidFileName(name));
             File.WriteAllText(Path.Combine(dir, "a{+}b.jpg"), "");
             Assert.Equal(Path.Combine(dir, "a{+}0b.jpg"), KMUFileUtility.ReplaceValidFileName(name));
+
+            // A '%' only in the folder leaves an existing name as it is
+            string plain = Path.Combine(dir, "100%", "c.jpg");
+            Directory.CreateDirectory(Path.GetDirectoryName(plain));
+            File.WriteAllText(plain, "");
+            Task<string> replaced = Task.Run(() => KMUFileUtility.ReplaceValidFileName(plain));
+            Assert.True(replaced.Wait(5000));
+            Assert.Equal(plain, replaced.Result);
             Directory.Delete(dir, true);
         }
     }

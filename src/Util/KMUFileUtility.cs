@@ -20,7 +20,8 @@ namespace KeyMissionUtility.Util
 
         public static string ReplaceValidFileName(string fileName)
         {
-            if (IsValidFilename(fileName))
+            // Only the file-name part is checked, as only it is changed below.
+            if (IsValidFilename(Path.GetFileName(fileName)))
             {
                 return fileName;
             }

@@ -405,6 +405,8 @@ namespace KeyMissionUtility.View
                 int searchNum = makedListFolderLocal.Count;
                 for (int searchIndex = 0; searchIndex < searchNum; searchIndex++)
                 {
+                    // Each root's search starts with no parent found.
+                    Createdir = string.Empty;
                     bd = makedListFolderLocal[searchIndex];
 
                     if (GlobalVar.states == GlobalVar.CALLSTATE.CHANGE)
@@ -714,9 +716,9 @@ namespace KeyMissionUtility.View
         {
             bool checkfind = false;
 
-            // bd[0] is read before the null check, so the list must be non-empty. Lists on another
-            // drive root than the old path are skipped.
-            if (!Path.GetPathRoot(bd[0].Path).Equals(Path.GetPathRoot(Watcher.oldFullPath)))
+            // Lists on another drive root than the old path are skipped; an empty list, or a search
+            // after the old entry was removed, goes on.
+            if (bd != null && bd.Count > 0 && !string.IsNullOrEmpty(Watcher.oldFullPath) && !Path.GetPathRoot(bd[0].Path).Equals(Path.GetPathRoot(Watcher.oldFullPath)))
             {
                 return checkfind;
             }
@@ -775,7 +777,7 @@ namespace KeyMissionUtility.View
 
                     if (this.SelectPathFlag)
                     {
-                        this.g_Path = searchPath + System.IO.Path.AltDirectorySeparatorChar;
+                        this.g_Path = searchPath + System.IO.Path.DirectorySeparatorChar;
                         this.selectedDirectoryWatcher.Path = this.g_Path;
                         bd[i].IsSelected = true;
                         bd[i].IsExpanded = false;
@@ -1089,6 +1091,7 @@ namespace KeyMissionUtility.View
                                 pointerDeviceNotifyFilter = Marshal.AllocHGlobal(hid.header.dbch_size);
                                 Marshal.StructureToPtr(hid, pointerDeviceNotifyFilter, true);
                                 RegisterDeviceNotification(windowHandle, pointerDeviceNotifyFilter, 0);
+                                Marshal.FreeHGlobal(pointerDeviceNotifyFilter);
                             }
 
                             if (dwResult == 1)

@@ -397,7 +397,7 @@ namespace KeyMissionUtility.View
 
 
 
-                    catch (FileNotFoundException)
+                    catch (Exception ex) when (ex is FileNotFoundException || ex is ArgumentException)
                     {
                         // A failed setup detaches the handlers and resets rootpath, so later calls
                         // treat the watcher as unset.

@@ -643,6 +643,7 @@ namespace KeyMissionUtility.View
                             var winHandlePointer = Marshal.AllocHGlobal(devBroadcast.header.dbch_size);
                             Marshal.StructureToPtr(devBroadcast, winHandlePointer, true);
                             RegisterDeviceNotification(winHandle, winHandlePointer, 0);
+                            Marshal.FreeHGlobal(winHandlePointer);
                         }
                     }
                 }
@@ -1073,6 +1074,7 @@ namespace KeyMissionUtility.View
             {
                 fullname_thumbnail = Path.GetFullPath("..\\Images\\image_type\\(image_type)thumnail_null_192x96 - Copy.png");
             }
+            lvData.Pic = fullname_thumbnail;
 
             // A 360° movie gets both the movie and 360 markers. A 360° image gets only the 360
             // marker in Mrk1.

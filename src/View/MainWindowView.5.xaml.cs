@@ -32,9 +32,9 @@ namespace KeyMissionUtility.View
         /// </summary>
         private void selectedDirectoryWatcher_OnCreateDeleteEvent(object sender, FileSystemEventArgs e)
         {
-            selectedItemsNameList.Clear();
             Dispatcher.Invoke(() =>
             {
+                selectedItemsNameList.Clear();
                 foreach (LVData item in listMediaLocal.SelectedItems)
                 {
                     selectedItemsNameList.Add(item.Name.ToUpper());
@@ -106,9 +106,12 @@ namespace KeyMissionUtility.View
                     }
                     catch (Exception)
                     {
-                        // If the copy fails, the handlers stay detached and the file is never
-                        // added; later events in this folder are then not seen until they are
-                        // attached again.
+                        // If the copy fails, the file is never added; the handlers are attached
+                        // again so later events in this folder are still seen.
+                        selectedDirectoryWatcher.Changed += selectedDirectoryWatcher_OnChangedEvent;
+                        selectedDirectoryWatcher.Created += selectedDirectoryWatcher_OnCreateDeleteEvent;
+                        selectedDirectoryWatcher.Deleted += selectedDirectoryWatcher_OnCreateDeleteEvent;
+                        selectedDirectoryWatcher.Renamed += selectedDirectoryWatcher_OnRenameEvent;
                         return;
                     }
 
@@ -153,7 +156,7 @@ namespace KeyMissionUtility.View
 
                                 foreach (LVData _item in listMediaLocal.SelectedItems)
                                 {
-                                    if (_item.Name.ToUpper().Equals(selectedItemsNameList))
+                                    if (selectedItemsNameList.Contains(_item.Name.ToUpper()))
                                     {
                                         bSelectionChange = true;
                                     }
@@ -232,7 +235,7 @@ namespace KeyMissionUtility.View
 
                                     foreach (LVData select in listMediaLocal.SelectedItems)
                                     {
-                                        if (select.Name.Equals(selectedItemsNameList))
+                                        if (selectedItemsNameList.Contains(select.Name.ToUpper()))
                                         {
                                             bSelectionChange = true;
                                         }
@@ -479,9 +482,14 @@ namespace KeyMissionUtility.View
                             LVDatas.Remove(lvd);
                         }
 
-                        File.Move(lvd.Pic, newName);
+                        // Only the file's own thumbnail follows it; the shared placeholder, or a
+                        // thumbnail that is gone, stays where it is.
+                        if (File.Exists(lvd.Pic) && Path.GetFileName(lvd.Pic).ToUpper() == e.OldName.ToUpper())
+                        {
+                            File.Move(lvd.Pic, newName);
+                            lvd.Pic = newName;
+                        }
                         lvd.Name = e.Name;
-                        lvd.Pic = newName;
 
                         var index = LVDatasTemp.IndexOf(lvd);
                         LVDatasTemp[index].Name = lvd.Name;
