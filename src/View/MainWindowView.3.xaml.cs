@@ -350,11 +350,7 @@ namespace KeyMissionUtility.View
 					writer.Close();
 					writer.Dispose();
 					// The chunk files stay until the whole merge is written, so a retry finds them.
-					for (int i = 0; (long)i < (long)(ulong)repeat; i++)
-					{
-						File.Delete(filename + i);
-					}
-					File.Delete(filename + "amari");
+					deleteFile(g_TempImage);
 					return 0;
 				}
 				catch (Exception)
