@@ -20,7 +20,7 @@
 
 #define PATH_LEN 4096
 #define FPS 30.0                 /* the one frame rate of msec2Frame and frame2Msec */
-#define MAX_TAGS 100             /* the caller's frameRec holds 100 (MainWindowView.6) */
+#define MAX_TAGS 100             /* the caller's frameRec holds 100 (MainWindowView.EditFunctions) */
 #define ERROR_DISK_FULL 112      /* the Windows code the caller compares */
 #define TAG_MAGIC "TAGS"
 
