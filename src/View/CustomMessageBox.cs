@@ -271,10 +271,10 @@ namespace KeyMissionUtility.View
             {
                 this.BeginHook();
 
-                string a = AppDomain.CurrentDomain.FriendlyName;
+                string appName = AppDomain.CurrentDomain.FriendlyName;
                 // LastIndexOf returns -1 for a name without a dot, which makes Substring throw.
                 // The finally block still removes the hook.
-                Process.GetProcessesByName(a.Substring(0, a.LastIndexOf('.')));
+                Process.GetProcessesByName(appName.Substring(0, appName.LastIndexOf('.')));
                 
                 // Show, unlike the two dialog methods, keeps whatever ButtonText the caller set,
                 // so custom button captions apply only through this method.

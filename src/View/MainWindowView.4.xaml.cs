@@ -386,7 +386,7 @@ namespace KeyMissionUtility.View
             rbSpeed2_1.Opacity = 0.3;
             rbSpeed5_1.Opacity = 0.3;
 
-            YoutubembDisable();
+            YouTubeMenuDisable();
 
             miSaveAs.IsEnabled = false;
             miSaveAs.Foreground.Opacity = 0.3;

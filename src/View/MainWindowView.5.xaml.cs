@@ -762,7 +762,7 @@ namespace KeyMissionUtility.View
             btnPlayRepeat.Visibility = Visibility.Hidden;
             miSaveAs.IsEnabled = false;
             miSaveAs.Foreground.Opacity = .3;
-            YoutubembDisable();
+            YouTubeMenuDisable();
 
             ShowEditSubX(1);
             InitPositionGuideImage(string.Empty, string.Empty);

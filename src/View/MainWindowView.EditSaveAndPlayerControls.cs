@@ -266,7 +266,7 @@ namespace KeyMissionUtility.View
         /// <summary>
         /// The File menu's Save for YouTube.
         /// </summary>
-        private void YoutubembDisable()
+        private void YouTubeMenuDisable()
         {
             MenuYouTubeEnabledChanged(false);
         }
@@ -611,7 +611,7 @@ namespace KeyMissionUtility.View
             return iResult;
         }
 
-        private int CreateTempImageClipRect(string tempeFimeName, string newFileName)
+        private int CreateTempImageClipRect(string tempFileName, string newFileName)
         {
             System.Windows.Rect cropRect = new System.Windows.Rect();
             cropRect.X = 0;
@@ -626,7 +626,7 @@ namespace KeyMissionUtility.View
             WindowHostElement.Visibility = Visibility.Visible;
             return ImageClipRectWithExif((int)cropRect.X, (int)cropRect.Y,
                 (int)cropRect.Width, (int)cropRect.Height, selectFileName,
-                tempeFimeName, newFileName);
+                tempFileName, newFileName);
         }
 
         private int saveFile(string newName, string tmpFileName, string oldName, string bakName,

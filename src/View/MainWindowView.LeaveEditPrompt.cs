@@ -797,8 +797,8 @@ namespace KeyMissionUtility.View
                 // The automation peer opens the submenu programmatically, as if the user's
                 // original click on the menu item had gone through.
                 var peer = new MenuItemAutomationPeer(mnuMenuItem);
-                var declaredMethod = peer.GetPattern(PatternInterface.ExpandCollapse) as IExpandCollapseProvider;
-                declaredMethod.Expand();
+                var expandCollapse = peer.GetPattern(PatternInterface.ExpandCollapse) as IExpandCollapseProvider;
+                expandCollapse.Expand();
                 mnuMenuItem.Focus();
             }
             else if (btnAccessCommon != null)
