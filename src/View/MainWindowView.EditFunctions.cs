@@ -1031,7 +1031,7 @@ namespace KeyMissionUtility.View
             // A tag counts as "at the current position" only if its slider value equals lPos and
             // its frame is not past the clip's last frame. This stops a tag at the very end from
             // making DEL the initial button.
-            if (highLightListTags.Any(a => (long)a.LPos == lPos && !(a.FrameNumber > lastFrameNum)))
+            if (highLightListTags.Any(a => a.LPos == lPos && !(a.FrameNumber > lastFrameNum)))
             {
                 btnHighlightADD.Visibility = System.Windows.Visibility.Hidden;
                 btnHighlightDEL.Visibility = System.Windows.Visibility.Visible;

@@ -535,13 +535,13 @@ namespace KeyMissionUtility.View
             // Returns the first tag position after the slider. FirstOrDefault gives 0 when no
             // later tag exists, and that 0 is then replaced by the slider maximum. A tag at frame
             // 0 can never be the next one, since it is not greater than any slider value.
-            uint nextTagPosition = Convert.ToUInt32(highLightListTags.ToList().Where(a => a.LPos > sldPlay.Value).Select(b => b.LPos).FirstOrDefault());
+            uint nextTagPosition = highLightListTags.ToList().Where(a => a.LPos > sldPlay.Value).Select(b => b.LPos).FirstOrDefault();
             if (nextTagPosition == 0)
             {
                 nextTagPosition = Convert.ToUInt32(sldPlay.Maximum);
             }
 
-            sldPlay.Value = Convert.ToDouble(nextTagPosition);
+            sldPlay.Value = nextTagPosition;
             // TimerSlidValue is kept equal to the slider, so playback timing goes on from the new
             // position.
             TimerSlidValue = sldPlay.Value;
@@ -555,8 +555,8 @@ namespace KeyMissionUtility.View
             // LastOrDefault gives 0 when no earlier tag exists, so the slider jumps to the start.
             // "Last" means last in list order, so this picks the nearest earlier tag only if
             // highLightListTags is sorted by LPos.
-            uint previousTagPosition = Convert.ToUInt32(highLightListTags.ToList().Where(a => a.LPos < sldPlay.Value).Select(b => b.LPos).LastOrDefault());
-            sldPlay.Value = Convert.ToDouble(previousTagPosition);
+            uint previousTagPosition = highLightListTags.ToList().Where(a => a.LPos < sldPlay.Value).Select(b => b.LPos).LastOrDefault();
+            sldPlay.Value = previousTagPosition;
             TimerSlidValue = sldPlay.Value;
         }
 

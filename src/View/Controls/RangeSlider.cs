@@ -70,9 +70,9 @@ namespace KeyMissionUtility.View.Controls
                 end = this.UpperSlider.Value;
                 temp = 0;
 
-                if ((long)mainWindow.mlSoundTime < (long)(end - start))
+                if (mainWindow.mlSoundTime < (long)(end - start))
                 {
-                    temp = start + (double)mainWindow.mlSoundTime;
+                    temp = start + mainWindow.mlSoundTime;
                     this.UpperSlider.Value = temp;
                 }
             }
@@ -86,7 +86,7 @@ namespace KeyMissionUtility.View.Controls
                 if (!string.IsNullOrEmpty(mainWindow.txbEffectAddKind.Text) &&
                     mainWindow.Effecttype != 6)
                 {
-                    MainWindowView.setEffectInfo(mainWindow.Effecttype, vstart, vend, (long)mainWindow.lPos);
+                    MainWindowView.setEffectInfo(mainWindow.Effecttype, vstart, vend, mainWindow.lPos);
                 }
             }
         }
@@ -131,11 +131,11 @@ namespace KeyMissionUtility.View.Controls
                 end = this.UpperSlider.Value;
                 temp = 0;
 
-                if ((long)mainWindow.mlSoundTime < (long)(end - start))
+                if (mainWindow.mlSoundTime < (long)(end - start))
                 {
                     // For sound type 0, the start is pulled forward so the span equals the sound
                     // length. With end 8000 and length 3000, lower becomes 5000.
-                    temp = end - (double)mainWindow.mlSoundTime;
+                    temp = end - mainWindow.mlSoundTime;
                     this.LowerSlider.Value = temp;
                 }
             }
@@ -148,7 +148,7 @@ namespace KeyMissionUtility.View.Controls
                 if (!string.IsNullOrEmpty(mainWindow.txbEffectAddKind.Text) &&
                     mainWindow.Effecttype != 6)
                 {
-                    MainWindowView.setEffectInfo(mainWindow.Effecttype, vstart, vend, (long)mainWindow.lPos);
+                    MainWindowView.setEffectInfo(mainWindow.Effecttype, vstart, vend, mainWindow.lPos);
                 }
             }
         }

@@ -69,7 +69,7 @@ namespace KeyMissionUtility.View.Controls
 
                     var value2 =
                         (EventHandler)
-                        ((Delegate)Delegate.Combine(eventHandler2, value));
+                        Delegate.Combine(eventHandler2, value);
 
                     eventHandler =
                         System.Threading.Interlocked.CompareExchange
@@ -90,7 +90,7 @@ namespace KeyMissionUtility.View.Controls
 
                     var value2 =
                         (EventHandler)
-                        ((Delegate)Delegate.Remove(eventHandler2, value));
+                        Delegate.Remove(eventHandler2, value);
 
                     eventHandler =
                         System.Threading.Interlocked.CompareExchange
@@ -117,7 +117,7 @@ namespace KeyMissionUtility.View.Controls
 
                     var value2 =
                         (EventHandler)
-                        ((Delegate)Delegate.Combine(eventHandler2, value));
+                        Delegate.Combine(eventHandler2, value);
 
                     eventHandler =
                         System.Threading.Interlocked.CompareExchange
@@ -138,7 +138,7 @@ namespace KeyMissionUtility.View.Controls
 
                     var value2 =
                         (EventHandler)
-                        ((Delegate)Delegate.Remove(eventHandler2, value));
+                        Delegate.Remove(eventHandler2, value);
 
                     eventHandler =
                         System.Threading.Interlocked.CompareExchange
@@ -165,7 +165,7 @@ namespace KeyMissionUtility.View.Controls
 
                     var value2 =
                         (EventHandler)
-                        ((Delegate)Delegate.Combine(eventHandler2, value));
+                        Delegate.Combine(eventHandler2, value);
 
                     eventHandler =
                         System.Threading.Interlocked.CompareExchange
@@ -186,7 +186,7 @@ namespace KeyMissionUtility.View.Controls
 
                     var value2 =
                         (EventHandler)
-                        ((Delegate)Delegate.Remove(eventHandler2, value));
+                        Delegate.Remove(eventHandler2, value);
 
                     eventHandler =
                         System.Threading.Interlocked.CompareExchange
