@@ -46,9 +46,7 @@ namespace KeyMissionUtility.View
                 {
                     if (fi.Extension.ToLower() == ".aac")
                     {
-                        string kk = string.Empty;
-                        kk = System.IO.Path.GetFileNameWithoutExtension(fi.Name);
-                        this.lstPreviewList.Items.Add(kk);
+                        this.lstPreviewList.Items.Add(System.IO.Path.GetFileNameWithoutExtension(fi.Name));
                     }
                 }
             }

@@ -530,15 +530,14 @@ namespace KeyMissionUtility.View
                 return;
             }
 
-            string soundFolderPath = dirName;
-            EditSoundSlctPrivew soundSlctPrivew = new EditSoundSlctPrivew(this, soundFolderPath);
+            EditSoundSlctPrivew soundSlctPrivew = new EditSoundSlctPrivew(this, dirName);
             string soundName = txbSoundAddFile.Text;
             soundSlctPrivew.Owner = this;
             soundSlctPrivew.ShowDialog();
             // The path is built from the name the preview dialog wrote into txbSoundAddFile, so it
             // must be computed after ShowDialog returns. The file is always taken from the sample
             // folder with an .aac extension.
-            mAddSoundFilePath = soundFolderPath + "\\" + txbSoundAddFile.Text + ".aac";
+            mAddSoundFilePath = dirName + "\\" + txbSoundAddFile.Text + ".aac";
 
             // 収録時間初期化
             this.mlSoundTime = 0;
@@ -1077,15 +1076,12 @@ namespace KeyMissionUtility.View
                 return;
             }
 
-            //選択されたデータのファイルのパスを渡す
-            string newFilePath = selectFileName;
-
             resetTagsList();            //リセット処理を入れる
 
             // 選択したファイルと前回参照したファイルの比較
-            if (newFilePath != lastFilePath)
+            if (selectFileName != lastFilePath)
             {
-                lastFilePath = newFilePath;
+                lastFilePath = selectFileName;
                 delList.Clear();
                 addList.Clear();
             }
@@ -1095,7 +1091,7 @@ namespace KeyMissionUtility.View
             //(フレーム位置のリストを入れるuint配列, 動画の総フレーム数)
             uint[] retList = new uint[100];     //結果のUint配列
             uint frameMax = 0;
-            int totalTag = GetHighLightsFromMedia(newFilePath, retList, ref frameMax);
+            int totalTag = GetHighLightsFromMedia(selectFileName, retList, ref frameMax);
             //動画の総フレームフレーム数がframeMaxに代入される。
 
             if (totalTag <= 0)
@@ -1263,8 +1259,7 @@ namespace KeyMissionUtility.View
             }
             else
             {
-                int maxHighLightPoints = highLightListTags.Count - 1;
-                idx = maxHighLightPoints + 1;
+                idx = highLightListTags.Count;
             }
             //新規リストの作成
             TagCanvas newTag = new TagCanvas(this, idx);

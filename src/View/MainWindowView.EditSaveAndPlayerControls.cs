@@ -780,17 +780,16 @@ namespace KeyMissionUtility.View
             if (renameFlg)
             {
                 // リネームファイル処理
-                string beforeFile = oldName;
                 string bakPicName = this.g_TempPath + "$Temp\\" + Path.GetFileName(oldName).ToString();
                 FileInfo fi = new FileInfo(Path.GetFileName(oldName).ToString());
 
                 try
                 {
-                    if (File.Exists(beforeFile))
+                    if (File.Exists(oldName))
                     {
                         if (KMUFileUtility.IsImageExtension(fi.Name))
                         {
-                            this.SaveThumbnail(beforeFile, bakPicName,
+                            this.SaveThumbnail(oldName, bakPicName,
                                 192,
                                 96,
                                 fi.Extension);
@@ -800,9 +799,9 @@ namespace KeyMissionUtility.View
                             int width = 0;
                             int height = 0;
 
-                            CalcThumbnailSize(beforeFile, ref width, ref height);
+                            CalcThumbnailSize(oldName, ref width, ref height);
 
-                            Util.Mp4ToImage.MP4ToJPG(beforeFile, bakPicName, width, height);
+                            Util.Mp4ToImage.MP4ToJPG(oldName, bakPicName, width, height);
                         }
                     }
                 }

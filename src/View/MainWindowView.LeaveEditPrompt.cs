@@ -713,8 +713,7 @@ namespace KeyMissionUtility.View
                 && GridEdit.Children.IndexOf((RadioButton)sender) != -1)
             {
                 //カレントのコントロールをプロパティで保持しておく
-                var rbtHighlightEdit = (RadioButton)sender;
-                rbtHighlightEditFocus = rbtHighlightEdit;
+                rbtHighlightEditFocus = (RadioButton)sender;
                 return;
             }
 

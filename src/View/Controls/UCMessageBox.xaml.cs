@@ -279,8 +279,7 @@ namespace KeyMissionUtility.View.Controls
         [EditorBrowsable(EditorBrowsableState.Never)]
         void IComponentConnector.Connect(int connectionId, object target)
         {
-            int index = connectionId;
-            switch (index)
+            switch (connectionId)
             {
                 case 1:
                     this.btnCancel = (Button)target;
