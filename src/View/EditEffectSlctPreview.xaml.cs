@@ -37,7 +37,7 @@ namespace KeyMissionUtility.View
             // which is outside the list indexes 0 to 2.
             if (MainWindow.txbEffectAddKind.Text == string.Empty)
             {
-                MainWindow.selectedEffect_tmp = 6;
+                MainWindow.selectedEffect_tmp = (int)EffectType.EFFECT_NORMAL;
                 m_iSelectedEffect = MainWindow.selectedEffect_tmp;
                 MainWindow.selectedEffect_txt = string.Empty;
                 // Setting SelectedIndex raises SelectionChanged, which overwrites

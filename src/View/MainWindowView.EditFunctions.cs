@@ -161,12 +161,12 @@ namespace KeyMissionUtility.View
                 if ((type == 1) || (type == 2))
                 {
                     //movやmp4の場合
-                    res = ProgressDialog(SelectFileName, Outfilename, 6, (long)rangeSlider1.LowerSlider.Value, (long)rangeSlider1.UpperSlider.Value, 0, ProgressDialogType.TrimMovie);
+                    res = ProgressDialog(SelectFileName, Outfilename, (int)EffectType.EFFECT_NORMAL, (long)rangeSlider1.LowerSlider.Value, (long)rangeSlider1.UpperSlider.Value, 0, ProgressDialogType.TrimMovie);
                 }
                 else
                 {
                     //それ以外の場合
-                    res = ProgressDialog(SelectFileName, Outfilename, 6, (long)rangeSlider1.LowerSlider.Value, (long)rangeSlider1.UpperSlider.Value, 0, ProgressDialogType.ImageClipRectWithExif);
+                    res = ProgressDialog(SelectFileName, Outfilename, (int)EffectType.EFFECT_NORMAL, (long)rangeSlider1.LowerSlider.Value, (long)rangeSlider1.UpperSlider.Value, 0, ProgressDialogType.ImageClipRectWithExif);
                 }
 
                 // A movie's trim succeeds with SUCCEEDED, a still's crop with TRUE. Anything else is
@@ -722,7 +722,7 @@ namespace KeyMissionUtility.View
                 long endTime = (long)rangeSlider1.UpperSlider.Value;
 
                 // 音楽付加プログレスダイアログの呼び出し
-                int procRes = ProgressDialog(SelectFileName, newName, 6, startTime, endTime, 0, ProgressDialogType.AddSound);
+                int procRes = ProgressDialog(SelectFileName, newName, (int)EffectType.EFFECT_NORMAL, startTime, endTime, 0, ProgressDialogType.AddSound);
                 if (procRes == 0)
                 {
                     //エディット内容を戻す
@@ -970,7 +970,7 @@ namespace KeyMissionUtility.View
             }
 
             // Effect type 6 sends no effect information to the preview.
-            if (effecttype == 6)
+            if (effecttype == (int)EffectType.EFFECT_NORMAL)
             {
                 return;
             }
@@ -1380,7 +1380,7 @@ namespace KeyMissionUtility.View
             GetFileNameBySaveFileDialog(selectFileName, ref newName, true, false, TypeSaveAsFile.FileName);
             if (!string.IsNullOrEmpty(newName))
             {
-                int procRes = ProgressDialog(SelectFileName, newName, 6, 0, 0, marginMin, ProgressDialogType.GenerateHighlightTagVideo);
+                int procRes = ProgressDialog(SelectFileName, newName, (int)EffectType.EFFECT_NORMAL, 0, 0, marginMin, ProgressDialogType.GenerateHighlightTagVideo);
                 if (procRes == 0)
                 {
                     // The generated length becomes the remembered one

@@ -964,7 +964,7 @@ namespace KeyMissionUtility.View
             setThumbPosition();
             this.isCloseMainWindow = true;
             // After discarding, the effect type is reset through setEffectType with 6.
-            setEffectType(6);
+            setEffectType((int)EffectType.EFFECT_NORMAL);
         }
 
         /// <summary>

@@ -98,7 +98,7 @@ namespace KeyMissionUtility.View
             // background with no output file.
             if (!string.IsNullOrEmpty(fileName))
             {
-                result = ProgressDialog(oldFileName, fileName, 6, 0, 0, 0,
+                result = ProgressDialog(oldFileName, fileName, (int)EffectType.EFFECT_NORMAL, 0, 0, 0,
                                 ProgressDialogType.RecClipStop);
                 // Only a 0 result marks the window as closable and sets the dialog status to 1.
                 if (result == 0)
@@ -378,7 +378,7 @@ namespace KeyMissionUtility.View
                         case ProgressDialogType.AddEffect:
                             // Effect type 2 is routed to the fade call, which is always passed 6
                             // in place of Effecttype.
-                            if (Effecttype != 2)
+                            if (Effecttype != (int)EffectType.EFFECT_FADEIN)
                             {
                                 iResult = AddEffectSetting(tmpFileName, Effecttype, lStartTime,
                                                                 lEndTime);

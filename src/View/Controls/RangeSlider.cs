@@ -84,7 +84,7 @@ namespace KeyMissionUtility.View.Controls
             if (mainWindow.rbtnEffectAdd.IsChecked == true)
             {
                 if (!string.IsNullOrEmpty(mainWindow.txbEffectAddKind.Text) &&
-                    mainWindow.Effecttype != 6)
+                    mainWindow.Effecttype != (int)EffectType.EFFECT_NORMAL)
                 {
                     MainWindowView.setEffectInfo(mainWindow.Effecttype, vstart, vend, mainWindow.lPos);
                 }
@@ -146,7 +146,7 @@ namespace KeyMissionUtility.View.Controls
             if (mainWindow.rbtnEffectAdd.IsChecked == true)
             {
                 if (!string.IsNullOrEmpty(mainWindow.txbEffectAddKind.Text) &&
-                    mainWindow.Effecttype != 6)
+                    mainWindow.Effecttype != (int)EffectType.EFFECT_NORMAL)
                 {
                     MainWindowView.setEffectInfo(mainWindow.Effecttype, vstart, vend, mainWindow.lPos);
                 }
