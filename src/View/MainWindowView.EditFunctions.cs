@@ -571,7 +571,7 @@ namespace KeyMissionUtility.View
             //選択後のBGMに修正が必要な場合はスライドバーを移動
             if (isSoundAddSelected) // BGMファイルを選択したのか
             {
-                if (Soundtype == 0)
+                if (Soundtype == (int)SoundPlayType.SoundPlay_Shot)
                 {
                     // Only the upper thumb moves, and only when the BGM is shorter than the
                     // selected range. Example: a range of 2000..12000 with a 4000 ms BGM moves the

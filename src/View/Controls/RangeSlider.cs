@@ -63,7 +63,7 @@ namespace KeyMissionUtility.View.Controls
 
             // For sound type 0, the selection may not exceed the sound length. With start 2000 and
             // length 3000, upper is trimmed to 5000.
-            if (mainWindow.isSoundAddSelected == true && mainWindow.Soundtype == 0)
+            if (mainWindow.isSoundAddSelected == true && mainWindow.Soundtype == (int)SoundPlayType.SoundPlay_Shot)
             {
                 double start, end, temp;
                 start = this.LowerSlider.Value;
@@ -124,7 +124,7 @@ namespace KeyMissionUtility.View.Controls
                 }
             }
 
-            if (mainWindow.isSoundAddSelected == true && mainWindow.Soundtype == 0)
+            if (mainWindow.isSoundAddSelected == true && mainWindow.Soundtype == (int)SoundPlayType.SoundPlay_Shot)
             {
                 double start, end, temp;
                 start = this.LowerSlider.Value;
