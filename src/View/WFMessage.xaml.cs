@@ -32,7 +32,7 @@ namespace KeyMissionUtility.View
         public event CancelEventHandler BtnClosingClick;
 
         // Define so that it can be acquired from the window on the outside.
-        public int Status = 3;   // Initialization.
+        public int Status = (int)SaveStatus.None;   // Initialization.
 
         // Constructor process.
         public WFMessage()
@@ -48,9 +48,9 @@ namespace KeyMissionUtility.View
             {
                 // Closing with the caption box or Alt+F4 leaves Status at 3, so it is turned into
                 // Cancel here; a choice already made by a button is kept.
-                if (Status == 3)
+                if (Status == (int)SaveStatus.None)
                 {
-                    Status = 0;   // Setting before processing (Cancel).
+                    Status = (int)SaveStatus.Cancel;   // Setting before processing (Cancel).
                 }
                 // Passing the same CancelEventArgs lets the subscriber set Cancel to keep the
                 // window open.
@@ -66,7 +66,7 @@ namespace KeyMissionUtility.View
                 // Status changes only when a subscriber exists; otherwise it stays 3 and
                 // Window_Closing turns it into Cancel, but only when BtnClosingClick is
                 // subscribed.
-                Status = 0;   // Setting before processing (Cancel).
+                Status = (int)SaveStatus.Cancel;   // Setting before processing (Cancel).
                 BtnCancelClick(this, new EventArgs());
             }
             Close();
@@ -77,7 +77,7 @@ namespace KeyMissionUtility.View
         {
             if (BtnSaveClick != null)
             {
-                Status = 1;   // Save setting.
+                Status = (int)SaveStatus.Save;   // Save setting.
                 BtnSaveClick(this, new EventArgs());
             }
             Close();
@@ -91,7 +91,7 @@ namespace KeyMissionUtility.View
                 // The window is hidden before the handler runs, so any work the handler starts
                 // does not show with this prompt still on screen.
                 this.Hide();
-                Status = 2;   // Setting without saving (Continue without save).
+                Status = (int)SaveStatus.ContinuesWithout;   // Setting without saving (Continue without save).
                 BtnContinuesWithoutClick(this, new EventArgs());
             }
             // Close raises Window_Closing after Status has been set, so the choice is not
