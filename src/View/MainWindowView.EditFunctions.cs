@@ -142,7 +142,7 @@ namespace KeyMissionUtility.View
             // 動画ファイル選択では選ばれない対策
             if (false == System.IO.File.Exists(SelectFileName))
             {
-                ShowErrorDialog(1, 0);
+                ShowErrorDialog((int)ErrorCodeSelect.TypeError, (int)ErrorCodeSelect.MSG_WFE);
                 return;
             }
 
@@ -336,7 +336,7 @@ namespace KeyMissionUtility.View
             // limit, before any file is written.
             if (tmp_file.Length >= 260)
             {
-                ShowErrorDialog(1, 3);
+                ShowErrorDialog((int)ERROR_TYPE.ERROR_TYPE_RETRY, (int)ERROR_MESSAGE_ID.MESSAGEID_32);
                 return;
             }
 
@@ -347,7 +347,7 @@ namespace KeyMissionUtility.View
             {
                 // 容量オーバー時、一時ファイル削除
                  deleteTempFiles(removeFileList, ProgressDialogType.ImageClipWithExif);
-                 ShowErrorDialog(1, 6);
+                 ShowErrorDialog((int)ERROR_TYPE.ERROR_TYPE_RETRY, (int)ERROR_MESSAGE_ID.MESSAGEID_112);
             }
             else
             {
@@ -363,16 +363,16 @@ namespace KeyMissionUtility.View
                 {
                     ret = saveFile(savefile, tmp_file, savefile, bakFile, ProgressDialogType.ImageClipWithExif); //上書き保存処理
 
-                    int dialogResult = 1;
-                    int message = 3;
+                    int dialogResult = (int)ERROR_TYPE.ERROR_TYPE_RETRY;
+                    int message = (int)ERROR_MESSAGE_ID.MESSAGEID_32;
 
                     // saveFile codes handled here: 0 means saved, 1 means disk full, and 2 means
                     // retry through SaveRetry. Any other code shows the generic save error
                     // (message 3).
                     if (ret == 0)//"0":
                     {
-                        dialogResult = 0;
-                        message = 2;   //"ファイル保存が完了しました"
+                        dialogResult = (int)ERROR_TYPE.ERROR_TYPE_OK;
+                        message = (int)ERROR_MESSAGE_ID.MESSAGEID_08;   //"ファイル保存が完了しました"
 
                         // 一時ファイルの削除
                         deleteTempFiles(removeFileList, ProgressDialogType.ImageClipWithExif);
@@ -425,8 +425,8 @@ namespace KeyMissionUtility.View
                     }
                     else if (ret == 1)
                     {
-                        dialogResult = 1;
-                        message = 6;
+                        dialogResult = (int)ERROR_TYPE.ERROR_TYPE_RETRY;
+                        message = (int)ERROR_MESSAGE_ID.MESSAGEID_112;
                         deleteTempFiles(removeFileList, ProgressDialogType.ImageClipWithExif);
                         ShowErrorDialog(dialogResult, message);
                     }
@@ -435,11 +435,11 @@ namespace KeyMissionUtility.View
                         result = SaveRetry(savefile, tmp_file, bakFile, removeFileList, ProgressDialogType.ImageClipWithExif, 3, isPreFile);
                         if (result == 0)
                         {
-                            ShowErrorDialog(0, 2);
+                            ShowErrorDialog((int)ERROR_TYPE.ERROR_TYPE_OK, (int)ERROR_MESSAGE_ID.MESSAGEID_08);
                         }
                         else if (result == ERROR_DISK_FULL)
                         {
-                            ShowErrorDialog(1, 6);
+                            ShowErrorDialog((int)ERROR_TYPE.ERROR_TYPE_RETRY, (int)ERROR_MESSAGE_ID.MESSAGEID_112);
                         }
                         deleteTempFiles(removeFileList, ProgressDialogType.ImageClipWithExif);
                     }
@@ -451,7 +451,7 @@ namespace KeyMissionUtility.View
                 else
                 {
                     deleteTempFiles(removeFileList, ProgressDialogType.ImageClipWithExif);
-                    ShowErrorDialog(1, 3);
+                    ShowErrorDialog((int)ERROR_TYPE.ERROR_TYPE_RETRY, (int)ERROR_MESSAGE_ID.MESSAGEID_32);
                 }
             }
 
@@ -702,7 +702,7 @@ namespace KeyMissionUtility.View
             // 動画ファイル選択では選ばれない対策
             if (false == System.IO.File.Exists(SelectFileName))
             {
-                ShowErrorDialog(1, 0);
+                ShowErrorDialog((int)ErrorCodeSelect.TypeError, (int)ErrorCodeSelect.MSG_WFE);
                 return;
             }
             if (string.IsNullOrEmpty(txbSoundAddFile.Text))
@@ -791,7 +791,7 @@ namespace KeyMissionUtility.View
             }
             catch (Exception)
             {
-                ShowErrorDialog(1, 3);
+                ShowErrorDialog((int)ERROR_TYPE.ERROR_TYPE_RETRY, (int)ERROR_MESSAGE_ID.MESSAGEID_32);
                 ret = -1;
             }
             return ret;
@@ -902,7 +902,7 @@ namespace KeyMissionUtility.View
             // 動画ファイル選択では選ばれない対策
             if (false == System.IO.File.Exists(SelectFileName))
             {
-                ShowErrorDialog(1, 0);
+                ShowErrorDialog((int)ErrorCodeSelect.TypeError, (int)ErrorCodeSelect.MSG_WFE);
                 return;
             }
             if (string.IsNullOrEmpty(txbEffectAddKind.Text))
@@ -1361,7 +1361,7 @@ namespace KeyMissionUtility.View
         {
             if (false == System.IO.File.Exists(SelectFileName))
             {
-                ShowErrorDialog(1, 0);
+                ShowErrorDialog((int)ErrorCodeSelect.TypeError, (int)ErrorCodeSelect.MSG_WFE);
                 return;
             }
 

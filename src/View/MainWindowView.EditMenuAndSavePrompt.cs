@@ -13,6 +13,7 @@ namespace KeyMissionUtility.View
     using System.Windows.Threading;
     using System.Windows.Resources;
 
+    using KeyMissionUtility.Common.Enums;
     using KeyMissionUtility.Util;
     using KeyMissionUtility.View.Controls;
     using System.Windows.Shell;
@@ -687,12 +688,12 @@ namespace KeyMissionUtility.View
                         // non-zero result codes, whose temp file is gone, show the edit error.
                         if (resultCode == ERROR_DISK_FULL)
                         {
-                            ShowErrorDialog(1, 6);
+                            ShowErrorDialog((int)ERROR_TYPE.ERROR_TYPE_RETRY, (int)ERROR_MESSAGE_ID.MESSAGEID_112);
                             return;
                         }
                         else if (resultCode != 0)
                         {
-                            ShowErrorDialog(1, 3);
+                            ShowErrorDialog((int)ERROR_TYPE.ERROR_TYPE_RETRY, (int)ERROR_MESSAGE_ID.MESSAGEID_32);
                             return;
                         }
                         // saveFile returns 0 on success and 1 when the disk is full. Any other
@@ -702,16 +703,16 @@ namespace KeyMissionUtility.View
                         if (saveFileResult == 0)
                         {
                             deleteTempFiles(tmpFileNameList, ProgressDialogType.AddHighlightTags);
-                            ShowErrorDialog(0, 2);
+                            ShowErrorDialog((int)ERROR_TYPE.ERROR_TYPE_OK, (int)ERROR_MESSAGE_ID.MESSAGEID_08);
                         }
                         else if (saveFileResult == 1)
                         {
                             deleteTempFiles(tmpFileNameList, ProgressDialogType.AddHighlightTags);
-                            ShowErrorDialog(1, 6);
+                            ShowErrorDialog((int)ERROR_TYPE.ERROR_TYPE_RETRY, (int)ERROR_MESSAGE_ID.MESSAGEID_112);
                         }
                         else
                         {
-                            ShowErrorDialog(1, 4);
+                            ShowErrorDialog((int)ERROR_TYPE.ERROR_TYPE_RETRY, 4);
                         }
                     }
                     else
@@ -719,7 +720,7 @@ namespace KeyMissionUtility.View
                         // A cancel is read from frmLoading.cancel, not from the worker's Cancelled
                         // state. The early return in DoWork leaves resultCode at 0, so only the
                         // cancel branch runs.
-                        ShowErrorDialog(1, 3);
+                        ShowErrorDialog((int)ERROR_TYPE.ERROR_TYPE_RETRY, (int)ERROR_MESSAGE_ID.MESSAGEID_32);
                         deleteTempFiles(tmpFileNameList, ProgressDialogType.AddHighlightTags);
                     }
                 };
@@ -888,7 +889,7 @@ namespace KeyMissionUtility.View
             // the "file not found" dialog.
             if (!File.Exists(this.SelectFileName))
             {
-                this.ShowErrorDialog(1, 0);
+                this.ShowErrorDialog((int)ErrorCodeSelect.TypeError, (int)ErrorCodeSelect.MSG_WFE);
                 this.txbEffectAddKind.Text = string.Empty;
                 this.isEffectSelected = false;
                 this.isCloseMainWindow = true;
@@ -927,7 +928,7 @@ namespace KeyMissionUtility.View
                 }
                 catch (Exception)
                 {
-                    this.ShowErrorDialog(1, 0);
+                    this.ShowErrorDialog((int)ErrorCodeSelect.TypeError, (int)ErrorCodeSelect.MSG_WFE);
                 }
 
                 if (this.ProgressDialog_Status != 0)
