@@ -432,7 +432,7 @@ namespace KeyMissionUtility.View
                     }
                     else if (ret == 2)
                     {
-                        result = SaveRetry(savefile, tmp_file, bakFile, removeFileList, ProgressDialogType.ImageClipWithExif, 3, isPreFile);
+                        result = SaveRetry(savefile, tmp_file, bakFile, removeFileList, ProgressDialogType.ImageClipWithExif, (int)ProCode.ANOTHER, isPreFile);
                         if (result == 0)
                         {
                             ShowErrorDialog((int)ERROR_TYPE.ERROR_TYPE_OK, (int)ERROR_MESSAGE_ID.MESSAGEID_08);

@@ -552,7 +552,7 @@ namespace KeyMissionUtility.View
                                 case 2:
                                     saveResult = SaveRetry(newName, tmpFileName,
                                           bakName, tmpFileNameList,
-                                          ProgressDialogType.SaveAs, (int)ERROR_MESSAGE_ID.MESSAGEID_08,
+                                          ProgressDialogType.SaveAs, (int)ProCode.SAVE,
                                           isNewNameExist);
                                     if (saveResult == 0)
                                     {
