@@ -481,7 +481,7 @@ namespace KeyMissionUtility.View
         /// <param name="e">イベントデータを格納しているクラスです。</param>
         private void TreeView_SelectedItemChanged_Camera(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
-            // デバイスリストの変更しない。
+            // INTEG-2247 デバイスリストの変更しない。
             return;
         }
 
@@ -1354,6 +1354,7 @@ namespace KeyMissionUtility.View
                 return;
             }
 
+            // INTEG-2785
             if (sender is ToggleButton && (sender as ToggleButton).DataContext is BindDirectory)
             {
                 // 選択フォルダがない
