@@ -85,10 +85,6 @@ namespace KeyMissionUtility.Util
 
                     if (restoreDestionation)
                     {
-
-                        var ext = Path.GetExtension(dst);
-
-                        var file = Path.GetFileNameWithoutExtension(dst).Replace("{+}", "%") + ext;
                         // Moving the file to dst happens only after ffmpeg has exited, so the
                         // temporary file is complete by then.
                         restoreFileThumbnailName(destinationTemp, dst);

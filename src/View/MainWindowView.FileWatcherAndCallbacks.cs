@@ -78,8 +78,6 @@ namespace KeyMissionUtility.View
                 // Re-enables raising in case it was switched off on this watcher before the event
                 // arrived.
                 watcher.EnableRaisingEvents = true;
-                var watchPath = watcher.Path;
-                var ext_ = Path.GetExtension(e.Name);
 
                 if (!KMUFileUtility.IsValidFileExtension(e.Name))
                 {
@@ -279,8 +277,6 @@ namespace KeyMissionUtility.View
             {
                 return;
             }
-
-            var watchPath = sender as FileSystemWatcher;
 
             // 前回切り替え処理が完了していない場合は、完了を待つ
             if (selectedDirectoryChangedEventWorker.IsBusy)
@@ -508,10 +504,8 @@ namespace KeyMissionUtility.View
                     {
                         if (KMUFileUtility.IsValidFileExtension(e.Name))
                         {
-                            var ext_ = Path.GetExtension(e.Name);
                             var watcher = sender as FileSystemWatcher;
                             watcher.EnableRaisingEvents = true;
-                            var watchPath = watcher.Path;
                             var file_name = watcher.Path + e.Name;
                             // 一度変更されたタイムスタンプで上書きしたサムネイルファイルを作るか、既存ファイルは消して、新規にサムネイルを作る
                             var thumb_name = g_TempPath + "$Temp\\" + e.Name;
@@ -557,8 +551,6 @@ namespace KeyMissionUtility.View
                                 }
                             }
 
-
-                            var exePass = Directory.GetCurrentDirectory();
 
                             // With no thumbnail on disk, a relative placeholder image is used, so
                             // the entry is still shown.
