@@ -860,13 +860,13 @@ namespace KeyMissionUtility.View
                         short x = (short)((int)lparam.ToInt64() & 0x0000FFFF);
 
                         // 上位2バイトにy座標が格納されている
-                        short y = (short)((((int)lparam.ToInt64() & 0xFFFF0000) >> FOF_NOCONFIRMATION));
+                        short y = (short)((((int)lparam.ToInt64() & 0xFFFF0000) >> 16));
 
                         // PlayView上だったら
                         if (IsIncludePlayView(x, y))
                         {
                             // 上位2バイトに回転量
-                            short z = (short)((((int)wparam.ToInt64() & 0xFFFF0000) >> FOF_NOCONFIRMATION));
+                            short z = (short)((((int)wparam.ToInt64() & 0xFFFF0000) >> 16));
                             // One wheel notch is 120 units, so the zoom changes by one step per
                             // notch. Example: a delta of -240 lowers the zoom by 2.
                             this.sldZoom.Value += (z / 120);  // Zoom値 マウスホイールの段数分を加算
