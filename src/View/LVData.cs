@@ -28,7 +28,7 @@ namespace KeyMissionUtility.View
         /// Object format of the file; 12288 (undefined), which nothing sets otherwise, is deleted
         /// by its name alone (other formats delete only a JPEG and its movie).
         /// </summary>
-        public int ExtensionId { get; set; } = 12288;
+        public int ExtensionId { get; set; } = (int)MTP_FORMATCODE.MTP_FORMATCODE_UNDEFINED;
 
         public string Name
         {

@@ -791,7 +791,7 @@ namespace KeyMissionUtility.View
         /// </summary>
         public void eventCallback(CALL_TYPE lCallType, int lEventNum)
         {
-            if (16389 == lEventNum)     // ExtendedSDKUSBディスコネクト
+            if ((int)MTP_EVENTCODE.MTP_EVENTCODE_STOREREMOVED == lEventNum)     // ExtendedSDKUSBディスコネクト
             {
                 // The camera-side cleanup runs only when the camera tab was usable or recording
                 // was started from the camera.

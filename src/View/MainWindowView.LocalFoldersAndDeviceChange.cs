@@ -1043,7 +1043,7 @@ namespace KeyMissionUtility.View
                         break;
 
                     // 機器が追加されたとき
-                    case 0x8000:
+                    case DBT_DEVICEARRIVAL:
                         // The first call asks for one GUID. If more exist, the array is resized
                         // and the call is repeated to get all of them.
                         UInt32 nGuids = 0;
