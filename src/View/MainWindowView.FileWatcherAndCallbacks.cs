@@ -335,21 +335,21 @@ namespace KeyMissionUtility.View
                     if (null != lvdata)
                     {
                         // 変更ファイルからサムネイル保存
-                        int width_dummy = 0;
-                        int height_dummy = 0;
-                        // width_dummy and height_dummy start at 0 and are filled by
+                        int width = 0;
+                        int height = 0;
+                        // width and height start at 0 and are filled by
                         // CalcThumbnailSize before either thumbnail writer runs.
-                        CalcThumbnailSize(e.FullPath, ref width_dummy, ref height_dummy);
+                        CalcThumbnailSize(e.FullPath, ref width, ref height);
 
                         if (!(File.Exists(thumbWork)) && File.Exists(file_name))
                         {
                             if (KMUFileUtility.IsImageExtension(e.Name))
                             {
-                                SaveThumbnail(e.FullPath, thumbWork, width_dummy, height_dummy, ext_);
+                                SaveThumbnail(e.FullPath, thumbWork, width, height, ext_);
                             }
                             else if (KMUFileUtility.IsMovieExtension(e.Name))
                             {
-                                Util.Mp4ToImage.MP4ToJPG(e.FullPath, thumbWork, width_dummy, height_dummy);
+                                Util.Mp4ToImage.MP4ToJPG(e.FullPath, thumbWork, width, height);
                             }
                         }
                         else
@@ -360,11 +360,11 @@ namespace KeyMissionUtility.View
 
                             if (KMUFileUtility.IsImageExtension(e.Name))
                             {
-                                SaveThumbnail(e.FullPath, thumbWork, width_dummy, height_dummy, ext_);
+                                SaveThumbnail(e.FullPath, thumbWork, width, height, ext_);
                             }
                             else if (KMUFileUtility.IsMovieExtension(e.Name))
                             {
-                                Util.Mp4ToImage.MP4ToJPG(e.FullPath, thumbWork, width_dummy, height_dummy);
+                                Util.Mp4ToImage.MP4ToJPG(e.FullPath, thumbWork, width, height);
                             }
                         }
 

@@ -1080,7 +1080,7 @@ namespace KeyMissionUtility.View
                             string cszDeviceID = this.GetDeviceName2(lparam);
 
                             IntPtr hDrive = kernelAPI.CreateFile(cszDeviceID, kernelAPI.DesiredAccess.GENERIC_READ, kernelAPI.ShareMode.FILE_SHARE_READ | kernelAPI.ShareMode.FILE_SHARE_WRITE, IntPtr.Zero, kernelAPI.CreationDisposition.OPEN_EXISTING, kernelAPI.FlagsAndAttributes.FILE_ATTRIBUTE_DIRECTORY | kernelAPI.FlagsAndAttributes.FILE_FLAG_BACKUP_SEMANTICS, IntPtr.Zero);
-                            DEV_BROADCAST_HANDLE hid = new DEV_BROADCAST_HANDLE(hDrive);
+                            DEV_BROADCAST_HANDLE handleFilter = new DEV_BROADCAST_HANDLE(hDrive);
 
                             IntPtr pointerDeviceNotifyFilter;
                             IntPtr windowHandle;
@@ -1088,8 +1088,8 @@ namespace KeyMissionUtility.View
                             if (source != null)
                             {
                                 windowHandle = source.Handle;
-                                pointerDeviceNotifyFilter = Marshal.AllocHGlobal(hid.header.dbch_size);
-                                Marshal.StructureToPtr(hid, pointerDeviceNotifyFilter, true);
+                                pointerDeviceNotifyFilter = Marshal.AllocHGlobal(handleFilter.header.dbch_size);
+                                Marshal.StructureToPtr(handleFilter, pointerDeviceNotifyFilter, true);
                                 RegisterDeviceNotification(windowHandle, pointerDeviceNotifyFilter, 0);
                                 Marshal.FreeHGlobal(pointerDeviceNotifyFilter);
                             }

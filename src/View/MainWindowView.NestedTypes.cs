@@ -107,7 +107,7 @@ namespace KeyMissionUtility.View
 
             public void perFormClick(bool isMoviePlay)
             {
-                double getTagAddCnt = mParentWindow.lMovieTime;
+                double movieTime = mParentWindow.lMovieTime;
                 
                 // Playback is paused and stopped before the jump so the new start position is not
                 // overtaken by the running video.
@@ -119,7 +119,7 @@ namespace KeyMissionUtility.View
                 }
                 // When the tag lies at the last frame, playback starts one frame earlier, e.g. a
                 // length of 300 with Pos 300 starts at 299, so a frame can still be shown.
-                if (Pos == getTagAddCnt)
+                if (Pos == movieTime)
                 {
                     WrapPlayStart(Pos - 1, 0);
                 }
