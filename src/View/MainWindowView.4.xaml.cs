@@ -528,7 +528,7 @@ namespace KeyMissionUtility.View
             // A zero interval makes this DispatcherTimer fire as soon as the dispatcher is idle
             // after Start.
             mTimerLocalFolder.Interval = TimeSpan.FromSeconds(0);
-            mTimerLocalFolderReal.Tick += new EventHandler(timerlistMediaLocalRealTick);
+            mTimerLocalFolderReal.Tick += new EventHandler(timerLocalFolderRealTick);
             mTimerLocalFolderReal.Interval = TimeSpan.FromSeconds(0.1);
             mTimerLocalDrugAndDrop.Tick += new EventHandler(timercheckExpandTick);
             mTimerLocalDrugAndDrop.Interval = TimeSpan.FromSeconds(1);

@@ -386,7 +386,7 @@ namespace KeyMissionUtility.View
         /// <summary>
         /// Local画面にフォルダを表示させるための準備
         /// </summary>
-        private void makedirectory()
+        private void UpdateLocalFolderTree()
         {
             BindDirectoryList makedListFolderLocal = new BindDirectoryList();
             BindDirectory bd;
@@ -570,12 +570,12 @@ namespace KeyMissionUtility.View
         /// Applies the folder and drive changes the watchers gathered to the local folder tree,
         /// then lets the watchers gather again.
         /// </summary>
-        private void timerlistMediaLocalRealTick(object sender, EventArgs e)
+        private void timerLocalFolderRealTick(object sender, EventArgs e)
         {
             mTimerLocalFolderReal.Stop();
             try
             {
-                this.makedirectory();
+                this.UpdateLocalFolderTree();
             }
             catch (Exception)
             {
