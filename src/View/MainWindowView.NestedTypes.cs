@@ -497,18 +497,18 @@ namespace KeyMissionUtility.View
 
                 // The size is worked out once and cached in a static field, so every later
                 // instance reuses it.
-                if (SizeDataArray == 0)
+                if (PaddedSize == 0)
                 {
                     var sizeA = Marshal.SizeOf(typeof(DEV_BROADCAST_HANDLE));
                     // The size is rounded up to a multiple of the pointer size, e.g. 1 + 40 with 8
                     // byte pointers gives 48.
-                    SizeDataArray = Padding(1 + sizeA, IntPtr.Size);
+                    PaddedSize = Padding(1 + sizeA, IntPtr.Size);
                 }
 
-                header.dbch_size = SizeDataArray;
+                header.dbch_size = PaddedSize;
             }
 
-            private static int SizeDataArray;
+            private static int PaddedSize;
 
             /// <summary>
             /// Rounds size up to the next multiple of alignment; a size that already fits is
