@@ -107,7 +107,7 @@ namespace KeyMissionUtility.View
 
             public void perFormClick(bool isMoviePlay)
             {
-                double getTagAddCnt = mParentWindow.lMovieTime;
+                double movieTime = mParentWindow.lMovieTime;
                 
                 // Playback is paused and stopped before the jump so the new start position is not
                 // overtaken by the running video.
@@ -119,7 +119,7 @@ namespace KeyMissionUtility.View
                 }
                 // When the tag lies at the last frame, playback starts one frame earlier, e.g. a
                 // length of 300 with Pos 300 starts at 299, so a frame can still be shown.
-                if (Pos == getTagAddCnt)
+                if (Pos == movieTime)
                 {
                     WrapPlayStart(Pos - 1, 0);
                 }
@@ -497,18 +497,18 @@ namespace KeyMissionUtility.View
 
                 // The size is worked out once and cached in a static field, so every later
                 // instance reuses it.
-                if (SizeDataArray == 0)
+                if (PaddedSize == 0)
                 {
                     var sizeA = Marshal.SizeOf(typeof(DEV_BROADCAST_HANDLE));
                     // The size is rounded up to a multiple of the pointer size, e.g. 1 + 40 with 8
                     // byte pointers gives 48.
-                    SizeDataArray = Padding(1 + sizeA, IntPtr.Size);
+                    PaddedSize = Padding(1 + sizeA, IntPtr.Size);
                 }
 
-                header.dbch_size = SizeDataArray;
+                header.dbch_size = PaddedSize;
             }
 
-            private static int SizeDataArray;
+            private static int PaddedSize;
 
             /// <summary>
             /// Rounds size up to the next multiple of alignment; a size that already fits is

@@ -386,7 +386,7 @@ namespace KeyMissionUtility.View
         /// <summary>
         /// Local画面にフォルダを表示させるための準備
         /// </summary>
-        private void makedirectory()
+        private void UpdateLocalFolderTree()
         {
             BindDirectoryList makedListFolderLocal = new BindDirectoryList();
             BindDirectory bd;
@@ -570,12 +570,12 @@ namespace KeyMissionUtility.View
         /// Applies the folder and drive changes the watchers gathered to the local folder tree,
         /// then lets the watchers gather again.
         /// </summary>
-        private void timerlistMediaLocalRealTick(object sender, EventArgs e)
+        private void timerLocalFolderRealTick(object sender, EventArgs e)
         {
             mTimerLocalFolderReal.Stop();
             try
             {
-                this.makedirectory();
+                this.UpdateLocalFolderTree();
             }
             catch (Exception)
             {
@@ -860,13 +860,13 @@ namespace KeyMissionUtility.View
                         short x = (short)((int)lparam.ToInt64() & 0x0000FFFF);
 
                         // 上位2バイトにy座標が格納されている
-                        short y = (short)((((int)lparam.ToInt64() & 0xFFFF0000) >> FOF_NOCONFIRMATION));
+                        short y = (short)((((int)lparam.ToInt64() & 0xFFFF0000) >> 16));
 
                         // PlayView上だったら
                         if (IsIncludePlayView(x, y))
                         {
                             // 上位2バイトに回転量
-                            short z = (short)((((int)wparam.ToInt64() & 0xFFFF0000) >> FOF_NOCONFIRMATION));
+                            short z = (short)((((int)wparam.ToInt64() & 0xFFFF0000) >> 16));
                             // One wheel notch is 120 units, so the zoom changes by one step per
                             // notch. Example: a delta of -240 lowers the zoom by 2.
                             this.sldZoom.Value += (z / 120);  // Zoom値 マウスホイールの段数分を加算
@@ -1043,7 +1043,7 @@ namespace KeyMissionUtility.View
                         break;
 
                     // 機器が追加されたとき
-                    case 0x8000:
+                    case DBT_DEVICEARRIVAL:
                         // The first call asks for one GUID. If more exist, the array is resized
                         // and the call is repeated to get all of them.
                         UInt32 nGuids = 0;
@@ -1080,7 +1080,7 @@ namespace KeyMissionUtility.View
                             string cszDeviceID = this.GetDeviceName2(lparam);
 
                             IntPtr hDrive = kernelAPI.CreateFile(cszDeviceID, kernelAPI.DesiredAccess.GENERIC_READ, kernelAPI.ShareMode.FILE_SHARE_READ | kernelAPI.ShareMode.FILE_SHARE_WRITE, IntPtr.Zero, kernelAPI.CreationDisposition.OPEN_EXISTING, kernelAPI.FlagsAndAttributes.FILE_ATTRIBUTE_DIRECTORY | kernelAPI.FlagsAndAttributes.FILE_FLAG_BACKUP_SEMANTICS, IntPtr.Zero);
-                            DEV_BROADCAST_HANDLE hid = new DEV_BROADCAST_HANDLE(hDrive);
+                            DEV_BROADCAST_HANDLE handleFilter = new DEV_BROADCAST_HANDLE(hDrive);
 
                             IntPtr pointerDeviceNotifyFilter;
                             IntPtr windowHandle;
@@ -1088,8 +1088,8 @@ namespace KeyMissionUtility.View
                             if (source != null)
                             {
                                 windowHandle = source.Handle;
-                                pointerDeviceNotifyFilter = Marshal.AllocHGlobal(hid.header.dbch_size);
-                                Marshal.StructureToPtr(hid, pointerDeviceNotifyFilter, true);
+                                pointerDeviceNotifyFilter = Marshal.AllocHGlobal(handleFilter.header.dbch_size);
+                                Marshal.StructureToPtr(handleFilter, pointerDeviceNotifyFilter, true);
                                 RegisterDeviceNotification(windowHandle, pointerDeviceNotifyFilter, 0);
                                 Marshal.FreeHGlobal(pointerDeviceNotifyFilter);
                             }

@@ -78,8 +78,6 @@ namespace KeyMissionUtility.View
                 // Re-enables raising in case it was switched off on this watcher before the event
                 // arrived.
                 watcher.EnableRaisingEvents = true;
-                var watchPath = watcher.Path;
-                var ext_ = Path.GetExtension(e.Name);
 
                 if (!KMUFileUtility.IsValidFileExtension(e.Name))
                 {
@@ -280,8 +278,6 @@ namespace KeyMissionUtility.View
                 return;
             }
 
-            var watchPath = sender as FileSystemWatcher;
-
             // 前回切り替え処理が完了していない場合は、完了を待つ
             if (selectedDirectoryChangedEventWorker.IsBusy)
             {
@@ -339,21 +335,21 @@ namespace KeyMissionUtility.View
                     if (null != lvdata)
                     {
                         // 変更ファイルからサムネイル保存
-                        int width_dummy = 0;
-                        int height_dummy = 0;
-                        // width_dummy and height_dummy start at 0 and are filled by
+                        int width = 0;
+                        int height = 0;
+                        // width and height start at 0 and are filled by
                         // CalcThumbnailSize before either thumbnail writer runs.
-                        CalcThumbnailSize(e.FullPath, ref width_dummy, ref height_dummy);
+                        CalcThumbnailSize(e.FullPath, ref width, ref height);
 
                         if (!(File.Exists(thumbWork)) && File.Exists(file_name))
                         {
                             if (KMUFileUtility.IsImageExtension(e.Name))
                             {
-                                SaveThumbnail(e.FullPath, thumbWork, width_dummy, height_dummy, ext_);
+                                SaveThumbnail(e.FullPath, thumbWork, width, height, ext_);
                             }
                             else if (KMUFileUtility.IsMovieExtension(e.Name))
                             {
-                                Util.Mp4ToImage.MP4ToJPG(e.FullPath, thumbWork, width_dummy, height_dummy);
+                                Util.Mp4ToImage.MP4ToJPG(e.FullPath, thumbWork, width, height);
                             }
                         }
                         else
@@ -364,11 +360,11 @@ namespace KeyMissionUtility.View
 
                             if (KMUFileUtility.IsImageExtension(e.Name))
                             {
-                                SaveThumbnail(e.FullPath, thumbWork, width_dummy, height_dummy, ext_);
+                                SaveThumbnail(e.FullPath, thumbWork, width, height, ext_);
                             }
                             else if (KMUFileUtility.IsMovieExtension(e.Name))
                             {
-                                Util.Mp4ToImage.MP4ToJPG(e.FullPath, thumbWork, width_dummy, height_dummy);
+                                Util.Mp4ToImage.MP4ToJPG(e.FullPath, thumbWork, width, height);
                             }
                         }
 
@@ -508,10 +504,8 @@ namespace KeyMissionUtility.View
                     {
                         if (KMUFileUtility.IsValidFileExtension(e.Name))
                         {
-                            var ext_ = Path.GetExtension(e.Name);
                             var watcher = sender as FileSystemWatcher;
                             watcher.EnableRaisingEvents = true;
-                            var watchPath = watcher.Path;
                             var file_name = watcher.Path + e.Name;
                             // 一度変更されたタイムスタンプで上書きしたサムネイルファイルを作るか、既存ファイルは消して、新規にサムネイルを作る
                             var thumb_name = g_TempPath + "$Temp\\" + e.Name;
@@ -557,8 +551,6 @@ namespace KeyMissionUtility.View
                                 }
                             }
 
-
-                            var exePass = Directory.GetCurrentDirectory();
 
                             // With no thumbnail on disk, a relative placeholder image is used, so
                             // the entry is still shown.
@@ -799,7 +791,7 @@ namespace KeyMissionUtility.View
         /// </summary>
         public void eventCallback(CALL_TYPE lCallType, int lEventNum)
         {
-            if (16389 == lEventNum)     // ExtendedSDKUSBディスコネクト
+            if ((int)MTP_EVENTCODE.MTP_EVENTCODE_STOREREMOVED == lEventNum)     // ExtendedSDKUSBディスコネクト
             {
                 // The camera-side cleanup runs only when the camera tab was usable or recording
                 // was started from the camera.
