@@ -116,9 +116,6 @@ namespace KeyMissionUtility.ViewModel
                                 out uint pdwResponse		//Response Code Storage
                                 )
         {
-            wOpCode = (ushort)wOpCode;
-            pOpParam[0] = (int)pOpParam[0];
-
             // This overload passes the value by reference as a 32-bit uint. The vt argument gives
             // each property its own width (VT_UI1, VT_UI2 or VT_UI4) even though the C# value is
             // always a uint.
@@ -150,7 +147,6 @@ namespace KeyMissionUtility.ViewModel
         {
             // Element 0 must exist, or the log line after the call throws. All callers shown pass
             // a 3-element array.
-            pOpParam[0] = (int)pOpParam[0];
 
             // This overload passes a byte buffer. The string properties use it with bytes from
             // PTP_String.
@@ -171,8 +167,6 @@ namespace KeyMissionUtility.ViewModel
                                 out uint pdwResponse		//Response Code Storage
                                 )
         {
-            pOpParam[0] = (uint)pOpParam[0];
-
             // This overload is the same as the int[] byte-buffer form, but the parameter array is
             // unsigned.
             int nResult = XcSendOperation(wOpCode, pOpParam, lOpParamNum, lpData, vt, lDirection, out pdwResponse);
@@ -192,8 +186,6 @@ namespace KeyMissionUtility.ViewModel
                                 out uint pdwResponse		//Response Code Storage
                                 )
         {
-            pOpParam[0] = (int)pOpParam[0];
-
             // The char array is passed by ref, so the native side receives a reference to the
             // array reference.
             int nResult = XcSendOperation(wOpCode, pOpParam, lOpParamNum, ref lpData, vt, lDirection, out pdwResponse);
@@ -213,8 +205,6 @@ namespace KeyMissionUtility.ViewModel
                                 out uint pdwResponse		//Response Code Storage
                                 )
         {
-            pOpParam[0] = (int)pOpParam[0];
-
             // The string is passed by ref with CharSet.Ansi marshalling.
             int nResult = XcSendOperation(wOpCode, pOpParam, lOpParamNum, ref lpData, vt, lDirection, out pdwResponse);
 
@@ -233,8 +223,6 @@ namespace KeyMissionUtility.ViewModel
                                 out uint pdwResponse		//Response Code Storage
                                 )
         {
-            pOpParam[0] = (int)pOpParam[0];
-
             // This overload takes a raw pointer. The caller owns the memory behind lpData and must
             // keep it valid for the whole call.
             int nResult = XcSendOperation(wOpCode, pOpParam, lOpParamNum, lpData, vt, lDirection, out pdwResponse);
