@@ -523,9 +523,8 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set movie(with image) timer
             if ((ChangeParam & 1024) == 1024)
             {
-                // The model field is cast to int before indexing, so it must convert to a valid
-                // table position.
-                uiData = (uint)GlobelDefine.MOVIEWITHIMAGETIMER[(int)UpdateData.MovieWithImageTimer];
+                // The model field is the position in the table, not the timer value.
+                uiData = (uint)GlobelDefine.MOVIEWITHIMAGETIMER[UpdateData.MovieWithImageTimer];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD348, 0, 0 }, //Operation parameter area
@@ -542,7 +541,7 @@ namespace KeyMissionUtility.ViewModel
             // Bit 2048 is not handled in this method, so setting it sends nothing.
             if ((ChangeParam & 4096) == 4096)
             {
-                uiData = (uint)GlobelDefine.SELFTIMER[(int)UpdateData.SelfTimer];
+                uiData = (uint)GlobelDefine.SELFTIMER[UpdateData.SelfTimer];
                 XcSendOperationWrap(
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD345, 0, 0 }, //Operation parameter area
@@ -576,7 +575,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set ADL
             if ((ChangeParam & 1) == 1)
             {
-                uiData = (uint)GlobelDefine.ACTIVE_DLIGHTING[(int)UpdateData.ActDLightIndex];
+                uiData = (uint)GlobelDefine.ACTIVE_DLIGHTING[UpdateData.ActDLightIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD327, 0, 0 }, //Operation parameter area
@@ -592,7 +591,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set setting theme
             if ((ChangeParam & 16) == 16)
             {
-                uiData = (uint)GlobelDefine.WATERMODE[(int)UpdateData.WaterMode];
+                uiData = (uint)GlobelDefine.WATERMODE[UpdateData.WaterMode];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD321, 0, 0 }, //Operation parameter area
@@ -610,7 +609,7 @@ namespace KeyMissionUtility.ViewModel
             if (((ChangeParam & 4) == 4) ||
                 ((ChangeParam & 16) == 16))
             {
-                uiData = (uint)GlobelDefine.IMAGE_COLOR[(int)UpdateData.ColorIndex];
+                uiData = (uint)GlobelDefine.IMAGE_COLOR[UpdateData.ColorIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD328, 0, 0 }, //Operation parameter area
@@ -627,7 +626,7 @@ namespace KeyMissionUtility.ViewModel
             if (((ChangeParam & 2) == 2) ||
                 ((ChangeParam & 16) == 16))
             {
-                uiData = (uint)GlobelDefine.WHITE_BALANCE[(int)UpdateData.WhiteBalance];
+                uiData = (uint)GlobelDefine.WHITE_BALANCE[UpdateData.WhiteBalance];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code//Operation Code
                            new int[3] { 0x5005, 0, 0 }, //Operation parameter area
@@ -643,7 +642,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set Exposure bias compensation
             if ((ChangeParam & 8) == 8)
             {
-                uiData = (uint)GlobelDefine.EXPOSURE_BIAS_COMPENSATION[(int)UpdateData.ExpsCmpnstnIndex];
+                uiData = (uint)GlobelDefine.EXPOSURE_BIAS_COMPENSATION[UpdateData.ExpsCmpnstnIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code//Operation Code
                            new int[3] { 0x5010, 0, 0 }, //Operation parameter area
@@ -672,7 +671,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set synchronous with smartphone
             if ((ChangeParam & 1) == 1)
             {
-                uiData = (uint)GlobelDefine.SYNC_TIME_WITH_SMARTPHONE[(int)UpdateData.SynchronousIndex];
+                uiData = (uint)GlobelDefine.SYNC_TIME_WITH_SMARTPHONE[UpdateData.SynchronousIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD329, 0, 0 }, //Operation parameter area
@@ -688,7 +687,7 @@ namespace KeyMissionUtility.ViewModel
             // Operation the sound adjustment when a button is pressed
             if ((ChangeParam & 4) == 4)
             {
-                uiData = (uint)GlobelDefine.BUTTON_SOUND_VOL[(int)UpdateData.OprtnSoundIndex];
+                uiData = (uint)GlobelDefine.BUTTON_SOUND_VOL[UpdateData.OprtnSoundIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD320, 0, 0 }, //Operation parameter area
@@ -704,7 +703,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set  Control the turn off timing of the body
             if ((ChangeParam & 8) == 8)
             {
-                uiData = (uint)GlobelDefine.AUTO_POWER_OFF[(int)UpdateData.AutoPowerOffIndex];
+                uiData = (uint)GlobelDefine.AUTO_POWER_OFF[UpdateData.AutoPowerOffIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD331, 0, 0 }, //Operation parameter area
@@ -720,7 +719,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set emission brightness
             if ((ChangeParam & 16) == 16)
             {
-                uiData = (uint)GlobelDefine.LED_LUMINACE_LEVEL[(int)UpdateData.LEDBrightnessIndex];
+                uiData = (uint)GlobelDefine.LED_LUMINACE_LEVEL[UpdateData.LEDBrightnessIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code//Operation Code
                            new int[3] { 0xD332, 0, 0 }, //Operation parameter area
@@ -736,7 +735,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set connection to PC while charging
             if ((ChangeParam & 32) == 32)
             {
-                uiData = (uint)GlobelDefine.CHARGE_WITH_PC[(int)UpdateData.PCConnectChargeIndex];
+                uiData = (uint)GlobelDefine.CHARGE_WITH_PC[UpdateData.PCConnectChargeIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD333, 0, 0 }, //Operation parameter area
@@ -752,7 +751,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set  Set whether to obtain the location from a smartphone
             if ((ChangeParam & 64) == 64)
             {
-                uiData = (uint)GlobelDefine.GET_LOCATION_FROM_SMARTPHONE[(int)UpdateData.SmartPhoneFromIndex];
+                uiData = (uint)GlobelDefine.GET_LOCATION_FROM_SMARTPHONE[UpdateData.SmartPhoneFromIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD334, 0, 0 }, //Operation parameter area
@@ -768,7 +767,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set auto transfer after capture
             if ((ChangeParam & 256) == 256)
             {
-                uiData = (uint)GlobelDefine.AUTO_SEND_PIC_AFTER_CAPTURE[(int)UpdateData.PictureSendIndex];
+                uiData = (uint)GlobelDefine.AUTO_SEND_PIC_AFTER_CAPTURE[UpdateData.PictureSendIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD335, 0, 0 }, //Operation parameter area
@@ -787,7 +786,7 @@ namespace KeyMissionUtility.ViewModel
                 // ENABLE_BT_IN_POWEROFF is also used by the bit 33554432 block. The two blocks
                 // share one lookup table but send to different properties (0xD347 here, 0xD346
                 // there) from different model fields.
-                uiData = (uint)GlobelDefine.ENABLE_BT_IN_POWEROFF[(int)UpdateData.PowerOffCmmIndex];
+                uiData = (uint)GlobelDefine.ENABLE_BT_IN_POWEROFF[UpdateData.PowerOffCmmIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD347, 0, 0 }, //Operation parameter area
@@ -803,7 +802,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set Date Format
             if ((ChangeParam & 67108864) == 67108864)
             {
-                uiData = (uint)GlobelDefine.DISPLAYDATEFORMAT[(int)UpdateData.DisplayDateFormat];
+                uiData = (uint)GlobelDefine.DISPLAYDATEFORMAT[UpdateData.DisplayDateFormat];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD330, 0, 0 }, //Operation parameter area
@@ -819,7 +818,7 @@ namespace KeyMissionUtility.ViewModel
             // Send Set property command Button_Status_In_Movie_Capture
             if ((ChangeParam & 134217728) == 134217728)
             {
-                uiData = (uint)GlobelDefine.BUTTON_STATUS_IN_MOVIEW_CAPTURE[(int)UpdateData.btnControl];
+                uiData = (uint)GlobelDefine.BUTTON_STATUS_IN_MOVIEW_CAPTURE[UpdateData.btnControl];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xDF65, 0, 0 }, //Operation parameter area
