@@ -26,24 +26,21 @@ namespace KeyMissionUtility.View
             InitializeComponent();
             SizeToContent = SizeToContent.WidthAndHeight;
 
-            // 2 is the index of Cancel in SettingDialogResult, so closing the window any other way
-            // than with the buttons reads as Cancel.
-            SaveDialogResult = 2;   // Setting before processing (Cancel).
+            // Closing the window any other way than with the buttons reads as Cancel.
+            SaveDialogResult = (int)SettingDialogResult.Cancel;   // Setting before processing (Cancel).
         }
 
         // Save button processing.
         private void btnSettingSave_Click(object sender, RoutedEventArgs e)
         {
-            // 0 matches SettingDialogResult.Save; the field holds the numeric index, not the enum.
-            SaveDialogResult = 0;   // Save setting.
+            SaveDialogResult = (int)SettingDialogResult.Save;   // Save setting.
             this.Close();
         }
 
         // Continues Without button processing.
         private void btnSettingContinuesWithout_Click(object sender, RoutedEventArgs e)
         {
-            // 1 matches SettingDialogResult.ContinuesWithout.
-            SaveDialogResult = 1;   // Setting without saving (Continue without save).
+            SaveDialogResult = (int)SettingDialogResult.ContinuesWithout;   // Setting without saving (Continue without save).
             this.Close();
         }
 
