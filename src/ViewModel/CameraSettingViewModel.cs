@@ -1338,47 +1338,47 @@ namespace KeyMissionUtility.ViewModel
             // below is the inverse and must keep the same order.
             switch (LangugeNum)
             {
-                case 0:
+                case (int)GlobelDefine.LanguageType.JP:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4877.ToString();
                     break;
 
-                case 1:
+                case (int)GlobelDefine.LanguageType.EN:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4878.ToString();
                     break;
 
-                case 2:
+                case (int)GlobelDefine.LanguageType.DE:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4879.ToString();
                     break;
 
-                case 3:
+                case (int)GlobelDefine.LanguageType.FR:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4880.ToString();
                     break;
 
-                case 4:
+                case (int)GlobelDefine.LanguageType.ES:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4881.ToString();
                     break;
 
-                case 5:
+                case (int)GlobelDefine.LanguageType.TC:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4882.ToString();
                     break;
 
-                case 6:
+                case (int)GlobelDefine.LanguageType.SC:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4883.ToString();
                     break;
 
-                case 7:
+                case (int)GlobelDefine.LanguageType.NL:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4884.ToString();
                     break;
 
-                case 8:
+                case (int)GlobelDefine.LanguageType.IT:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4885.ToString();
                     break;
 
-                case 9:
+                case (int)GlobelDefine.LanguageType.KR:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4886.ToString();
                     break;
 
-                case 10:
+                case (int)GlobelDefine.LanguageType.RU:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4887.ToString();
                     break;
 
@@ -1399,19 +1399,19 @@ namespace KeyMissionUtility.ViewModel
             // GetMovieLoopTimeIndex returns the same values for the same labels.
             switch (Index)
             {
-                case 50:
+                case (int)GlobelDefine.MovieLoopTimeType.Min_005:
                     timeName = KeyMissionUtility.Properties.Resources.I_4944.ToString();
                     break;
 
-                case 100:
+                case (int)GlobelDefine.MovieLoopTimeType.Min_010:
                     timeName = KeyMissionUtility.Properties.Resources.I_4945.ToString();
                     break;
 
-                case 300:
+                case (int)GlobelDefine.MovieLoopTimeType.Min_030:
                     timeName = KeyMissionUtility.Properties.Resources.I_4946.ToString();
                     break;
 
-                case 600:
+                case (int)GlobelDefine.MovieLoopTimeType.Min_060:
                     timeName = KeyMissionUtility.Properties.Resources.I_4947.ToString();
                     break;
 
@@ -1433,23 +1433,23 @@ namespace KeyMissionUtility.ViewModel
             {
                 switch (Index)
                 {
-                    case 90:
+                    case (int)GlobelDefine.MovieResoType360.R2160:
                         resoName = KeyMissionUtility.Properties.Resources.I_4826.ToString();
                         break;
 
-                    case 80:
+                    case (int)GlobelDefine.MovieResoType360.R1920:
                         resoName = KeyMissionUtility.Properties.Resources.I_4827.ToString();
                         break;
 
-                    case 40:
+                    case (int)GlobelDefine.MovieResoType360.R0960:
                         resoName = KeyMissionUtility.Properties.Resources.I_4828.ToString();
                         break;
 
-                    case 20:
+                    case (int)GlobelDefine.MovieResoType360.R0640:
                         resoName = KeyMissionUtility.Properties.Resources.I_5098.ToString();
                         break;
 
-                    case 10:
+                    case (int)GlobelDefine.MovieResoType360.R0320:
                         resoName = KeyMissionUtility.Properties.Resources.I_5099.ToString();
                         break;
 
@@ -1462,23 +1462,23 @@ namespace KeyMissionUtility.ViewModel
             {
                 switch (Index)
                 {
-                    case 90:
+                    case (int)GlobelDefine.MovieResoType360.R2160:
                         resoName = KeyMissionUtility.Properties.Resources.I_4826.ToString();
                         break;
 
-                    case 80:
+                    case (int)GlobelDefine.MovieResoType360.R1920:
                         resoName = KeyMissionUtility.Properties.Resources.I_4827.ToString();
                         break;
 
-                    case 40:
+                    case (int)GlobelDefine.MovieResoType360.R0960:
                         resoName = KeyMissionUtility.Properties.Resources.I_4829.ToString();
                         break;
 
-                    case 20:
+                    case (int)GlobelDefine.MovieResoType360.R0640:
                         resoName = KeyMissionUtility.Properties.Resources.I_5100.ToString();
                         break;
 
-                    case 10:
+                    case (int)GlobelDefine.MovieResoType360.R0320:
                         resoName = KeyMissionUtility.Properties.Resources.I_5101.ToString();
                         break;
 
@@ -1493,23 +1493,23 @@ namespace KeyMissionUtility.ViewModel
                 {
                     // The HFR tables use a different set of values from types 0 and 1 (100, 70,
                     // 60, 50, 30).
-                    case 100:
+                    case (int)GlobelDefine.MovieResoType170.R2160:
                         resoName = KeyMissionUtility.Properties.Resources.I_4975.ToString();
                         break;
 
-                    case 70:
+                    case (int)GlobelDefine.MovieResoType170.R1080_30:
                         resoName = KeyMissionUtility.Properties.Resources.I_4976.ToString();
                         break;
 
-                    case 60:
+                    case (int)GlobelDefine.MovieResoType170.R1080_60:
                         resoName = KeyMissionUtility.Properties.Resources.I_4977.ToString();
                         break;
 
-                    case 50:
+                    case (int)GlobelDefine.MovieResoType170.RHS1080:
                         resoName = KeyMissionUtility.Properties.Resources.I_5135.ToString();
                         break;
 
-                    case 30:
+                    case (int)GlobelDefine.MovieResoType170.RHS720:
                         resoName = KeyMissionUtility.Properties.Resources.I_5136.ToString();
                         break;
 
@@ -1522,23 +1522,23 @@ namespace KeyMissionUtility.ViewModel
             {
                 switch (Index)
                 {
-                    case 100:
+                    case (int)GlobelDefine.MovieResoType170.R2160:
                         resoName = KeyMissionUtility.Properties.Resources.I_4980.ToString();
                         break;
 
-                    case 70:
+                    case (int)GlobelDefine.MovieResoType170.R1080_30:
                         resoName = KeyMissionUtility.Properties.Resources.I_4981.ToString();
                         break;
 
-                    case 60:
+                    case (int)GlobelDefine.MovieResoType170.R1080_60:
                         resoName = KeyMissionUtility.Properties.Resources.I_4982.ToString();
                         break;
 
-                    case 50:
+                    case (int)GlobelDefine.MovieResoType170.RHS1080:
                         resoName = KeyMissionUtility.Properties.Resources.I_5135.ToString();
                         break;
 
-                    case 30:
+                    case (int)GlobelDefine.MovieResoType170.RHS720:
                         resoName = KeyMissionUtility.Properties.Resources.I_5136.ToString();
                         break;
 
@@ -1562,27 +1562,27 @@ namespace KeyMissionUtility.ViewModel
             // The first match wins. If two resource strings had the same text, the lower number
             // would always be returned.
             if (KeyMissionUtility.Properties.Resources.I_4877.ToString() == LangugeName)
-                LanguageNum = 0;
+                LanguageNum = (int)GlobelDefine.LanguageType.JP;
             else if (KeyMissionUtility.Properties.Resources.I_4878.ToString() == LangugeName)
-                LanguageNum = 1;
+                LanguageNum = (int)GlobelDefine.LanguageType.EN;
             else if (KeyMissionUtility.Properties.Resources.I_4879.ToString() == LangugeName)
-                LanguageNum = 2;
+                LanguageNum = (int)GlobelDefine.LanguageType.DE;
             else if (KeyMissionUtility.Properties.Resources.I_4880.ToString() == LangugeName)
-                LanguageNum = 3;
+                LanguageNum = (int)GlobelDefine.LanguageType.FR;
             else if (KeyMissionUtility.Properties.Resources.I_4881.ToString() == LangugeName)
-                LanguageNum = 4;
+                LanguageNum = (int)GlobelDefine.LanguageType.ES;
             else if (KeyMissionUtility.Properties.Resources.I_4882.ToString() == LangugeName)
-                LanguageNum = 5;
+                LanguageNum = (int)GlobelDefine.LanguageType.TC;
             else if (KeyMissionUtility.Properties.Resources.I_4883.ToString() == LangugeName)
-                LanguageNum = 6;
+                LanguageNum = (int)GlobelDefine.LanguageType.SC;
             else if (KeyMissionUtility.Properties.Resources.I_4884.ToString() == LangugeName)
-                LanguageNum = 7;
+                LanguageNum = (int)GlobelDefine.LanguageType.NL;
             else if (KeyMissionUtility.Properties.Resources.I_4885.ToString() == LangugeName)
-                LanguageNum = 8;
+                LanguageNum = (int)GlobelDefine.LanguageType.IT;
             else if (KeyMissionUtility.Properties.Resources.I_4886.ToString() == LangugeName)
-                LanguageNum = 9;
+                LanguageNum = (int)GlobelDefine.LanguageType.KR;
             else if (KeyMissionUtility.Properties.Resources.I_4887.ToString() == LangugeName)
-                LanguageNum = 10;
+                LanguageNum = (int)GlobelDefine.LanguageType.RU;
 
             return LanguageNum;
         }
@@ -1596,19 +1596,19 @@ namespace KeyMissionUtility.ViewModel
 
             if (KeyMissionUtility.Properties.Resources.I_4944.ToString() == ItemName)
             {
-                TimeNum = 50;
+                TimeNum = (int)GlobelDefine.MovieLoopTimeType.Min_005;
             }
             else if (KeyMissionUtility.Properties.Resources.I_4945.ToString() == ItemName)
             {
-                TimeNum = 100;
+                TimeNum = (int)GlobelDefine.MovieLoopTimeType.Min_010;
             }
             else if (KeyMissionUtility.Properties.Resources.I_4946.ToString() == ItemName)
             {
-                TimeNum = 300;
+                TimeNum = (int)GlobelDefine.MovieLoopTimeType.Min_030;
             }
             else if (KeyMissionUtility.Properties.Resources.I_4947.ToString() == ItemName)
             {
-                TimeNum = 600;
+                TimeNum = (int)GlobelDefine.MovieLoopTimeType.Min_060;
             }
             return TimeNum;
         }
