@@ -57,7 +57,7 @@ namespace KeyMissionUtility.Tests
             Assert.Equal(0, vm.ReadShootingData(shoot360));
             Assert.Equal(2, shoot360.MovieModeIndex);
             Assert.Equal(2, shoot360.ResolutionIndex);
-            Assert.Equal(300, shoot360.LoopAnimSelectedIndex);
+            Assert.Equal(300, shoot360.LoopTime);
             Assert.Equal(4, shoot360.TimeLapsIndex);
             Assert.Equal(1, shoot360.StillCaptureMode);
 

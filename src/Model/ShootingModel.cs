@@ -4,7 +4,7 @@ namespace KeyMissionUtility.Model
     {
         public int MovieModeIndex { get; set; }
         public int SuperLapseIndex { get; set; }
-        public int LoopAnimSelectedIndex { get; set; }
+        public int LoopTime { get; set; }
         public int TimeLapsIndex { get; set; }
         public int ResolutionIndex { get; set; }
         public int TVStandardIndex { get; set; }
@@ -23,7 +23,7 @@ namespace KeyMissionUtility.Model
         {
             this.MovieModeIndex = 0;
             this.SuperLapseIndex = 0;
-            this.LoopAnimSelectedIndex = 0;
+            this.LoopTime = 0;
             this.TimeLapsIndex = 0;
             this.ResolutionIndex = 0;
             this.TVStandardIndex = 0;
@@ -77,7 +77,7 @@ namespace KeyMissionUtility.Model
             {
                 ret |= 0x00000002;
             }
-            if (this.LoopAnimSelectedIndex != ShootData.LoopAnimSelectedIndex)
+            if (this.LoopTime != ShootData.LoopTime)
             {
                 ret |= 0x00000004;
             }

@@ -96,7 +96,7 @@ namespace KeyMissionUtility.View
                     cbLoopTime.Items.Add(mCameraSettingViewModel.GetMovieLoopTimeName((int)time));
                 }
             }
-            cbLoopTime.SelectedItem = mCameraSettingViewModel.GetMovieLoopTimeName(mShootingData.LoopAnimSelectedIndex);
+            cbLoopTime.SelectedItem = mCameraSettingViewModel.GetMovieLoopTimeName(mShootingData.LoopTime);
             foreach (uint time in GlobelDefine.MOVIEWITHIMAGETIMER)
             {
                 cbMovieWithImageTimer.Items.Add(mCameraSettingViewModel.GetMovieLoopTimeName((int)time));
@@ -116,7 +116,7 @@ namespace KeyMissionUtility.View
         {
             if (cbLoopTime.SelectedItem != null)
             {
-                mShootingData.LoopAnimSelectedIndex = mCameraSettingViewModel.GetMovieLoopTimeIndex((string)cbLoopTime.SelectedItem);
+                mShootingData.LoopTime = mCameraSettingViewModel.GetMovieLoopTimeIndex((string)cbLoopTime.SelectedItem);
             }
         }
 

@@ -308,9 +308,9 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set loop record
             if ((ChangeParam & 4) == 4)
             {
-                // Loop recording sends the selected index as-is, with no table lookup, unlike the
-                // other properties.
-                uiData = (uint)(UpdateData.LoopAnimSelectedIndex);
+                // Loop recording holds the loop time itself, so it is sent as-is, with no table
+                // lookup, unlike the other properties.
+                uiData = (uint)(UpdateData.LoopTime);
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD323, 0, 0 }, //Operation parameter area
@@ -1236,7 +1236,7 @@ namespace KeyMissionUtility.ViewModel
             index = ReadPropIndex(0xD323, VARENUM.VT_UI4, GlobelDefine.VIDEO_LOOP_TIME, -1, ref nResult);
             if (index >= 0)
             {
-                UpdateData.LoopAnimSelectedIndex = (int)GlobelDefine.VIDEO_LOOP_TIME[index];
+                UpdateData.LoopTime = (int)GlobelDefine.VIDEO_LOOP_TIME[index];
             }
             UpdateData.TimeLapsIndex = ReadPropIndex(0xD324, VARENUM.VT_UI4, GlobelDefine.VIDEO_LAPSE_TIME, UpdateData.TimeLapsIndex, ref nResult);
 
