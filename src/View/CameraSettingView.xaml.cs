@@ -116,7 +116,7 @@ namespace KeyMissionUtility.View
         {
             if (cbLoopTime.SelectedItem != null)
             {
-                mShootingData.LoopTime = mCameraSettingViewModel.GetMovieLoopTimeIndex((string)cbLoopTime.SelectedItem);
+                mShootingData.LoopTime = mCameraSettingViewModel.GetMovieLoopTimeValue((string)cbLoopTime.SelectedItem);
             }
         }
 

@@ -1392,12 +1392,12 @@ namespace KeyMissionUtility.ViewModel
         }
 
         // Get Movie Loop time setting
-        public string GetMovieLoopTimeName(int Index)
+        public string GetMovieLoopTimeName(int Value)
         {
             string timeName = string.Empty;
             // The cases are loop-recording values (50, 100, 300, 600), not list positions.
-            // GetMovieLoopTimeIndex returns the same values for the same labels.
-            switch (Index)
+            // GetMovieLoopTimeValue returns the same values for the same labels.
+            switch (Value)
             {
                 case (int)GlobelDefine.MovieLoopTimeType.Min_005:
                     timeName = KeyMissionUtility.Properties.Resources.I_4944.ToString();
@@ -1423,7 +1423,7 @@ namespace KeyMissionUtility.ViewModel
         }
 
         // Get reso name by the type:  type 0 : normal, type 1: timelaps, type 2 : HFR, type 3 : custom HFR
-        public string GetResoName(int Index, int type)
+        public string GetResoName(int Value, int type)
         {
             // Types 0 and 1 share the labels for 90 and 80 but use different labels for 40, 20 and
             // 10. Types 2 and 3 share the labels for 50 and 30. Any type other than 0 to 3, or any
@@ -1431,7 +1431,7 @@ namespace KeyMissionUtility.ViewModel
             string resoName = string.Empty;
             if (type == 0)
             {
-                switch (Index)
+                switch (Value)
                 {
                     case (int)GlobelDefine.MovieResoType360.R2160:
                         resoName = KeyMissionUtility.Properties.Resources.I_4826.ToString();
@@ -1460,7 +1460,7 @@ namespace KeyMissionUtility.ViewModel
             }
             else if (type == 1)
             {
-                switch (Index)
+                switch (Value)
                 {
                     case (int)GlobelDefine.MovieResoType360.R2160:
                         resoName = KeyMissionUtility.Properties.Resources.I_4826.ToString();
@@ -1489,7 +1489,7 @@ namespace KeyMissionUtility.ViewModel
             }
             else if (type == 2)
             {
-                switch (Index)
+                switch (Value)
                 {
                     // The HFR tables use a different set of values from types 0 and 1 (100, 70,
                     // 60, 50, 30).
@@ -1520,7 +1520,7 @@ namespace KeyMissionUtility.ViewModel
             }
             else if (type == 3)
             {
-                switch (Index)
+                switch (Value)
                 {
                     case (int)GlobelDefine.MovieResoType170.R2160:
                         resoName = KeyMissionUtility.Properties.Resources.I_4980.ToString();
@@ -1588,7 +1588,7 @@ namespace KeyMissionUtility.ViewModel
         }
 
         // Get Movie Loop time setting value
-        public int GetMovieLoopTimeIndex(string ItemName)
+        public int GetMovieLoopTimeValue(string ItemName)
         {
             // The result is the loop value (50, 100, 300 or 600), not a list position. It is -1
             // when the label does not match.
