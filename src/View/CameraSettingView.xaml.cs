@@ -13,24 +13,24 @@ namespace KeyMissionUtility.View
     public partial class CameraSettingView : Window
     {
         /// <summary>
-        /// Setting Dummy closes the screen; "reject" (the camera went away) closes it without
+        /// Setting Reason closes the screen; "reject" (the camera went away) closes it without
         /// asking to save.
         /// </summary>
         public class CloseEvent : INotifyPropertyChanged
         {
-            private string mDummy = string.Empty;
+            private string mReason = string.Empty;
 
             public event PropertyChangedEventHandler PropertyChanged;
 
-            public string Dummy
+            public string Reason
             {
-                get { return mDummy; }
+                get { return mReason; }
                 set
                 {
-                    mDummy = value;
+                    mReason = value;
                     if (PropertyChanged != null)
                     {
-                        PropertyChanged(this, new PropertyChangedEventArgs("Dummy"));
+                        PropertyChanged(this, new PropertyChangedEventArgs("Reason"));
                     }
                 }
             }
@@ -202,7 +202,7 @@ namespace KeyMissionUtility.View
         // Leaving with unsaved changes asks: save, continue without saving, or cancel
         private void Window_Closing(object sender, CancelEventArgs e)
         {
-            if (close_event.Dummy == "reject" || !IsChanged())
+            if (close_event.Reason == "reject" || !IsChanged())
             {
                 return;
             }

@@ -908,7 +908,7 @@ namespace KeyMissionUtility.View
                                 {
                                     if (this.CameraSettingView != null)
                                     {
-                                        this.CameraSettingView.close_event.Dummy = "reject";
+                                        this.CameraSettingView.close_event.Reason = "reject";
                                     }
 
                                     m_deviceName_first = string.Empty;

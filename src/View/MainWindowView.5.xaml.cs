@@ -853,7 +853,7 @@ namespace KeyMissionUtility.View
                 // a cancel.
                 if (null != this.CameraSettingView)
                 {
-                    this.CameraSettingView.close_event.Dummy = "reject";
+                    this.CameraSettingView.close_event.Reason = "reject";
                 }
 
                 radioCamera.IsChecked = false;
@@ -952,7 +952,7 @@ namespace KeyMissionUtility.View
 
             if (null != this.CameraSettingView)
             {
-                this.CameraSettingView.close_event.Dummy = "reject";
+                this.CameraSettingView.close_event.Reason = "reject";
             }
 
             radioCamera.IsChecked = false;
