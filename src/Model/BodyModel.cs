@@ -181,13 +181,11 @@ namespace KeyMissionUtility.Model
 
             if (PictureSendIndex != BodyData.PictureSendIndex)
             {
-                // The literal has an extra leading zero digit but is still 0x100, just as the next
-                // one is 0x200.
-                ret |= 0x000000100;
+                ret |= 0x00000100;
             }
             if (PowerOffCmmIndex != BodyData.PowerOffCmmIndex)
             {
-                ret |= 0x000000200;
+                ret |= 0x00000200;
             }
             if (this.DisplayDateFormat != BodyData.DisplayDateFormat)
             {
