@@ -20,7 +20,7 @@ namespace KeyMissionUtility.View.Controls
         {
             base.OnSelectionChanged(e);
 
-            // 自분이 작성중인 Window 중에서 표시중에 여기에 들어 왔을 때에는 OnDropDownClosed 이벤트를 발생시킨다.
+            // 자신이 작성중인 Window 중에서 표시중에 여기에 들어 왔을 때에는 OnDropDownClosed 이벤트를 발생시킨다.
             if (IsLoaded && !IsDropDownOpen == true)
             {
                  OnDropDownClosed(e);
