@@ -845,7 +845,7 @@ namespace KeyMissionUtility.View
                 // a cancel.
                 if (null != this.CameraSettingView)
                 {
-                    this.CameraSettingView.close_event.Dummy = "reject";
+                    this.CameraSettingView.close_event.Reason = "reject";
                 }
 
                 radioCamera.IsChecked = false;
@@ -944,7 +944,7 @@ namespace KeyMissionUtility.View
 
             if (null != this.CameraSettingView)
             {
-                this.CameraSettingView.close_event.Dummy = "reject";
+                this.CameraSettingView.close_event.Reason = "reject";
             }
 
             radioCamera.IsChecked = false;

@@ -116,9 +116,6 @@ namespace KeyMissionUtility.ViewModel
                                 out uint pdwResponse		//Response Code Storage
                                 )
         {
-            wOpCode = (ushort)wOpCode;
-            pOpParam[0] = (int)pOpParam[0];
-
             // This overload passes the value by reference as a 32-bit uint. The vt argument gives
             // each property its own width (VT_UI1, VT_UI2 or VT_UI4) even though the C# value is
             // always a uint.
@@ -150,7 +147,6 @@ namespace KeyMissionUtility.ViewModel
         {
             // Element 0 must exist, or the log line after the call throws. All callers shown pass
             // a 3-element array.
-            pOpParam[0] = (int)pOpParam[0];
 
             // This overload passes a byte buffer. The string properties use it with bytes from
             // PTP_String.
@@ -171,8 +167,6 @@ namespace KeyMissionUtility.ViewModel
                                 out uint pdwResponse		//Response Code Storage
                                 )
         {
-            pOpParam[0] = (uint)pOpParam[0];
-
             // This overload is the same as the int[] byte-buffer form, but the parameter array is
             // unsigned.
             int nResult = XcSendOperation(wOpCode, pOpParam, lOpParamNum, lpData, vt, lDirection, out pdwResponse);
@@ -192,8 +186,6 @@ namespace KeyMissionUtility.ViewModel
                                 out uint pdwResponse		//Response Code Storage
                                 )
         {
-            pOpParam[0] = (int)pOpParam[0];
-
             // The char array is passed by ref, so the native side receives a reference to the
             // array reference.
             int nResult = XcSendOperation(wOpCode, pOpParam, lOpParamNum, ref lpData, vt, lDirection, out pdwResponse);
@@ -213,8 +205,6 @@ namespace KeyMissionUtility.ViewModel
                                 out uint pdwResponse		//Response Code Storage
                                 )
         {
-            pOpParam[0] = (int)pOpParam[0];
-
             // The string is passed by ref with CharSet.Ansi marshalling.
             int nResult = XcSendOperation(wOpCode, pOpParam, lOpParamNum, ref lpData, vt, lDirection, out pdwResponse);
 
@@ -233,8 +223,6 @@ namespace KeyMissionUtility.ViewModel
                                 out uint pdwResponse		//Response Code Storage
                                 )
         {
-            pOpParam[0] = (int)pOpParam[0];
-
             // This overload takes a raw pointer. The caller owns the memory behind lpData and must
             // keep it valid for the whole call.
             int nResult = XcSendOperation(wOpCode, pOpParam, lOpParamNum, lpData, vt, lDirection, out pdwResponse);
@@ -320,9 +308,9 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set loop record
             if ((ChangeParam & 4) == 4)
             {
-                // Loop recording sends the selected index as-is, with no table lookup, unlike the
-                // other properties.
-                uiData = (uint)(UpdateData.LoopAnimSelectedIndex);
+                // Loop recording holds the loop time itself, so it is sent as-is, with no table
+                // lookup, unlike the other properties.
+                uiData = (uint)(UpdateData.LoopTime);
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD323, 0, 0 }, //Operation parameter area
@@ -535,9 +523,8 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set movie(with image) timer
             if ((ChangeParam & 1024) == 1024)
             {
-                // The model field is cast to int before indexing, so it must convert to a valid
-                // table position.
-                uiData = (uint)GlobelDefine.MOVIEWITHIMAGETIMER[(int)UpdateData.MovieWithImageTimer];
+                // The model field is the position in the table, not the timer value.
+                uiData = (uint)GlobelDefine.MOVIEWITHIMAGETIMER[UpdateData.MovieWithImageTimer];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD348, 0, 0 }, //Operation parameter area
@@ -554,7 +541,7 @@ namespace KeyMissionUtility.ViewModel
             // Bit 2048 is not handled in this method, so setting it sends nothing.
             if ((ChangeParam & 4096) == 4096)
             {
-                uiData = (uint)GlobelDefine.SELFTIMER[(int)UpdateData.SelfTimer];
+                uiData = (uint)GlobelDefine.SELFTIMER[UpdateData.SelfTimer];
                 XcSendOperationWrap(
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD345, 0, 0 }, //Operation parameter area
@@ -588,7 +575,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set ADL
             if ((ChangeParam & 1) == 1)
             {
-                uiData = (uint)GlobelDefine.ACTIVE_DLIGHTING[(int)UpdateData.ActDLightIndex];
+                uiData = (uint)GlobelDefine.ACTIVE_DLIGHTING[UpdateData.ActDLightIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD327, 0, 0 }, //Operation parameter area
@@ -604,7 +591,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set setting theme
             if ((ChangeParam & 16) == 16)
             {
-                uiData = (uint)GlobelDefine.WATERMODE[(int)UpdateData.WaterMode];
+                uiData = (uint)GlobelDefine.WATERMODE[UpdateData.WaterMode];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD321, 0, 0 }, //Operation parameter area
@@ -622,7 +609,7 @@ namespace KeyMissionUtility.ViewModel
             if (((ChangeParam & 4) == 4) ||
                 ((ChangeParam & 16) == 16))
             {
-                uiData = (uint)GlobelDefine.IMAGE_COLOR[(int)UpdateData.ColorIndex];
+                uiData = (uint)GlobelDefine.IMAGE_COLOR[UpdateData.ColorIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD328, 0, 0 }, //Operation parameter area
@@ -639,7 +626,7 @@ namespace KeyMissionUtility.ViewModel
             if (((ChangeParam & 2) == 2) ||
                 ((ChangeParam & 16) == 16))
             {
-                uiData = (uint)GlobelDefine.WHITE_BALANCE[(int)UpdateData.WhiteBalance];
+                uiData = (uint)GlobelDefine.WHITE_BALANCE[UpdateData.WhiteBalance];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code//Operation Code
                            new int[3] { 0x5005, 0, 0 }, //Operation parameter area
@@ -655,7 +642,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set Exposure bias compensation
             if ((ChangeParam & 8) == 8)
             {
-                uiData = (uint)GlobelDefine.EXPOSURE_BIAS_COMPENSATION[(int)UpdateData.ExpsCmpnstnIndex];
+                uiData = (uint)GlobelDefine.EXPOSURE_BIAS_COMPENSATION[UpdateData.ExpsCmpnstnIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code//Operation Code
                            new int[3] { 0x5010, 0, 0 }, //Operation parameter area
@@ -684,7 +671,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set synchronous with smartphone
             if ((ChangeParam & 1) == 1)
             {
-                uiData = (uint)GlobelDefine.SYNC_TIME_WITH_SMARTPHONE[(int)UpdateData.SynchronousIndex];
+                uiData = (uint)GlobelDefine.SYNC_TIME_WITH_SMARTPHONE[UpdateData.SynchronousIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD329, 0, 0 }, //Operation parameter area
@@ -700,7 +687,7 @@ namespace KeyMissionUtility.ViewModel
             // Operation the sound adjustment when a button is pressed
             if ((ChangeParam & 4) == 4)
             {
-                uiData = (uint)GlobelDefine.BUTTON_SOUND_VOL[(int)UpdateData.OprtnSoundIndex];
+                uiData = (uint)GlobelDefine.BUTTON_SOUND_VOL[UpdateData.OprtnSoundIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD320, 0, 0 }, //Operation parameter area
@@ -716,7 +703,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set  Control the turn off timing of the body
             if ((ChangeParam & 8) == 8)
             {
-                uiData = (uint)GlobelDefine.AUTO_POWER_OFF[(int)UpdateData.AutoPowerOffIndex];
+                uiData = (uint)GlobelDefine.AUTO_POWER_OFF[UpdateData.AutoPowerOffIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD331, 0, 0 }, //Operation parameter area
@@ -732,7 +719,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set emission brightness
             if ((ChangeParam & 16) == 16)
             {
-                uiData = (uint)GlobelDefine.LED_LUMINACE_LEVEL[(int)UpdateData.LEDBrightnessIndex];
+                uiData = (uint)GlobelDefine.LED_LUMINACE_LEVEL[UpdateData.LEDBrightnessIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code//Operation Code
                            new int[3] { 0xD332, 0, 0 }, //Operation parameter area
@@ -748,7 +735,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set connection to PC while charging
             if ((ChangeParam & 32) == 32)
             {
-                uiData = (uint)GlobelDefine.CHARGE_WITH_PC[(int)UpdateData.PCConnectChargeIndex];
+                uiData = (uint)GlobelDefine.CHARGE_WITH_PC[UpdateData.PCConnectChargeIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD333, 0, 0 }, //Operation parameter area
@@ -764,7 +751,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set  Set whether to obtain the location from a smartphone
             if ((ChangeParam & 64) == 64)
             {
-                uiData = (uint)GlobelDefine.GET_LOCATION_FROM_SMARTPHONE[(int)UpdateData.SmartPhoneFromIndex];
+                uiData = (uint)GlobelDefine.GET_LOCATION_FROM_SMARTPHONE[UpdateData.SmartPhoneFromIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD334, 0, 0 }, //Operation parameter area
@@ -780,7 +767,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set auto transfer after capture
             if ((ChangeParam & 256) == 256)
             {
-                uiData = (uint)GlobelDefine.AUTO_SEND_PIC_AFTER_CAPTURE[(int)UpdateData.PictureSendIndex];
+                uiData = (uint)GlobelDefine.AUTO_SEND_PIC_AFTER_CAPTURE[UpdateData.PictureSendIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD335, 0, 0 }, //Operation parameter area
@@ -799,7 +786,7 @@ namespace KeyMissionUtility.ViewModel
                 // ENABLE_BT_IN_POWEROFF is also used by the bit 33554432 block. The two blocks
                 // share one lookup table but send to different properties (0xD347 here, 0xD346
                 // there) from different model fields.
-                uiData = (uint)GlobelDefine.ENABLE_BT_IN_POWEROFF[(int)UpdateData.PowerOffCmmIndex];
+                uiData = (uint)GlobelDefine.ENABLE_BT_IN_POWEROFF[UpdateData.PowerOffCmmIndex];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD347, 0, 0 }, //Operation parameter area
@@ -815,7 +802,7 @@ namespace KeyMissionUtility.ViewModel
             // Upload and set Date Format
             if ((ChangeParam & 67108864) == 67108864)
             {
-                uiData = (uint)GlobelDefine.DISPLAYDATEFORMAT[(int)UpdateData.DisplayDateFormat];
+                uiData = (uint)GlobelDefine.DISPLAYDATEFORMAT[UpdateData.DisplayDateFormat];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xD330, 0, 0 }, //Operation parameter area
@@ -831,7 +818,7 @@ namespace KeyMissionUtility.ViewModel
             // Send Set property command Button_Status_In_Movie_Capture
             if ((ChangeParam & 134217728) == 134217728)
             {
-                uiData = (uint)GlobelDefine.BUTTON_STATUS_IN_MOVIEW_CAPTURE[(int)UpdateData.btnControl];
+                uiData = (uint)GlobelDefine.BUTTON_STATUS_IN_MOVIEW_CAPTURE[UpdateData.btnControl];
                 XcSendOperationWrap( 
                            (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
                            new int[3] { 0xDF65, 0, 0 }, //Operation parameter area
@@ -1249,7 +1236,7 @@ namespace KeyMissionUtility.ViewModel
             index = ReadPropIndex(0xD323, VARENUM.VT_UI4, GlobelDefine.VIDEO_LOOP_TIME, -1, ref nResult);
             if (index >= 0)
             {
-                UpdateData.LoopAnimSelectedIndex = (int)GlobelDefine.VIDEO_LOOP_TIME[index];
+                UpdateData.LoopTime = (int)GlobelDefine.VIDEO_LOOP_TIME[index];
             }
             UpdateData.TimeLapsIndex = ReadPropIndex(0xD324, VARENUM.VT_UI4, GlobelDefine.VIDEO_LAPSE_TIME, UpdateData.TimeLapsIndex, ref nResult);
 
@@ -1351,47 +1338,47 @@ namespace KeyMissionUtility.ViewModel
             // below is the inverse and must keep the same order.
             switch (LangugeNum)
             {
-                case 0:
+                case (int)GlobelDefine.LanguageType.JP:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4877.ToString();
                     break;
 
-                case 1:
+                case (int)GlobelDefine.LanguageType.EN:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4878.ToString();
                     break;
 
-                case 2:
+                case (int)GlobelDefine.LanguageType.DE:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4879.ToString();
                     break;
 
-                case 3:
+                case (int)GlobelDefine.LanguageType.FR:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4880.ToString();
                     break;
 
-                case 4:
+                case (int)GlobelDefine.LanguageType.ES:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4881.ToString();
                     break;
 
-                case 5:
+                case (int)GlobelDefine.LanguageType.TC:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4882.ToString();
                     break;
 
-                case 6:
+                case (int)GlobelDefine.LanguageType.SC:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4883.ToString();
                     break;
 
-                case 7:
+                case (int)GlobelDefine.LanguageType.NL:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4884.ToString();
                     break;
 
-                case 8:
+                case (int)GlobelDefine.LanguageType.IT:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4885.ToString();
                     break;
 
-                case 9:
+                case (int)GlobelDefine.LanguageType.KR:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4886.ToString();
                     break;
 
-                case 10:
+                case (int)GlobelDefine.LanguageType.RU:
                     LanguageName = KeyMissionUtility.Properties.Resources.I_4887.ToString();
                     break;
 
@@ -1405,26 +1392,26 @@ namespace KeyMissionUtility.ViewModel
         }
 
         // Get Movie Loop time setting
-        public string GetMovieLoopTimeName(int Index)
+        public string GetMovieLoopTimeName(int Value)
         {
             string timeName = string.Empty;
             // The cases are loop-recording values (50, 100, 300, 600), not list positions.
-            // GetMovieLoopTimeIndex returns the same values for the same labels.
-            switch (Index)
+            // GetMovieLoopTimeValue returns the same values for the same labels.
+            switch (Value)
             {
-                case 50:
+                case (int)GlobelDefine.MovieLoopTimeType.Min_005:
                     timeName = KeyMissionUtility.Properties.Resources.I_4944.ToString();
                     break;
 
-                case 100:
+                case (int)GlobelDefine.MovieLoopTimeType.Min_010:
                     timeName = KeyMissionUtility.Properties.Resources.I_4945.ToString();
                     break;
 
-                case 300:
+                case (int)GlobelDefine.MovieLoopTimeType.Min_030:
                     timeName = KeyMissionUtility.Properties.Resources.I_4946.ToString();
                     break;
 
-                case 600:
+                case (int)GlobelDefine.MovieLoopTimeType.Min_060:
                     timeName = KeyMissionUtility.Properties.Resources.I_4947.ToString();
                     break;
 
@@ -1436,7 +1423,7 @@ namespace KeyMissionUtility.ViewModel
         }
 
         // Get reso name by the type:  type 0 : normal, type 1: timelaps, type 2 : HFR, type 3 : custom HFR
-        public string GetResoName(int Index, int type)
+        public string GetResoName(int Value, int type)
         {
             // Types 0 and 1 share the labels for 90 and 80 but use different labels for 40, 20 and
             // 10. Types 2 and 3 share the labels for 50 and 30. Any type other than 0 to 3, or any
@@ -1444,25 +1431,25 @@ namespace KeyMissionUtility.ViewModel
             string resoName = string.Empty;
             if (type == 0)
             {
-                switch (Index)
+                switch (Value)
                 {
-                    case 90:
+                    case (int)GlobelDefine.MovieResoType360.R2160:
                         resoName = KeyMissionUtility.Properties.Resources.I_4826.ToString();
                         break;
 
-                    case 80:
+                    case (int)GlobelDefine.MovieResoType360.R1920:
                         resoName = KeyMissionUtility.Properties.Resources.I_4827.ToString();
                         break;
 
-                    case 40:
+                    case (int)GlobelDefine.MovieResoType360.R0960:
                         resoName = KeyMissionUtility.Properties.Resources.I_4828.ToString();
                         break;
 
-                    case 20:
+                    case (int)GlobelDefine.MovieResoType360.R0640:
                         resoName = KeyMissionUtility.Properties.Resources.I_5098.ToString();
                         break;
 
-                    case 10:
+                    case (int)GlobelDefine.MovieResoType360.R0320:
                         resoName = KeyMissionUtility.Properties.Resources.I_5099.ToString();
                         break;
 
@@ -1473,25 +1460,25 @@ namespace KeyMissionUtility.ViewModel
             }
             else if (type == 1)
             {
-                switch (Index)
+                switch (Value)
                 {
-                    case 90:
+                    case (int)GlobelDefine.MovieResoType360.R2160:
                         resoName = KeyMissionUtility.Properties.Resources.I_4826.ToString();
                         break;
 
-                    case 80:
+                    case (int)GlobelDefine.MovieResoType360.R1920:
                         resoName = KeyMissionUtility.Properties.Resources.I_4827.ToString();
                         break;
 
-                    case 40:
+                    case (int)GlobelDefine.MovieResoType360.R0960:
                         resoName = KeyMissionUtility.Properties.Resources.I_4829.ToString();
                         break;
 
-                    case 20:
+                    case (int)GlobelDefine.MovieResoType360.R0640:
                         resoName = KeyMissionUtility.Properties.Resources.I_5100.ToString();
                         break;
 
-                    case 10:
+                    case (int)GlobelDefine.MovieResoType360.R0320:
                         resoName = KeyMissionUtility.Properties.Resources.I_5101.ToString();
                         break;
 
@@ -1502,27 +1489,27 @@ namespace KeyMissionUtility.ViewModel
             }
             else if (type == 2)
             {
-                switch (Index)
+                switch (Value)
                 {
                     // The HFR tables use a different set of values from types 0 and 1 (100, 70,
                     // 60, 50, 30).
-                    case 100:
+                    case (int)GlobelDefine.MovieResoType170.R2160:
                         resoName = KeyMissionUtility.Properties.Resources.I_4975.ToString();
                         break;
 
-                    case 70:
+                    case (int)GlobelDefine.MovieResoType170.R1080_30:
                         resoName = KeyMissionUtility.Properties.Resources.I_4976.ToString();
                         break;
 
-                    case 60:
+                    case (int)GlobelDefine.MovieResoType170.R1080_60:
                         resoName = KeyMissionUtility.Properties.Resources.I_4977.ToString();
                         break;
 
-                    case 50:
+                    case (int)GlobelDefine.MovieResoType170.RHS1080:
                         resoName = KeyMissionUtility.Properties.Resources.I_5135.ToString();
                         break;
 
-                    case 30:
+                    case (int)GlobelDefine.MovieResoType170.RHS720:
                         resoName = KeyMissionUtility.Properties.Resources.I_5136.ToString();
                         break;
 
@@ -1533,25 +1520,25 @@ namespace KeyMissionUtility.ViewModel
             }
             else if (type == 3)
             {
-                switch (Index)
+                switch (Value)
                 {
-                    case 100:
+                    case (int)GlobelDefine.MovieResoType170.R2160:
                         resoName = KeyMissionUtility.Properties.Resources.I_4980.ToString();
                         break;
 
-                    case 70:
+                    case (int)GlobelDefine.MovieResoType170.R1080_30:
                         resoName = KeyMissionUtility.Properties.Resources.I_4981.ToString();
                         break;
 
-                    case 60:
+                    case (int)GlobelDefine.MovieResoType170.R1080_60:
                         resoName = KeyMissionUtility.Properties.Resources.I_4982.ToString();
                         break;
 
-                    case 50:
+                    case (int)GlobelDefine.MovieResoType170.RHS1080:
                         resoName = KeyMissionUtility.Properties.Resources.I_5135.ToString();
                         break;
 
-                    case 30:
+                    case (int)GlobelDefine.MovieResoType170.RHS720:
                         resoName = KeyMissionUtility.Properties.Resources.I_5136.ToString();
                         break;
 
@@ -1575,33 +1562,33 @@ namespace KeyMissionUtility.ViewModel
             // The first match wins. If two resource strings had the same text, the lower number
             // would always be returned.
             if (KeyMissionUtility.Properties.Resources.I_4877.ToString() == LangugeName)
-                LanguageNum = 0;
+                LanguageNum = (int)GlobelDefine.LanguageType.JP;
             else if (KeyMissionUtility.Properties.Resources.I_4878.ToString() == LangugeName)
-                LanguageNum = 1;
+                LanguageNum = (int)GlobelDefine.LanguageType.EN;
             else if (KeyMissionUtility.Properties.Resources.I_4879.ToString() == LangugeName)
-                LanguageNum = 2;
+                LanguageNum = (int)GlobelDefine.LanguageType.DE;
             else if (KeyMissionUtility.Properties.Resources.I_4880.ToString() == LangugeName)
-                LanguageNum = 3;
+                LanguageNum = (int)GlobelDefine.LanguageType.FR;
             else if (KeyMissionUtility.Properties.Resources.I_4881.ToString() == LangugeName)
-                LanguageNum = 4;
+                LanguageNum = (int)GlobelDefine.LanguageType.ES;
             else if (KeyMissionUtility.Properties.Resources.I_4882.ToString() == LangugeName)
-                LanguageNum = 5;
+                LanguageNum = (int)GlobelDefine.LanguageType.TC;
             else if (KeyMissionUtility.Properties.Resources.I_4883.ToString() == LangugeName)
-                LanguageNum = 6;
+                LanguageNum = (int)GlobelDefine.LanguageType.SC;
             else if (KeyMissionUtility.Properties.Resources.I_4884.ToString() == LangugeName)
-                LanguageNum = 7;
+                LanguageNum = (int)GlobelDefine.LanguageType.NL;
             else if (KeyMissionUtility.Properties.Resources.I_4885.ToString() == LangugeName)
-                LanguageNum = 8;
+                LanguageNum = (int)GlobelDefine.LanguageType.IT;
             else if (KeyMissionUtility.Properties.Resources.I_4886.ToString() == LangugeName)
-                LanguageNum = 9;
+                LanguageNum = (int)GlobelDefine.LanguageType.KR;
             else if (KeyMissionUtility.Properties.Resources.I_4887.ToString() == LangugeName)
-                LanguageNum = 10;
+                LanguageNum = (int)GlobelDefine.LanguageType.RU;
 
             return LanguageNum;
         }
 
         // Get Movie Loop time setting value
-        public int GetMovieLoopTimeIndex(string ItemName)
+        public int GetMovieLoopTimeValue(string ItemName)
         {
             // The result is the loop value (50, 100, 300 or 600), not a list position. It is -1
             // when the label does not match.
@@ -1609,19 +1596,19 @@ namespace KeyMissionUtility.ViewModel
 
             if (KeyMissionUtility.Properties.Resources.I_4944.ToString() == ItemName)
             {
-                TimeNum = 50;
+                TimeNum = (int)GlobelDefine.MovieLoopTimeType.Min_005;
             }
             else if (KeyMissionUtility.Properties.Resources.I_4945.ToString() == ItemName)
             {
-                TimeNum = 100;
+                TimeNum = (int)GlobelDefine.MovieLoopTimeType.Min_010;
             }
             else if (KeyMissionUtility.Properties.Resources.I_4946.ToString() == ItemName)
             {
-                TimeNum = 300;
+                TimeNum = (int)GlobelDefine.MovieLoopTimeType.Min_030;
             }
             else if (KeyMissionUtility.Properties.Resources.I_4947.ToString() == ItemName)
             {
-                TimeNum = 600;
+                TimeNum = (int)GlobelDefine.MovieLoopTimeType.Min_060;
             }
             return TimeNum;
         }
