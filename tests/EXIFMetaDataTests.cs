@@ -97,11 +97,11 @@ namespace KeyMissionUtility.Tests
             File.Delete(path);
 
             Assert.Equal("MAKER", exif.ncMake);
-            Assert.Equal("MODEL", exif.ncDateModel);
+            Assert.Equal("MODEL", exif.ncModel);
             Assert.Equal("2020:01:02 03:04:05", exif.ncDateTime);
             Assert.Equal("2020:01:02 03:04:06", exif.ncDateTimeOriginal);
             Assert.Equal("2020:01:02 03:04:07", exif.ncDateTimeDigitized);
-            Assert.True(exif.HasnrniImageDimension);
+            Assert.True(exif.HasniImageDimension);
             Assert.Equal(3840u, exif.niImageDimensionWidth);
             Assert.Equal(1920u, exif.niImageDimensionHeight);
             Assert.True(exif.HasnrFocalLength && exif.HasnrFNumber && exif.HasnrExposureTime);
@@ -137,7 +137,7 @@ namespace KeyMissionUtility.Tests
             Assert.Null(exif.ncMake);
             Assert.Null(exif.ncDateTime);
             Assert.Null(exif.ncWhiteBalance);
-            Assert.False(exif.HasnrFNumber || exif.HasnbImageStabilization || exif.HasnrGPSLatitude || exif.HasnrniImageDimension);
+            Assert.False(exif.HasnrFNumber || exif.HasnbImageStabilization || exif.HasnrGPSLatitude || exif.HasniImageDimension);
             Assert.Null(new EXIFMetaData().GetEXIFMetaDataJpeg(string.Empty).ncMake);
         }
 

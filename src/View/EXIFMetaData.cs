@@ -36,11 +36,11 @@ namespace KeyMissionUtility.View
         public struct MetadataJpeg
         {
             public string ncMake;
-            public string ncDateModel;
+            public string ncModel;
             public string ncDateTime;
             public string ncDateTimeOriginal;
             public string ncDateTimeDigitized;
-            public bool HasnrniImageDimension;
+            public bool HasniImageDimension;
             public uint niImageDimensionWidth;
             public uint niImageDimensionHeight;
             public bool HasnrFocalLength;
@@ -119,13 +119,13 @@ namespace KeyMissionUtility.View
                 switch (item.Id)
                 {
                     case 0x010F: data.ncMake = ToText(item); break;
-                    case 0x0110: data.ncDateModel = ToText(item); break;
+                    case 0x0110: data.ncModel = ToText(item); break;
                     case 0x0132: data.ncDateTime = ToText(item); break;
                     case 0x9003: data.ncDateTimeOriginal = ToText(item); break;
                     case 0x9004: data.ncDateTimeDigitized = ToText(item); break;
                     case 0xA002:
                         data.niImageDimensionWidth = ToNumber(item);
-                        data.HasnrniImageDimension = true;
+                        data.HasniImageDimension = true;
                         break;
                     case 0xA003: data.niImageDimensionHeight = ToNumber(item); break;
                     case 0x920A:

@@ -50,7 +50,7 @@ namespace KeyMissionUtility.View
             else{lbExifInfo.Items.Add((KeyMissionUtility.Properties.Resources.I_5057  + ":"));}
             
             //解像度
-            if (exif.HasnrniImageDimension){lbExifInfo.Items.Add((KeyMissionUtility.Properties.Resources.I_4959 + ":" + exif.niImageDimensionWidth.ToString().Trim() + " x " + exif.niImageDimensionHeight.ToString().Trim()).TrimEnd('\0'));}
+            if (exif.HasniImageDimension){lbExifInfo.Items.Add((KeyMissionUtility.Properties.Resources.I_4959 + ":" + exif.niImageDimensionWidth.ToString().Trim() + " x " + exif.niImageDimensionHeight.ToString().Trim()).TrimEnd('\0'));}
             else{lbExifInfo.Items.Add((KeyMissionUtility.Properties.Resources.I_4959 + ":"));}
 
             //画像データ
@@ -58,7 +58,7 @@ namespace KeyMissionUtility.View
             else { lbExifInfo.Items.Add((KeyMissionUtility.Properties.Resources.I_5104 + ":")); }
    
             //機種情報
-            if (exif.ncDateModel != null) { lbExifInfo.Items.Add((KeyMissionUtility.Properties.Resources.I_5055 + ":" + exif.ncDateModel.Trim()).TrimEnd('\0')); }
+            if (exif.ncModel != null) { lbExifInfo.Items.Add((KeyMissionUtility.Properties.Resources.I_5055 + ":" + exif.ncModel.Trim()).TrimEnd('\0')); }
             else { lbExifInfo.Items.Add((KeyMissionUtility.Properties.Resources.I_5055 + ":")); }
             
             //焦点距離
