@@ -270,9 +270,9 @@ namespace KeyMissionUtility.View
             e.Effects = isValid ? DragDropEffects.Copy : DragDropEffects.None;
             e.Handled = true;
 
-            if (folder != this.tmpBD)
+            if (folder != this.dragOverFolder)
             {
-                this.tmpBD = folder;
+                this.dragOverFolder = folder;
                 mTimerLocalDrugAndDrop.Stop();
                 mTimerLocalDrugAndDrop.Start();
             }
@@ -281,9 +281,9 @@ namespace KeyMissionUtility.View
         private void timercheckExpandTick(object sender, EventArgs e)
         {
             mTimerLocalDrugAndDrop.Stop();
-            if (this.tmpBD != null)
+            if (this.dragOverFolder != null)
             {
-                this.tmpBD.IsExpanded = true;
+                this.dragOverFolder.IsExpanded = true;
             }
         }
 

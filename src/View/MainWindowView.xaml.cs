@@ -224,7 +224,7 @@ namespace KeyMissionUtility.View
 
         bool isFileCameraDownloaded;
 
-        BindDirectory tmpBD;
+        BindDirectory dragOverFolder;
         Brush tmpBr;
         private bool kidou;
         private ComboBoxItem ComboItemMemo;
