@@ -273,14 +273,14 @@ namespace KeyMissionUtility.View
             if (folder != this.dragOverFolder)
             {
                 this.dragOverFolder = folder;
-                mTimerLocalDrugAndDrop.Stop();
-                mTimerLocalDrugAndDrop.Start();
+                mTimerLocalDragAndDrop.Stop();
+                mTimerLocalDragAndDrop.Start();
             }
         }
 
         private void timercheckExpandTick(object sender, EventArgs e)
         {
-            mTimerLocalDrugAndDrop.Stop();
+            mTimerLocalDragAndDrop.Stop();
             if (this.dragOverFolder != null)
             {
                 this.dragOverFolder.IsExpanded = true;
@@ -294,7 +294,7 @@ namespace KeyMissionUtility.View
         /// </summary>
         private void ListLocal_Drop(object sender, DragEventArgs e)
         {
-            mTimerLocalDrugAndDrop.Stop();
+            mTimerLocalDragAndDrop.Stop();
             string[] files = e.Data.GetData(DataFormats.FileDrop) as string[];
             BindDirectory folder = (e.OriginalSource as FrameworkElement)?.DataContext as BindDirectory;
             string targetPath = (sender == this.listMediaLocal) ? this.g_Path : folder?.Path;

@@ -530,8 +530,8 @@ namespace KeyMissionUtility.View
             mTimerLocalFolder.Interval = TimeSpan.FromSeconds(0);
             mTimerLocalFolderReal.Tick += new EventHandler(timerlistMediaLocalRealTick);
             mTimerLocalFolderReal.Interval = TimeSpan.FromSeconds(0.1);
-            mTimerLocalDrugAndDrop.Tick += new EventHandler(timercheckExpandTick);
-            mTimerLocalDrugAndDrop.Interval = TimeSpan.FromSeconds(1);
+            mTimerLocalDragAndDrop.Tick += new EventHandler(timercheckExpandTick);
+            mTimerLocalDragAndDrop.Interval = TimeSpan.FromSeconds(1);
 
             mTimerLongClick.Tick += new EventHandler(timerLongClickTick);
             mTimerLongClick.Interval = TimeSpan.FromSeconds(0.1);

@@ -19,7 +19,7 @@ namespace KeyMissionUtility.View
         public static string m_deviceName_first = string.Empty;
         public static string m_SerialNumber = string.Empty;
         private static DispatcherTimer mTimerLocalFolderReal = new DispatcherTimer();
-        private static DispatcherTimer mTimerLocalDrugAndDrop = new DispatcherTimer();
+        private static DispatcherTimer mTimerLocalDragAndDrop = new DispatcherTimer();
         private static bool mPlayInitFlag = false;
         private static string globalPathFolderCameraLocal = string.Empty;
         private static System.Guid myGuid = System.Guid.NewGuid();
