@@ -185,14 +185,14 @@ namespace KeyMissionUtility.Util
 
             // Application.Current.Windows may only be read on the UI thread, so calls from other
             // threads are marshalled through the dispatcher.
-            var checkAccess = Application.Current.Dispatcher;
-            if (checkAccess.CheckAccess())
+            var dispatcher = Application.Current.Dispatcher;
+            if (dispatcher.CheckAccess())
             {
                 ret = TargetHWnd();
             }
             else
             {
-                checkAccess.Invoke(() => ret = TargetHWnd());
+                dispatcher.Invoke(() => ret = TargetHWnd());
             }
 
             return ret;
