@@ -720,7 +720,7 @@ namespace KeyMissionUtility.View
                             deleteTempFiles(tmpFileNameList, ProgressDialogType.SaveAs);
                             // procNo 0 retries only the copy into the temporary file. A nonzero
                             // result means the user gave up, and the worker stops here.
-                            resultCode = SaveRetry(localFilePath, tmpFileName, bakName, tmpFileNameList, ProgressDialogType.SaveAs, 0, isExist);
+                            resultCode = SaveRetry(localFilePath, tmpFileName, bakName, tmpFileNameList, ProgressDialogType.SaveAs, (int)ProCode.COPY, isExist);
                             if(resultCode!=0)
                             {
                                 return;
@@ -739,7 +739,7 @@ namespace KeyMissionUtility.View
                         //ディスクフル以外のエラー
                         if (resultCode == 2)
                         {
-                            resultCode = SaveRetry(localFilePath, tmpFileName, bakName, tmpFileNameList, ProgressDialogType.SaveAs, 2, isExist);
+                            resultCode = SaveRetry(localFilePath, tmpFileName, bakName, tmpFileNameList, ProgressDialogType.SaveAs, (int)ProCode.SAVE, isExist);
                         }
                         else if (resultCode == 1)
                         {
@@ -876,7 +876,7 @@ namespace KeyMissionUtility.View
 
                         else//その他のエラー
                         {
-                            result = SaveRetry(localFilePath, tmpFileName, bakName, tmpFileNameList, ProgressDialogType.SaveAs, 2, isExist);
+                            result = SaveRetry(localFilePath, tmpFileName, bakName, tmpFileNameList, ProgressDialogType.SaveAs, (int)ProCode.SAVE, isExist);
                             if (result == 0)//成功
                             {
                                 ShowErrorDialog((int)ErrorCodeSelect.TypeInfo, (int)ErrorCodeSelect.MSG_RFS);
@@ -911,7 +911,7 @@ namespace KeyMissionUtility.View
                         }
                         else
                         {
-                            int result = SaveRetry(localFilePath, tmpFileName, bakName, tmpFileNameList, ProgressDialogType.SaveAs, 2, isExist);
+                            int result = SaveRetry(localFilePath, tmpFileName, bakName, tmpFileNameList, ProgressDialogType.SaveAs, (int)ProCode.SAVE, isExist);
                             if (result == 0)//成功
                             {
                                 ShowErrorDialog((int)ErrorCodeSelect.TypeInfo, (int)ErrorCodeSelect.MSG_RFS);

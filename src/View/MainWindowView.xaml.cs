@@ -159,7 +159,7 @@ namespace KeyMissionUtility.View
         /// Holds a VIDEO_PLAY_SPEED code rather than a multiplier: 1 means normal speed, and 0
         /// means half speed.
         /// </summary>
-        private short sChangeSpeed = 1;
+        private short sChangeSpeed = VIDEO_PLAY_SPEEDx1;
         private string g_Path;
         private string g_TempPath;
         private string g_TempPathForCamera;
