@@ -298,7 +298,7 @@ namespace KeyMissionUtility.View
 
 
                                 threadSlider = new Thread(SliderTrackClickEvent_thread);
-                                threadSlider.Start((object)oTrue);
+                                threadSlider.Start(oTrue);
                             }
                             else
                             {
@@ -308,7 +308,7 @@ namespace KeyMissionUtility.View
 
 
                                 threadSlider = new Thread(SliderTrackClickEvent_thread);
-                                threadSlider.Start((object)oFalse);
+                                threadSlider.Start(oFalse);
                             }
                         }
                     }

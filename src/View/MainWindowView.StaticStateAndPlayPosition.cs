@@ -77,7 +77,7 @@ namespace KeyMissionUtility.View
                     this.lPos = (long)sldPlay.Value;
 
                     lbTimeLeft.Content = timeLableShow(this.lPos);
-                    long w_lScaleR = (long)(999 - this.lMovieTime % 1000);
+                    long w_lScaleR = 999 - this.lMovieTime % 1000;
                     lbTimeRight.Content = timeLableShow(this.lMovieTime + w_lScaleR - this.lPos);
                     SendEffectInformation();
 
@@ -148,7 +148,7 @@ namespace KeyMissionUtility.View
                     this.lPos = (long)sldPlay.Value;
 
                     lbTimeLeft.Content = timeLableShow(this.lPos);
-                    long w_lScaleR = (long)(999 - this.lMovieTime % 1000);
+                    long w_lScaleR = 999 - this.lMovieTime % 1000;
                     lbTimeRight.Content = timeLableShow(this.lMovieTime + w_lScaleR - this.lPos);
                     SendEffectInformation();
 
