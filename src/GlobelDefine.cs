@@ -66,15 +66,15 @@ namespace KeyMissionUtility
         /// Transaction ids run from 1 to 0xFFFFFFFE; 0 and 0xFFFFFFFF are taken by the no-session
         /// and all values above.
         /// </summary>
-        public static readonly uint MTP_TRANSACTIONID_MAX = ((uint)unchecked(((uint)(0xFFFFFFFE))));
+        public static readonly uint MTP_TRANSACTIONID_MAX = unchecked(((uint)(0xFFFFFFFE)));
         public static readonly uint MTP_COMMAND_NUMPARAMS_MAX = unchecked(((uint)(0x00000005)));
         public static readonly uint MTP_RESPONSE_NUMPARAMS_MAX = unchecked(((uint)(0x00000005)));
         public static readonly uint MTP_EVENT_NUMPARAMS_MAX = unchecked(((uint)(0x00000003)));
         public static readonly uint MTP_CAPACITY_NOTUSED = unchecked(((uint)(0xFFFFFFFF)));
         public static readonly uint MTP_SERVICEID_UNDEFINED = unchecked(((uint)(0x00000000)));
         public static readonly uint MTP_SERVICEPROPCODE_ALL = unchecked(((uint)(0x00000000)));
-        public static readonly bool MTP_BOOLEAN_FALSE = ((bool)(false));
-        public static readonly bool MTP_BOOLEAN_TRUE = ((bool)(true));
+        public static readonly bool MTP_BOOLEAN_FALSE = false;
+        public static readonly bool MTP_BOOLEAN_TRUE = true;
         public static readonly uint MTP_AUDIO_SAMPLERATE_8K = unchecked(((uint)(0x00001F40)));
         public static readonly uint MTP_AUDIO_SAMPLERATE_32K = unchecked(((uint)(0x00007D00)));
         public static readonly uint MTP_AUDIO_SAMPLERATE_CD = unchecked(((uint)(0x0000AC44)));
