@@ -479,9 +479,7 @@ namespace KeyMissionUtility.View
 
             // Each part is reduced modulo 60, so minutes and seconds always show two digits. The
             // hour part is written without padding.
-            string Time = string.Format("{0:0}:{1:00}:{2:00}", ltime_hour % 60, ltime_min % 60, t_time % 60);
-
-            return Time;
+            return string.Format("{0:0}:{1:00}:{2:00}", ltime_hour % 60, ltime_min % 60, t_time % 60);
         }
 
         /// <summary>
