@@ -270,20 +270,20 @@ namespace KeyMissionUtility.View
             e.Effects = isValid ? DragDropEffects.Copy : DragDropEffects.None;
             e.Handled = true;
 
-            if (folder != this.tmpBD)
+            if (folder != this.dragOverFolder)
             {
-                this.tmpBD = folder;
-                mTimerLocalDrugAndDrop.Stop();
-                mTimerLocalDrugAndDrop.Start();
+                this.dragOverFolder = folder;
+                mTimerLocalDragAndDrop.Stop();
+                mTimerLocalDragAndDrop.Start();
             }
         }
 
         private void timercheckExpandTick(object sender, EventArgs e)
         {
-            mTimerLocalDrugAndDrop.Stop();
-            if (this.tmpBD != null)
+            mTimerLocalDragAndDrop.Stop();
+            if (this.dragOverFolder != null)
             {
-                this.tmpBD.IsExpanded = true;
+                this.dragOverFolder.IsExpanded = true;
             }
         }
 
@@ -294,7 +294,7 @@ namespace KeyMissionUtility.View
         /// </summary>
         private void ListLocal_Drop(object sender, DragEventArgs e)
         {
-            mTimerLocalDrugAndDrop.Stop();
+            mTimerLocalDragAndDrop.Stop();
             string[] files = e.Data.GetData(DataFormats.FileDrop) as string[];
             BindDirectory folder = (e.OriginalSource as FrameworkElement)?.DataContext as BindDirectory;
             string targetPath = (sender == this.listMediaLocal) ? this.g_Path : folder?.Path;

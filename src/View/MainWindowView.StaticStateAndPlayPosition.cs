@@ -19,7 +19,7 @@ namespace KeyMissionUtility.View
         public static string m_deviceName_first = string.Empty;
         public static string m_SerialNumber = string.Empty;
         private static DispatcherTimer mTimerLocalFolderReal = new DispatcherTimer();
-        private static DispatcherTimer mTimerLocalDrugAndDrop = new DispatcherTimer();
+        private static DispatcherTimer mTimerLocalDragAndDrop = new DispatcherTimer();
         private static bool mPlayInitFlag = false;
         private static string globalPathFolderCameraLocal = string.Empty;
         private static System.Guid myGuid = System.Guid.NewGuid();
@@ -77,7 +77,7 @@ namespace KeyMissionUtility.View
                     this.lPos = (long)sldPlay.Value;
 
                     lbTimeLeft.Content = timeLableShow(this.lPos);
-                    long w_lScaleR = (long)(999 - this.lMovieTime % 1000);
+                    long w_lScaleR = 999 - this.lMovieTime % 1000;
                     lbTimeRight.Content = timeLableShow(this.lMovieTime + w_lScaleR - this.lPos);
                     SendEffectInformation();
 
@@ -148,7 +148,7 @@ namespace KeyMissionUtility.View
                     this.lPos = (long)sldPlay.Value;
 
                     lbTimeLeft.Content = timeLableShow(this.lPos);
-                    long w_lScaleR = (long)(999 - this.lMovieTime % 1000);
+                    long w_lScaleR = 999 - this.lMovieTime % 1000;
                     lbTimeRight.Content = timeLableShow(this.lMovieTime + w_lScaleR - this.lPos);
                     SendEffectInformation();
 
