@@ -23,10 +23,9 @@ namespace KeyMissionUtility.View
 			lock (syncPtpObject)
 			{
 				byte[] array = new byte[GlobelDefine.MAX_LEN];
-				int operation = 4104;
 				uint[] param = new uint[3]{objinfoId, 0, 0};
 				uint result;
-				XcSendOperation((ushort)operation, param, 1, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTINFO, param, 1, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
 				// Only 8193 counts as success. 8201 returns 1 with no files touched, and any other
 				// code throws to the caller.
 				if (result != 8193)
@@ -63,7 +62,6 @@ namespace KeyMissionUtility.View
 					{
 						bgwCamera.ReportProgress(++iCount, iRecCount);
 						byte[] array2 = new byte[GlobelDefine.IMAGE_MAX_LEN];
-						int operation2 = 4123;
 						// The offset is chunk length times index, computed in a checked block. An
 						// offset that passes int.MaxValue throws OverflowException instead of
 						// wrapping.
@@ -73,7 +71,7 @@ namespace KeyMissionUtility.View
 							(int)GlobelDefine.IMAGE_MAX_LEN * num4,
 							(int)GlobelDefine.IMAGE_MAX_LEN
 						};
-						XcSendOperation((ushort)operation2, param2, 3, array2, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param2, 3, array2, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
 						if (result != 8193)
 						{
 							if (result == 8201)
@@ -161,14 +159,13 @@ namespace KeyMissionUtility.View
 						// The remainder request asks for exactly num3 bytes, starting at the
 						// offset just past the last full chunk.
 						byte[] array3 = new byte[(uint)(long)num3];
-						int operation3 = 4123;
 						uint[] param3 = new uint[3]
 						{
 							objinfoId,
 							(uint)(GlobelDefine.IMAGE_MAX_LEN * num2),
 							num3
 						};
-						XcSendOperation((ushort)operation3, param3, 3, array3, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param3, 3, array3, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
 						// Here 8201 is not treated apart from other failures: any non-success code
 						// cancels and clears the temporary folder.
 						if (result != 8193)
@@ -384,10 +381,9 @@ namespace KeyMissionUtility.View
 			lock (syncPtpObject)
 			{
 				byte[] array = new byte[GlobelDefine.MAX_LEN];
-				int operation = 4104;
 				uint[] param = new uint[3]{objinfoId, 0, 0};
 				uint result;
-				XcSendOperation((ushort)operation, param, 1, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTINFO, param, 1, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
 				if (result != 8193)
 				{
 					if (result == 8201)
@@ -417,14 +413,13 @@ namespace KeyMissionUtility.View
 					{
 						bgwCamera.ReportProgress(++num4);
 						byte[] array2 = new byte[GlobelDefine.IMAGE_MAX_LEN];
-						int num5 = 4123;
 						int[] param2 = new int[3]
 						{
 							(int)objinfoId,
 							(int)GlobelDefine.IMAGE_MAX_LEN * i,
 							(int)GlobelDefine.IMAGE_MAX_LEN
 						};
-						XcSendOperation((ushort)num5, param2, 3, array2, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param2, 3, array2, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
 						if (result != 8193)
 						{
 							if (result == 8201)
@@ -450,14 +445,13 @@ namespace KeyMissionUtility.View
 					{
 						bgwCamera.ReportProgress(++num4);
 						byte[] array3 = new byte[(uint)(long)num3];
-						int num6 = 4123;
 						uint[] param3 = new uint[3]
 						{
 							objinfoId,
 							(uint)(GlobelDefine.IMAGE_MAX_LEN * num2),
 							num3
 						};
-						XcSendOperation((ushort)num6, param3, 3, array3, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param3, 3, array3, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
 						if (result != 8193)
 						{
 							bgw_e.Cancel = true;
@@ -558,19 +552,17 @@ namespace KeyMissionUtility.View
 		{
 			lock (syncPtpObject)
 			{
-				int operation = 4106;
 				int[] param = new int[3]{(int)objinfoId, 0, 0};
 				uint result;
-				XcSendOperation((ushort)operation, param, 1, data, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETTHUMB, param, 1, data, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
 				// While the reply is 8201, the thumbnail request is sent again with no delay or
 				// limit. Only a success answer is saved.
 				if (result == 8201)
 				{
 					while (result == 8201)
 					{
-						int operation2 = 4106;
 						int[] param2 = new int[3]{(int)objinfoId, 0, 0};
-						XcSendOperation((ushort)operation2, param2, 1, data, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETTHUMB, param2, 1, data, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
 					}
 				}
 				if (result != 8193)
@@ -614,7 +606,6 @@ namespace KeyMissionUtility.View
 						return -1;
 					}
 					byte[] array = new byte[GlobelDefine.MAX_LEN];
-					int operation = 4103;
 					uint[] param = new uint[3]
 					{
 						uint.MaxValue,
@@ -622,7 +613,7 @@ namespace KeyMissionUtility.View
 						parentObjId
 					};
 					uint result;
-					XcSendOperation((ushort)operation, param, 3, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+					XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTHANDLES, param, 3, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
 					// Only a result of 0 marks the device as disconnected. Other failure codes go
 					// on to parse the handle array.
 					if (result != 8193 && result == 0)
@@ -639,14 +630,13 @@ namespace KeyMissionUtility.View
 						for (int i = 1; (long)i <= (long)unchecked((ulong)BitConverter.ToUInt32(array, 0)); i++)
 						{
 							uint objInfoId = BitConverter.ToUInt32(array, i * 4);
-							int operation2 = 4104;
 							uint[] param2 = new uint[3]
 							{
 								objInfoId,
 								0,
 								0
 							};
-							XcSendOperation((ushort)operation2, param2, 1, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+							XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTINFO, param2, 1, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
 							if (result != 8193)
 							{
 								if (result == 8201)
@@ -793,10 +783,9 @@ namespace KeyMissionUtility.View
 													m_deviceName = text;
 												}
 												byte[] array = new byte[GlobelDefine.MAX_LEN];
-												int operation = 4097;
 												int[] param = new int[3];
 												uint result;
-												XcSendOperation((ushort)operation, param, 0, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+												XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param, 0, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
 												PTP_DeviceInfo pTP_DeviceInfo = new PTP_DeviceInfo(ref array);
 												DeviceVersion = pTP_DeviceInfo.DeviceVersion;
 												m_deviceName_first = string.Empty;
@@ -814,10 +803,9 @@ namespace KeyMissionUtility.View
 												m_deviceName = text;
 											}
 											byte[] array2 = new byte[GlobelDefine.MAX_LEN];
-											int operation2 = 4097;
 											int[] param2 = new int[3];
 											uint result2;
-											XcSendOperation((ushort)operation2, param2, 0, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result2);
+											XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param2, 0, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result2);
 											PTP_DeviceInfo pTP_DeviceInfo2 = new PTP_DeviceInfo(ref array2);
 											DeviceVersion = pTP_DeviceInfo2.DeviceVersion;
 											m_SerialNumber = pTP_DeviceInfo2.SerialNumber;
@@ -913,10 +901,9 @@ namespace KeyMissionUtility.View
 													m_deviceName = text;
 												}
 												byte[] array = new byte[GlobelDefine.MAX_LEN];
-												int operation = 4097;
 												int[] param = new int[3];
 												uint result;
-												XcSendOperation((ushort)operation, param, 0, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+												XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param, 0, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
 												PTP_DeviceInfo pTP_DeviceInfo = new PTP_DeviceInfo(ref array);
 												DeviceVersion = pTP_DeviceInfo.DeviceVersion;
 												m_deviceName_first = string.Empty;
@@ -934,10 +921,9 @@ namespace KeyMissionUtility.View
 												m_deviceName = text;
 											}
 											byte[] array2 = new byte[GlobelDefine.MAX_LEN];
-											int operation2 = 4097;
 											int[] param2 = new int[3];
 											uint result2;
-											XcSendOperation((ushort)operation2, param2, 0, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result2);
+											XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param2, 0, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result2);
 											PTP_DeviceInfo pTP_DeviceInfo2 = new PTP_DeviceInfo(ref array2);
 											DeviceVersion = pTP_DeviceInfo2.DeviceVersion;
 											m_SerialNumber = pTP_DeviceInfo2.SerialNumber;

@@ -74,13 +74,12 @@ namespace KeyMissionUtility.View
 
                                     uint pTransactionId;
                                     byte[] DeviceInfoData = new byte[GlobelDefine.MAX_LEN];
-                                    int xc_GetDeviceInfo = 0x1001;
                                     int[] param = new int[3];
 
                                     // The return value is not checked. PTP_DeviceInfo is built
                                     // from whatever is in DeviceInfoData, which stays all zero if
                                     // the transfer wrote nothing.
-                                    XcSendOperation((ushort)xc_GetDeviceInfo, param, 0, DeviceInfoData,
+                                    XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param, 0, DeviceInfoData,
                                                                     VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out pTransactionId);
 
                                     PTP_DeviceInfo devInfo = new PTP_DeviceInfo(ref DeviceInfoData);
@@ -214,10 +213,9 @@ namespace KeyMissionUtility.View
                                 if (ret >= 0)
                                 {
                                     byte[] DeviceInfoData = new byte[GlobelDefine.MAX_LEN];
-                                    int xc_GetDeviceInfo = 0x1001;
                                     int[] param = new int[3];
 
-                                    XcSendOperation((ushort)xc_GetDeviceInfo, param, 0, DeviceInfoData,
+                                    XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param, 0, DeviceInfoData,
                                                                     VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out uint pTransactionId);
 
                                     PTP_DeviceInfo devInfo = new PTP_DeviceInfo(ref DeviceInfoData);
@@ -413,10 +411,9 @@ namespace KeyMissionUtility.View
                 {
                     uint pTransactionId;
                     byte[] DeviceInfoData = new byte[GlobelDefine.MAX_LEN];
-                    int xc_GetDeviceInfo = 0x1001;
                     int[] param = new int[3];
 
-                    XcSendOperation((ushort)xc_GetDeviceInfo, param, 0, DeviceInfoData,
+                    XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param, 0, DeviceInfoData,
                                                     VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out pTransactionId);
 
                     PTP_DeviceInfo devInfo = new PTP_DeviceInfo(ref DeviceInfoData);

@@ -807,10 +807,9 @@ namespace KeyMissionUtility.View
 		{
 			lock (syncPtpObject)
 			{
-				int operationId = 4107;
 				uint responder = 0u;
 				int[] inParametor = new int[3] { objId, 0, 0 };
-				XcSendOperation((ushort)operationId, inParametor, 1, ref responder, VARENUM.VT_VOID, MTP_DIRECTION.DIRECT_RI, out var nRet);
+				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_DELETEOBJECT, inParametor, 1, ref responder, VARENUM.VT_VOID, MTP_DIRECTION.DIRECT_RI, out var nRet);
 				// Response code 8193 means success and returns 0. Code 8201 returns 1. Any other
 				// code throws IOException.
 				switch (nRet)
@@ -827,10 +826,9 @@ namespace KeyMissionUtility.View
 
 		private int PTP_TransferObject(ref PTP_ObjectInfo objinfo, ref string dstPath)
 		{
-			int operationId = 4106;
 			byte[] result = new byte[GlobelDefine.THUMB_MAX_LEN];
 			int[] inParametor = new int[3] { (int)objinfo.Id, 0, 0 };
-			XcSendOperation((ushort)operationId, inParametor, 1, result, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out var nRet);
+			XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETTHUMB, inParametor, 1, result, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out var nRet);
 			switch (nRet)
 			{
 			case 8193u:
@@ -853,9 +851,8 @@ namespace KeyMissionUtility.View
 			lock (syncPtpObject)
 			{
 				byte[] result = new byte[GlobelDefine.MAX_LEN];
-				int operationId = 4104;
 				uint[] inParameter = new uint[3] { objinfoId, 0u, 0u };
-				XcSendOperation((ushort)operationId, inParameter, 1, result, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out var nRet);
+				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTINFO, inParameter, 1, result, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out var nRet);
 				switch (nRet)
 				{
 				case 8193u:

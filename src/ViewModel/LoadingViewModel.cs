@@ -99,11 +99,10 @@ namespace KeyMissionUtility.ViewModel
                                 temp = temp2;
                                 uint retCode;
                                 byte[] cDevInfo = new byte[GlobelDefine.MAX_LEN];
-                                int s_getDeviceInfo = 0x1001;
                                 int[] tmps = new int[3];
                                 // Opcode 0x1001 is the PTP GetDeviceInfo request. It is sent with
                                 // a parameter count of 0, so tmps carries no values.
-                                XcSendOperation((ushort)s_getDeviceInfo, tmps, 0, cDevInfo, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out retCode);
+                                XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, tmps, 0, cDevInfo, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out retCode);
                                 KeyMissionUtility.View.PTP_DeviceInfo pDeviceInfo = new KeyMissionUtility.View.PTP_DeviceInfo(ref cDevInfo);
                                 serial = pDeviceInfo.SerialNumber;
                                 break;
