@@ -26,11 +26,11 @@ namespace KeyMissionUtility.View
 				uint[] param = new uint[3]{objinfoId, 0, 0};
 				uint result;
 				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTINFO, param, 1, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
-				// Only 8193 counts as success. 8201 returns 1 with no files touched, and any other
+				// Only OK counts as success. INVALIDOBJECTHANDLE returns 1 with no files touched, and any other
 				// code throws to the caller.
-				if (result != 8193)
+				if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 				{
-					if (result == 8201)
+					if (result == (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE)
 					{
 						return 1;
 					}
@@ -72,15 +72,15 @@ namespace KeyMissionUtility.View
 							(int)GlobelDefine.IMAGE_MAX_LEN
 						};
 						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param2, 3, array2, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
-						if (result != 8193)
+						if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 						{
-							if (result == 8201)
+							if (result == (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE)
 							{
 								return 1;
 							}
 							// A failed chunk marks the worker as cancelled and empties the whole
 							// temporary folder, including chunks already saved. It returns -1,
-							// unlike the 8201 case.
+							// unlike the INVALIDOBJECTHANDLE case.
 							bgw_e.Cancel = true;
 							deleteFile(g_TempImage);
 							return -1;
@@ -166,9 +166,9 @@ namespace KeyMissionUtility.View
 							num3
 						};
 						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param3, 3, array3, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
-						// Here 8201 is not treated apart from other failures: any non-success code
+						// Here INVALIDOBJECTHANDLE is not treated apart from other failures: any non-success code
 						// cancels and clears the temporary folder.
-						if (result != 8193)
+						if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 						{
 							bgw_e.Cancel = true;
 							deleteFile(g_TempImage);
@@ -384,9 +384,9 @@ namespace KeyMissionUtility.View
 				uint[] param = new uint[3]{objinfoId, 0, 0};
 				uint result;
 				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTINFO, param, 1, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
-				if (result != 8193)
+				if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 				{
-					if (result == 8201)
+					if (result == (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE)
 					{
 						return 1;
 					}
@@ -420,9 +420,9 @@ namespace KeyMissionUtility.View
 							(int)GlobelDefine.IMAGE_MAX_LEN
 						};
 						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param2, 3, array2, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
-						if (result != 8193)
+						if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 						{
-							if (result == 8201)
+							if (result == (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE)
 							{
 								return 1;
 							}
@@ -452,7 +452,7 @@ namespace KeyMissionUtility.View
 							num3
 						};
 						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param3, 3, array3, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
-						if (result != 8193)
+						if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 						{
 							bgw_e.Cancel = true;
 							deleteFile(g_TempImage);
@@ -555,17 +555,17 @@ namespace KeyMissionUtility.View
 				int[] param = new int[3]{(int)objinfoId, 0, 0};
 				uint result;
 				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETTHUMB, param, 1, data, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
-				// While the reply is 8201, the thumbnail request is sent again with no delay or
+				// While the reply is INVALIDOBJECTHANDLE, the thumbnail request is sent again with no delay or
 				// limit. Only a success answer is saved.
-				if (result == 8201)
+				if (result == (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE)
 				{
-					while (result == 8201)
+					while (result == (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE)
 					{
 						int[] param2 = new int[3]{(int)objinfoId, 0, 0};
 						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETTHUMB, param2, 1, data, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
 					}
 				}
-				if (result != 8193)
+				if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 				{
 					return 1;
 				}
@@ -616,7 +616,7 @@ namespace KeyMissionUtility.View
 					XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTHANDLES, param, 3, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
 					// Only a result of 0 marks the device as disconnected. Other failure codes go
 					// on to parse the handle array.
-					if (result != 8193 && result == 0)
+					if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK && result == 0)
 					{
 						m_bConnectDevice = false;
 						m_bConnectDeviceForSetting = false;
@@ -637,9 +637,9 @@ namespace KeyMissionUtility.View
 								0
 							};
 							XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTINFO, param2, 1, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
-							if (result != 8193)
+							if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 							{
-								if (result == 8201)
+								if (result == (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE)
 								{
 									return 1;
 								}

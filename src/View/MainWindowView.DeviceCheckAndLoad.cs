@@ -779,7 +779,7 @@ namespace KeyMissionUtility.View
                 int[] inParametor = new int[3] { (int)PTP_STORAGEID.MAIN_SLOT_AVAILABLE, 0, 0 };
                 XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_FORMATSTORE, inParametor, 1, ref responder, VARENUM.VT_VOID, MTP_DIRECTION.DIRECT_NA, out nRet);
             }
-            if (nRet != 8193u)
+            if (nRet != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
             {
                 SetError set_error = new SetError(0);
                 set_error.ShowDialog();

@@ -810,13 +810,13 @@ namespace KeyMissionUtility.View
 				uint responder = 0u;
 				int[] inParametor = new int[3] { objId, 0, 0 };
 				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_DELETEOBJECT, inParametor, 1, ref responder, VARENUM.VT_VOID, MTP_DIRECTION.DIRECT_RI, out var nRet);
-				// Response code 8193 means success and returns 0. Code 8201 returns 1. Any other
+				// Response OK means success and returns 0. INVALIDOBJECTHANDLE returns 1. Any other
 				// code throws IOException.
 				switch (nRet)
 				{
-				case 8193u:
+				case (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK:
 					return 0;
-				case 8201u:
+				case (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE:
 					return 1;
 				default:
 					throw new IOException();
@@ -831,7 +831,7 @@ namespace KeyMissionUtility.View
 			XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETTHUMB, inParametor, 1, result, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out var nRet);
 			switch (nRet)
 			{
-			case 8193u:
+			case (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK:
 			{
 				using (BinaryWriter bw = new BinaryWriter(File.Create(dstPath)))
 				{
@@ -839,7 +839,7 @@ namespace KeyMissionUtility.View
 				}
 				return 0;
 			}
-			case 8201u:
+			case (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE:
 				return 1;
 			default:
 				throw new IOException();
@@ -855,7 +855,7 @@ namespace KeyMissionUtility.View
 				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTINFO, inParameter, 1, result, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out var nRet);
 				switch (nRet)
 				{
-				case 8193u:
+				case (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK:
 				{
 					// Bytes 8..11 of the reply are read as a little-endian 32-bit size. The result
 					// is (size / IMAGE_MAX_LEN + 1) * 2, so with IMAGE_MAX_LEN = 1000 a size of
@@ -865,8 +865,8 @@ namespace KeyMissionUtility.View
 					uint len = (uint)((long)dataSize / GlobelDefine.IMAGE_MAX_LEN);
 					return ((int)len + 1) * 2;
 				}
-				case 8201u:
-					// Response 8201 returns 1, which is below the success minimum of 2, so callers
+				case (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE:
+					// INVALIDOBJECTHANDLE returns 1, which is below the success minimum of 2, so callers
 					// can tell the two outcomes apart by value.
 					return 1;
 				default:
