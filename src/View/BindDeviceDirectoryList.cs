@@ -17,7 +17,7 @@ namespace KeyMissionUtility.View
 
             try
             {
-                MainWindowView.PTP_EnumObjects(0xFFFFFFFF, MTP_FORMATCODE.MTP_FORMATCODE_ASSOCIATION, ptp_ObjectList);
+                MainWindowView.PTP_EnumObjects(GlobelDefine.MTP_OBJECTHANDLE_ROOT, MTP_FORMATCODE.MTP_FORMATCODE_ASSOCIATION, ptp_ObjectList);
             }
             catch (Exception)
             {

@@ -583,9 +583,9 @@ namespace KeyMissionUtility.View
 				switch (type)
 				{
 				case MTP_FORMATCODE.MTP_FORMATCODE_ALLIMAGES:
-					return ptpObjType == 14337 || ptpObjType == 47490 || ptpObjType == 12299;
+					return ptpObjType == (ushort)MTP_FORMATCODE.MTP_FORMATCODE_IMAGE_EXIF || ptpObjType == (ushort)MTP_FORMATCODE.MTP_FORMATCODE_MP4 || ptpObjType == (ushort)MTP_FORMATCODE.MTP_FORMATCODE_MPEG;
 				case MTP_FORMATCODE.MTP_FORMATCODE_ASSOCIATION:
-					return ptpObjType == 12289;
+					return ptpObjType == (ushort)MTP_FORMATCODE.MTP_FORMATCODE_ASSOCIATION;
 				default:
 					return false;
 				}

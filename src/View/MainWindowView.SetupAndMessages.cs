@@ -234,11 +234,8 @@ namespace KeyMissionUtility.View
 
 		public static int DeleteFileOrFolder(string path)
 		{
-			uint FO_DELETE = 3u;
-			uint FOF_NOCONFIRMATION = 16u;
-			uint FOF_ALLOWUNDO = 64u;
 			SHFILEOPSTRUCT operationinfo = default(SHFILEOPSTRUCT);
-			operationinfo.wFunc = (int)FO_DELETE;
+			operationinfo.wFunc = FO_DELETE;
 			// SHFileOperation takes a list of paths ended by a double null. Both terminators must
 			// be appended here, or the shell reads past the path.
 			operationinfo.pFrom = path + '\0' + '\0';
@@ -524,7 +521,7 @@ namespace KeyMissionUtility.View
 			string DeviceName = string.Empty;
 			// Device type 5 is an interface-class notification. For any other type the method
 			// returns an empty string.
-			if (((DEV_BROADCAST_HDR)Marshal.PtrToStructure(lparam, typeof(DEV_BROADCAST_HDR))).dbch_devicetype == 5u)
+			if (((DEV_BROADCAST_HDR)Marshal.PtrToStructure(lparam, typeof(DEV_BROADCAST_HDR))).dbch_devicetype == DBT_DEVTYP_DEVICEINTERFACE)
 			{
 				DEV_BROADCAST_DEVICEINTERFACE dbcd = (DEV_BROADCAST_DEVICEINTERFACE)Marshal.PtrToStructure(lparam, typeof(DEV_BROADCAST_DEVICEINTERFACE));
 				string strName = new string(dbcd.dbcc_name);
@@ -538,7 +535,7 @@ namespace KeyMissionUtility.View
 		private string GetDeviceName2(IntPtr lparam)
 		{
 			string DeviceName = string.Empty;
-			if (((DEV_BROADCAST_HDR)Marshal.PtrToStructure(lparam, typeof(DEV_BROADCAST_HDR))).dbch_devicetype == 5u)
+			if (((DEV_BROADCAST_HDR)Marshal.PtrToStructure(lparam, typeof(DEV_BROADCAST_HDR))).dbch_devicetype == DBT_DEVTYP_DEVICEINTERFACE)
 			{
 				DEV_BROADCAST_DEVICEINTERFACE dbcd = (DEV_BROADCAST_DEVICEINTERFACE)Marshal.PtrToStructure(lparam, typeof(DEV_BROADCAST_DEVICEINTERFACE));
 				DeviceName = new string(dbcd.dbcc_name);
