@@ -112,7 +112,7 @@ namespace KeyMissionUtility.View
                     // code holds it, and a delegate held only by a local could be collected.
                     if (m_bConnectDevice)
                     {
-                        myCameraConnectCallBack = (MainWindowView.CallBackPtr)eventCallback;
+                        myCameraConnectCallBack = eventCallback;
                         XcRegisterForCallback(myCameraConnectCallBack, CALL_TYPE.EVENT_CALL);
                         XcRegisterForEventNotifications();    //預備callback
 
@@ -503,7 +503,7 @@ namespace KeyMissionUtility.View
             // check. The change to isFirstCheck stays local to this method.
             if (m_bConnectDevice && !isFirstCheck)
             {
-                myCameraConnectCallBack = (MainWindowView.CallBackPtr)eventCallback;
+                myCameraConnectCallBack = eventCallback;
                 XcRegisterForCallback(myCameraConnectCallBack, CALL_TYPE.EVENT_CALL);
                 XcRegisterForEventNotifications();    //預備callback
                 isFirstCheck = true;
@@ -536,7 +536,7 @@ namespace KeyMissionUtility.View
             longPressBackNextTimer.Tick += new EventHandler(timerLongClickTick);
             longPressBackNextTimer.Interval = TimeSpan.FromSeconds(0.5);
 
-            myPlayStopCallBack = (MainWindowView.CallBack)CallBackFunc;
+            myPlayStopCallBack = CallBackFunc;
             StopCallBack(myPlayStopCallBack);
 
             btnStartGL.Visibility = Visibility.Visible;
@@ -1062,7 +1062,6 @@ namespace KeyMissionUtility.View
                         }
                     }
 
-            var now = System.IO.Directory.GetCurrentDirectory();
             
             // The relative placeholder path is taken from the working directory set in
             // mainWindow_Loaded.

@@ -858,7 +858,7 @@ namespace KeyMissionUtility.View
 							// only JPEG-type names, together with a companion named
 							// "<id>_<name>.mp4", where the full JPEG name includes its extension.
 							// Other files are left in place.
-							if (Convert.ToInt32(lstPTP_ObjectInfoSelected[iCount].ExtensionId) != 12288)
+							if (lstPTP_ObjectInfoSelected[iCount].ExtensionId != 12288)
 							{
 								fileNameSubstring = fileName.ToUpper();
 								fileNameSubstring = fileNameSubstring.Substring(fileNameSubstring.IndexOf("_") + 1);
@@ -879,7 +879,7 @@ namespace KeyMissionUtility.View
 
 
 
-						if (Convert.ToInt32(lstPTP_ObjectInfoSelected[iCount].ExtensionId) != 12288)
+						if (lstPTP_ObjectInfoSelected[iCount].ExtensionId != 12288)
 						{
 							fileNameSubstring = fileName.ToUpper();
 							fileNameSubstring = fileNameSubstring.Substring(fileNameSubstring.IndexOf("_") + 1);
@@ -1047,7 +1047,7 @@ namespace KeyMissionUtility.View
 
 						}
 
-						if (Convert.ToInt32(lstPTP_ObjectInfoSelected[iCount].ExtensionId) != 12288)
+						if (lstPTP_ObjectInfoSelected[iCount].ExtensionId != 12288)
 						{
 							fileNameSubstring = fileName.ToUpper();
 							if (Path.GetExtension(fileNameSubstring) == ".JPG" || Path.GetExtension(fileNameSubstring) == ".JPE" || Path.GetExtension(fileNameSubstring) == ".JPEG")

@@ -515,7 +515,6 @@ namespace KeyMissionUtility.View
 
                 bgwCamera.ProgressChanged += delegate (object bgw_sender, ProgressChangedEventArgs bgw_e)
                 {
-                    object userState = bgw_e.UserState;
                     frmLoading.lblToPathFolder.Content = Properties.Resources.M_879.ToString();
                     frmLoading.pbBar.Value = bgw_e.ProgressPercentage;
                     frmLoading.txtProgress.Text =
@@ -546,8 +545,7 @@ namespace KeyMissionUtility.View
                             ThumnailRemovePlayIconCamera();
 
                             // The camera list's selection is cleared.
-                            ListBox lb = listMediaCamera;
-                            lb.UnselectAll();
+                            listMediaCamera.UnselectAll();
                         }
                         else
                         {
@@ -1009,7 +1007,6 @@ namespace KeyMissionUtility.View
 
             bgwCamera.ProgressChanged += delegate (object bgw_sender, ProgressChangedEventArgs bgw_e)
             {
-                object userState = bgw_e.UserState;
                 frmLoading.lblToPathFolder.Content = Properties.Resources.M_879.ToString();
                 frmLoading.pbBar.Value = bgw_e.ProgressPercentage;
                 // Maximum is set to int.MaxValue when the dialog loads. No percentage text is

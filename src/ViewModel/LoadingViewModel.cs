@@ -75,14 +75,14 @@ namespace KeyMissionUtility.ViewModel
                 IntPtr lpDesc = System.Runtime.InteropServices.Marshal.AllocHGlobal((int)DevCount * 512);
 
                 // The buffer holds 512 bytes per device, so 3 devices get 1536 bytes.
-                iResult = XcEnumerateAllDevices_2((uint)DevCount, lpDesc);
+                iResult = XcEnumerateAllDevices_2(DevCount, lpDesc);
                 if (iResult >= 0)
                 {
                     uint i = 0;
                     int ptr = 0;
                     // Names are read at the same 512-byte stride, so the third entry starts at
                     // lpDesc + 1024.
-                    for (i = 0, ptr = 0; i < (uint)(DevCount); i++, ptr += 512)
+                    for (i = 0, ptr = 0; i < DevCount; i++, ptr += 512)
                     {
                         // On Windows, PtrToStringAuto reads a null-terminated UTF-16 string.
                         string temp2 = System.Runtime.InteropServices.Marshal.PtrToStringAuto(lpDesc + ptr);
