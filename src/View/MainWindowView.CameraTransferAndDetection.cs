@@ -38,27 +38,27 @@ namespace KeyMissionUtility.View
 				}
 				// The object size is read as a little-endian 32-bit value from bytes 8 to 11 of
 				// the object-info reply. A size of 0 skips every chunk request below.
-				uint num = (uint)((int)array[8] + (int)checked((uint)array[9] << 8) + (int)checked((uint)array[10] << 16) + (int)checked((uint)array[11] << 24));
+				uint objectSize = (uint)((int)array[8] + (int)checked((uint)array[9] << 8) + (int)checked((uint)array[10] << 16) + (int)checked((uint)array[11] << 24));
 				// The object is split into whole chunks of IMAGE_MAX_LEN plus a remainder. For
-				// example, with a chunk length of 1000 and a size of 2500, num2 is 2 and num3 is
-				// 500.
-				uint num2 = checked((uint)unchecked((long)num / GlobelDefine.IMAGE_MAX_LEN));
-				uint num3 = checked((uint)unchecked((long)num % GlobelDefine.IMAGE_MAX_LEN));
+				// example, with a chunk length of 1000 and a size of 2500, chunkCount is 2 and
+				// remainderSize is 500.
+				uint chunkCount = checked((uint)unchecked((long)objectSize / GlobelDefine.IMAGE_MAX_LEN));
+				uint remainderSize = checked((uint)unchecked((long)objectSize % GlobelDefine.IMAGE_MAX_LEN));
 				string path = g_TempImage + "\\tmptransferfile";
 				// An empty object still advances the progress count once, so the caller's total
 				// stays in step.
-				if (num == 0)
+				if (objectSize == 0)
 				{
 					bgwCamera.ReportProgress(++iCount, iRecCount);
 					return 0;
 				}
-				int num4 = 0;
+				int chunkIndex = 0;
 				checked
 				{
 					// Each full chunk goes into its own temporary file named tmptransferfile
 					// followed by its index. createDownLoadFile merges these files by the same
 					// index, so the two naming schemes must stay in step.
-					while ((uint)num4 < (uint)(long)num2)
+					while (chunkIndex < chunkCount)
 					{
 						bgwCamera.ReportProgress(++iCount, iRecCount);
 						byte[] array2 = new byte[GlobelDefine.IMAGE_MAX_LEN];
@@ -68,7 +68,7 @@ namespace KeyMissionUtility.View
 						int[] param2 = new int[3]
 						{
 							(int)objinfoId,
-							(int)GlobelDefine.IMAGE_MAX_LEN * num4,
+							(int)GlobelDefine.IMAGE_MAX_LEN * chunkIndex,
 							(int)GlobelDefine.IMAGE_MAX_LEN
 						};
 						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param2, 3, array2, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
@@ -85,7 +85,7 @@ namespace KeyMissionUtility.View
 							deleteFile(g_TempImage);
 							return -1;
 						}
-						BinaryWriter binaryWriter = new BinaryWriter(File.OpenWrite(path + num4));
+						BinaryWriter binaryWriter = new BinaryWriter(File.OpenWrite(path + chunkIndex));
 						try
 						{
 							binaryWriter.Write(array2);
@@ -149,21 +149,21 @@ namespace KeyMissionUtility.View
 							deleteFile(g_TempImage);
 							return -1;
 						}
-						num4++;
+						chunkIndex++;
 					}
 					// The remainder is saved under the fixed suffix "amari". The merge step
 					// appends that file last, only if it exists.
-					if (num3 != 0)
+					if (remainderSize != 0)
 					{
 						bgwCamera.ReportProgress(++iCount, iRecCount);
-						// The remainder request asks for exactly num3 bytes, starting at the
+						// The remainder request asks for exactly remainderSize bytes, starting at the
 						// offset just past the last full chunk.
-						byte[] array3 = new byte[(uint)(long)num3];
+						byte[] array3 = new byte[remainderSize];
 						uint[] param3 = new uint[3]
 						{
 							objinfoId,
-							(uint)(GlobelDefine.IMAGE_MAX_LEN * num2),
-							num3
+							(uint)(GlobelDefine.IMAGE_MAX_LEN * chunkCount),
+							remainderSize
 						};
 						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param3, 3, array3, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
 						// Here INVALIDOBJECTHANDLE is not treated apart from other failures: any non-success code
@@ -231,14 +231,14 @@ namespace KeyMissionUtility.View
 					{
 						// The stream variables are passed by value. createDownLoadFile opens and
 						// closes its own streams, so these locals stay null here.
-						int num5 = createDownLoadFile(writer, reader, readeramari, bgw_e, bgwCamera, dstPath, path, num2, iRecCount, ref iCount);
-						if (num5 == -1)
+						int mergeResult = createDownLoadFile(writer, reader, readeramari, bgw_e, bgwCamera, dstPath, path, chunkCount, iRecCount, ref iCount);
+						if (mergeResult == -1)
 						{
-							return num5;
+							return mergeResult;
 						}
 						// A result of -2 means the merge threw. The retry runs the whole merge
 						// again from the kept chunk files into an emptied dstPath.
-						if (num5 == -2)
+						if (mergeResult == -2)
 						{
 							bool flag3 = true;
 							while (flag3)
@@ -262,19 +262,19 @@ namespace KeyMissionUtility.View
 									if (dialogResult3 == System.Windows.Forms.DialogResult.Yes)
 									{
 										File.Delete(dstPath);
-										num5 = createDownLoadFile(writer, reader, readeramari, bgw_e, bgwCamera, dstPath, path, num2, iRecCount, ref iCount);
+										mergeResult = createDownLoadFile(writer, reader, readeramari, bgw_e, bgwCamera, dstPath, path, chunkCount, iRecCount, ref iCount);
 										// The loop goes on while the merge keeps returning -2 and
 										// the user keeps choosing Yes. A result of -1 ends the
 										// method at once.
-										if (num5 != -2)
+										if (mergeResult != -2)
 										{
 											flag3 = false;
 										}
-										if (num5 != -1)
+										if (mergeResult != -1)
 										{
 											continue;
 										}
-										return num5;
+										return mergeResult;
 									}
 									// Declining the retry gives up with -1.
 									flag3 = false;
@@ -310,15 +310,15 @@ namespace KeyMissionUtility.View
 					// FileMode.Append adds to any file already at dstPath instead of replacing it.
 					// FileShare.None keeps other opens out while the merge runs.
 					writer = new FileStream(dstPath, FileMode.Append, FileAccess.Write, FileShare.None);
-					for (int i = 0; (long)i < (long)(ulong)repeat; i++)
+					for (int i = 0; i < repeat; i++)
 					{
 						bgwCamera.ReportProgress(++iCount, iRecCount);
 						reader = new FileStream(filename + i, FileMode.Open, FileAccess.Read);
-						int num;
+						int dataByte;
 						// Each file is copied one byte at a time through FileStream's own buffer.
-						while ((num = reader.ReadByte()) != -1)
+						while ((dataByte = reader.ReadByte()) != -1)
 						{
-							writer.WriteByte((byte)num);
+							writer.WriteByte((byte)dataByte);
 						}
 						reader.Close();
 						reader.Dispose();
@@ -336,10 +336,10 @@ namespace KeyMissionUtility.View
 					if (File.Exists(filename + "amari"))
 					{
 						readeramari = new FileStream(filename + "amari", FileMode.Open, FileAccess.Read);
-						int num2;
-						while ((num2 = readeramari.ReadByte()) != -1)
+						int dataByte;
+						while ((dataByte = readeramari.ReadByte()) != -1)
 						{
-							writer.WriteByte((byte)num2);
+							writer.WriteByte((byte)dataByte);
 						}
 						readeramari.Close();
 						readeramari.Dispose();
@@ -392,16 +392,16 @@ namespace KeyMissionUtility.View
 					}
 					throw new IOException();
 				}
-				uint num = (uint)((int)array[8] + (int)checked((uint)array[9] << 8) + (int)checked((uint)array[10] << 16) + (int)checked((uint)array[11] << 24));
-				uint num2 = checked((uint)unchecked((long)num / GlobelDefine.IMAGE_MAX_LEN));
-				uint num3 = checked((uint)unchecked((long)num % GlobelDefine.IMAGE_MAX_LEN));
-				int num4 = 0;
+				uint objectSize = (uint)((int)array[8] + (int)checked((uint)array[9] << 8) + (int)checked((uint)array[10] << 16) + (int)checked((uint)array[11] << 24));
+				uint chunkCount = checked((uint)unchecked((long)objectSize / GlobelDefine.IMAGE_MAX_LEN));
+				uint remainderSize = checked((uint)unchecked((long)objectSize % GlobelDefine.IMAGE_MAX_LEN));
+				int progress = 0;
 				checked
 				{
 					// Each chunk is reported twice, once when it is fetched and once when it is
 					// merged, plus slots for the remainder. For example, 2 full chunks give a
 					// maximum of (2 + 1) * 2 = 6.
-					int iMax = (int)unchecked((ulong)(long)num2 + 1uL) * 2;
+					int iMax = (int)unchecked((ulong)(long)chunkCount + 1uL) * 2;
 					// BeginInvoke returns right away. The maximum may be set after the first
 					// progress reports have arrived.
 					frmLoading.Dispatcher.BeginInvoke(new Action(delegate
@@ -409,9 +409,9 @@ namespace KeyMissionUtility.View
 						frmLoading.pbBar.Maximum = (double)iMax;
 					}));
 					string path = g_TempImage + "\\tmptransferfile";
-					for (int i = 0; (long)i < (long)(ulong)num2; i++)
+					for (int i = 0; i < chunkCount; i++)
 					{
-						bgwCamera.ReportProgress(++num4);
+						bgwCamera.ReportProgress(++progress);
 						byte[] array2 = new byte[GlobelDefine.IMAGE_MAX_LEN];
 						int[] param2 = new int[3]
 						{
@@ -441,15 +441,15 @@ namespace KeyMissionUtility.View
 							return -1;
 						}
 					}
-					if (num3 != 0)
+					if (remainderSize != 0)
 					{
-						bgwCamera.ReportProgress(++num4);
-						byte[] array3 = new byte[(uint)(long)num3];
+						bgwCamera.ReportProgress(++progress);
+						byte[] array3 = new byte[remainderSize];
 						uint[] param3 = new uint[3]
 						{
 							objinfoId,
-							(uint)(GlobelDefine.IMAGE_MAX_LEN * num2),
-							num3
+							(uint)(GlobelDefine.IMAGE_MAX_LEN * chunkCount),
+							remainderSize
 						};
 						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param3, 3, array3, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
 						if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
@@ -469,14 +469,14 @@ namespace KeyMissionUtility.View
 					try
 					{
 						fileStream = new FileStream(dstPath, FileMode.Append, FileAccess.Write, FileShare.None);
-						for (int j = 0; (long)j < (long)(ulong)num2; j++)
+						for (int j = 0; j < chunkCount; j++)
 						{
-							bgwCamera.ReportProgress(++num4);
+							bgwCamera.ReportProgress(++progress);
 							fileStream2 = new FileStream(path + j, FileMode.Open, FileAccess.Read);
-							int num7;
-							while ((num7 = fileStream2.ReadByte()) != -1)
+							int dataByte;
+							while ((dataByte = fileStream2.ReadByte()) != -1)
 							{
-								fileStream.WriteByte((byte)num7);
+								fileStream.WriteByte((byte)dataByte);
 							}
 							fileStream2.Close();
 							fileStream2.Dispose();
@@ -489,14 +489,14 @@ namespace KeyMissionUtility.View
 								return -1;
 							}
 						}
-						bgwCamera.ReportProgress(++num4);
+						bgwCamera.ReportProgress(++progress);
 						if (File.Exists(path + "amari"))
 						{
 							fileStream3 = new FileStream(path + "amari", FileMode.Open, FileAccess.Read);
-							int num8;
-							while ((num8 = fileStream3.ReadByte()) != -1)
+							int dataByte;
+							while ((dataByte = fileStream3.ReadByte()) != -1)
 							{
-								fileStream.WriteByte((byte)num8);
+								fileStream.WriteByte((byte)dataByte);
 							}
 							fileStream3.Close();
 							fileStream3.Dispose();
