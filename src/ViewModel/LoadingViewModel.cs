@@ -62,7 +62,7 @@ namespace KeyMissionUtility.ViewModel
         void dTimer_Tick(object sender, EventArgs e)
         {
             this.dTimer.Stop();
-            string temp = string.Empty;
+            string deviceName = string.Empty;
             string serial = string.Empty;
 
             uint DevCount = 0;
@@ -85,18 +85,18 @@ namespace KeyMissionUtility.ViewModel
                     for (i = 0, ptr = 0; i < DevCount; i++, ptr += 512)
                     {
                         // On Windows, PtrToStringAuto reads a null-terminated UTF-16 string.
-                        string temp2 = System.Runtime.InteropServices.Marshal.PtrToStringAuto(lpDesc + ptr);
+                        string name = System.Runtime.InteropServices.Marshal.PtrToStringAuto(lpDesc + ptr);
 
 
                         // Only the three known names are accepted. The break below means the first
                         // one that can be chosen wins.
-                        if (temp2.Equals(GlobelDefine.DeviceName) || temp2.Equals(GlobelDefine.DeviceNameB) || temp2.Equals(GlobelDefine.DeviceNameA))
+                        if (name.Equals(GlobelDefine.DeviceName) || name.Equals(GlobelDefine.DeviceNameB) || name.Equals(GlobelDefine.DeviceNameA))
                         {
                             iResult = XcChooseDevice(i);
                             if (iResult >= 0)
                             {
                                 m_bConnectDevice = true;
-                                temp = temp2;
+                                deviceName = name;
                                 uint retCode;
                                 byte[] cDevInfo = new byte[GlobelDefine.MAX_LEN];
                                 int[] tmps = new int[3];
@@ -119,9 +119,9 @@ namespace KeyMissionUtility.ViewModel
             {
                 m_bConnectDevice = false;
             }
-            // temp stays empty when no device was chosen. The link view then keeps its default
+            // deviceName stays empty when no device was chosen. The link view then keeps its default
             // message.
-            wLinkView = new KeyMissionUtility.View.CameraLinkView(temp, m_bConnectDevice);
+            wLinkView = new KeyMissionUtility.View.CameraLinkView(deviceName, m_bConnectDevice);
             // The loading window is made invisible, moved off-screen and shrunk instead of closed,
             // because the same instance is handed to the main window below.
             wLoading.Opacity = 0;
@@ -132,7 +132,7 @@ namespace KeyMissionUtility.ViewModel
             var result = wLinkView.ShowDialog();
             if (result == true)
             {
-                var winNm2 = temp;
+                var winNm2 = deviceName;
                 // DeviceNameA is shown under the DeviceNameB name in the main window.
                 if (GlobelDefine.DeviceNameA.Equals(winNm2))
                 {
