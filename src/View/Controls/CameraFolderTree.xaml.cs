@@ -6,7 +6,7 @@ namespace KeyMissionUtility.View.Controls
 {
     public partial class CameraFolderTree : System.Windows.Controls.UserControl
     {
-        MainWindowView myViewModel;
+        MainWindowView mainWindow;
 
         public CameraFolderTree()
         {
@@ -21,7 +21,7 @@ namespace KeyMissionUtility.View.Controls
         /// </summary>
         private void ViewLoaded(object sender, RoutedEventArgs r)
         {
-            myViewModel = this.DataContext as MainWindowView;
+            mainWindow = this.DataContext as MainWindowView;
         }
 
 
