@@ -1077,7 +1077,7 @@ namespace KeyMissionUtility.View
                             SetupAPI.SP_DEVINFO_DATA oInterfaceData = new SetupAPI.SP_DEVINFO_DATA();
                             oInterfaceData.cbSize = Marshal.SizeOf(oInterfaceData);
                             dwResult = SetupAPI.SetupDiEnumDeviceInfo(deviceInfoSet, dwDeviceIndex, ref oInterfaceData);
-                            string cszDeviceID = this.GetDeviceName2(lparam);
+                            string cszDeviceID = this.GetDeviceInterfacePath(lparam);
 
                             IntPtr hDrive = kernelAPI.CreateFile(cszDeviceID, kernelAPI.DesiredAccess.GENERIC_READ, kernelAPI.ShareMode.FILE_SHARE_READ | kernelAPI.ShareMode.FILE_SHARE_WRITE, IntPtr.Zero, kernelAPI.CreationDisposition.OPEN_EXISTING, kernelAPI.FlagsAndAttributes.FILE_ATTRIBUTE_DIRECTORY | kernelAPI.FlagsAndAttributes.FILE_FLAG_BACKUP_SEMANTICS, IntPtr.Zero);
                             DEV_BROADCAST_HANDLE hid = new DEV_BROADCAST_HANDLE(hDrive);

@@ -532,7 +532,7 @@ namespace KeyMissionUtility.View
 			return DeviceName;
 		}
 
-		private string GetDeviceName2(IntPtr lparam)
+		private string GetDeviceInterfacePath(IntPtr lparam)
 		{
 			string DeviceName = string.Empty;
 			if (((DEV_BROADCAST_HDR)Marshal.PtrToStructure(lparam, typeof(DEV_BROADCAST_HDR))).dbch_devicetype == DBT_DEVTYP_DEVICEINTERFACE)
