@@ -61,7 +61,7 @@ namespace KeyMissionUtility.View
         public BindDeviceDirectory(PTP_ObjectInfo ptp_ObjectInfo)
         {
             this.DirId = ptp_ObjectInfo.Id;
-            ptp_ObjectInfo.FileName = ptp_ObjectInfo.FileName.TrimEnd(new char[] { '\\' });
+            ptp_ObjectInfo.FileName = ptp_ObjectInfo.FileName.TrimEnd(new char[] { '\\' });    //修改Bug1032
             this.Path = ptp_ObjectInfo.FileName + '\\';
             int pos = ptp_ObjectInfo.FileName.LastIndexOf('\\');
             if (pos >= 0)

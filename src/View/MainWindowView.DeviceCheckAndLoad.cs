@@ -311,6 +311,7 @@ namespace KeyMissionUtility.View
                 mLoading.Close();
             }
 
+            //Timelineのslider utility側css修正
             System.Windows.Controls.Primitives.Track track = sldZoom.Template.FindName("PART_Track", sldZoom) as System.Windows.Controls.Primitives.Track;
             // PART_Track and Rectangle1 must exist in the slider templates. FindName returns null
             // otherwise, and these assignments would throw.

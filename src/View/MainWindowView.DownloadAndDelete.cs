@@ -94,7 +94,7 @@ namespace KeyMissionUtility.View
 						}));
 					}
 					catch (Exception ex) { e.Result = 4; return; }
-					if (m_deviceName == string.Empty)
+					if (m_deviceName == string.Empty) //20180703
 					{
 						e.Result = 4;
 						return;
@@ -135,6 +135,7 @@ namespace KeyMissionUtility.View
 							{
 								result =
 								  PTP_TransferImageObject(lvData.FileId, tmpFileName, sender, e, bw, frmLoading, iRecCount, ref iCount);
+								//20180703
 								//mp Disconnect Flag
 								if (m_deviceName != string.Empty && (DetectDeviceGet(m_deviceName) == string.Empty))
 								{
@@ -186,7 +187,7 @@ namespace KeyMissionUtility.View
 								return false;
 							}
 						}
-						return true;
+						return true; //E20181206_04
 					};
 
 					for (int id = 0; id < lstPTP_ObjectInfoSelected.Count; id++)
@@ -413,6 +414,7 @@ namespace KeyMissionUtility.View
 
 								}
 
+								//E20181205_05 Add start
 								if (flag == 4)
 								{
 									//delete temp files
@@ -429,6 +431,7 @@ namespace KeyMissionUtility.View
 									deleteTempFiles(tempFileNameList, ProgressDialogType.DownLoad);
 									break;
 								}
+								//E20181205_05 Add end.
 							}
 
 							//delete temp file
@@ -711,7 +714,9 @@ namespace KeyMissionUtility.View
 		/// </summary>
 		private bool DriveCheck()
 		{
+			//20180703
 			bool _retVal = false;
+			//20180703
 			if (!_retVal)
 			{
 				try
@@ -733,6 +738,7 @@ namespace KeyMissionUtility.View
 
 		private void btnDelete_Click(object sender, RoutedEventArgs e)
 		{
+			//20180703
 			int count = 0;
 			string pathFolder;
 			string filename = string.Empty;
@@ -782,6 +788,7 @@ namespace KeyMissionUtility.View
 
 							if (dResult == System.Windows.Forms.DialogResult.Yes)
 							{
+								//20180801
 								List<LVData> lstPTP_ObjectInfoSelected = listMediaLocal.SelectedItems.Cast<LVData>().ToList();
 
 								if (lstPTP_ObjectInfoSelected.Count > 1)
@@ -983,6 +990,7 @@ namespace KeyMissionUtility.View
 				}
 			};
 
+			//E20181204_05
 			WrapPlayStop();
 			frmLoading.ShowDialog();
 
@@ -1018,6 +1026,7 @@ namespace KeyMissionUtility.View
 			string folder = string.Empty;
 			List<string> listDeletefileName = new List<string>();
 			folder = ((BindDirectory)ListFolderLocal.DirectoryTree.SelectedItem).Path;
+			//20180902 for FileSystemWatcher Unloaded.
 			selectedDirectoryWatcher.EnableRaisingEvents = false;
 			string fileNameSubstring = string.Empty;
 
@@ -1103,6 +1112,7 @@ namespace KeyMissionUtility.View
 
 				}
 				catch { }
+				//E20181209
 				ResetMainFormAfterDeleteFile();
 				resetSelectFileName();
 
@@ -1143,9 +1153,11 @@ namespace KeyMissionUtility.View
 				}
 			};
 
+			//E20181204_04
 			WrapPlayStop();
 			frmLoading.ShowDialog();
 
+			//20180902 for FileSystemWatcher Unloaded.
 			if (System.IO.Directory.Exists(selectedDirectoryWatcher.Path))
 				selectedDirectoryWatcher.EnableRaisingEvents = true;
 			else
