@@ -62,7 +62,7 @@ namespace KeyMissionUtility.ViewModel
         void dTimer_Tick(object sender, EventArgs e)
         {
             this.dTimer.Stop();
-            string temp = string.Empty;
+            string deviceName = string.Empty;
             string serial = string.Empty;
 
             uint DevCount = 0;
@@ -75,35 +75,34 @@ namespace KeyMissionUtility.ViewModel
                 IntPtr lpDesc = System.Runtime.InteropServices.Marshal.AllocHGlobal((int)DevCount * 512);
 
                 // The buffer holds 512 bytes per device, so 3 devices get 1536 bytes.
-                iResult = XcEnumerateAllDevices_2((uint)DevCount, lpDesc);
+                iResult = XcEnumerateAllDevices_2(DevCount, lpDesc);
                 if (iResult >= 0)
                 {
                     uint i = 0;
                     int ptr = 0;
                     // Names are read at the same 512-byte stride, so the third entry starts at
                     // lpDesc + 1024.
-                    for (i = 0, ptr = 0; i < (uint)(DevCount); i++, ptr += 512)
+                    for (i = 0, ptr = 0; i < DevCount; i++, ptr += 512)
                     {
                         // On Windows, PtrToStringAuto reads a null-terminated UTF-16 string.
-                        string temp2 = System.Runtime.InteropServices.Marshal.PtrToStringAuto(lpDesc + ptr);
+                        string name = System.Runtime.InteropServices.Marshal.PtrToStringAuto(lpDesc + ptr);
 
 
                         // Only the three known names are accepted. The break below means the first
                         // one that can be chosen wins.
-                        if (temp2.Equals(GlobelDefine.DeviceName) || temp2.Equals(GlobelDefine.DeviceNameB) || temp2.Equals(GlobelDefine.DeviceNameA))
+                        if (name.Equals(GlobelDefine.DeviceName) || name.Equals(GlobelDefine.DeviceNameB) || name.Equals(GlobelDefine.DeviceNameA))
                         {
                             iResult = XcChooseDevice(i);
                             if (iResult >= 0)
                             {
                                 m_bConnectDevice = true;
-                                temp = temp2;
+                                deviceName = name;
                                 uint retCode;
                                 byte[] cDevInfo = new byte[GlobelDefine.MAX_LEN];
-                                int s_getDeviceInfo = 0x1001;
                                 int[] tmps = new int[3];
                                 // Opcode 0x1001 is the PTP GetDeviceInfo request. It is sent with
                                 // a parameter count of 0, so tmps carries no values.
-                                XcSendOperation((ushort)s_getDeviceInfo, tmps, 0, cDevInfo, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out retCode);
+                                XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, tmps, 0, cDevInfo, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out retCode);
                                 KeyMissionUtility.View.PTP_DeviceInfo pDeviceInfo = new KeyMissionUtility.View.PTP_DeviceInfo(ref cDevInfo);
                                 serial = pDeviceInfo.SerialNumber;
                                 break;
@@ -120,9 +119,9 @@ namespace KeyMissionUtility.ViewModel
             {
                 m_bConnectDevice = false;
             }
-            // temp stays empty when no device was chosen. The link view then keeps its default
+            // deviceName stays empty when no device was chosen. The link view then keeps its default
             // message.
-            wLinkView = new KeyMissionUtility.View.CameraLinkView(temp, m_bConnectDevice);
+            wLinkView = new KeyMissionUtility.View.CameraLinkView(deviceName, m_bConnectDevice);
             // The loading window is made invisible, moved off-screen and shrunk instead of closed,
             // because the same instance is handed to the main window below.
             wLoading.Opacity = 0;
@@ -133,7 +132,7 @@ namespace KeyMissionUtility.ViewModel
             var result = wLinkView.ShowDialog();
             if (result == true)
             {
-                var winNm2 = temp;
+                var winNm2 = deviceName;
                 // DeviceNameA is shown under the DeviceNameB name in the main window.
                 if (GlobelDefine.DeviceNameA.Equals(winNm2))
                 {

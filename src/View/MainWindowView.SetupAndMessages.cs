@@ -234,11 +234,8 @@ namespace KeyMissionUtility.View
 
 		public static int DeleteFileOrFolder(string path)
 		{
-			uint FO_DELETE = 3u;
-			uint FOF_NOCONFIRMATION = 16u;
-			uint FOF_ALLOWUNDO = 64u;
 			SHFILEOPSTRUCT operationinfo = default(SHFILEOPSTRUCT);
-			operationinfo.wFunc = (int)FO_DELETE;
+			operationinfo.wFunc = FO_DELETE;
 			// SHFileOperation takes a list of paths ended by a double null. Both terminators must
 			// be appended here, or the shell reads past the path.
 			operationinfo.pFrom = path + '\0' + '\0';
@@ -524,7 +521,7 @@ namespace KeyMissionUtility.View
 			string DeviceName = string.Empty;
 			// Device type 5 is an interface-class notification. For any other type the method
 			// returns an empty string.
-			if (((DEV_BROADCAST_HDR)Marshal.PtrToStructure(lparam, typeof(DEV_BROADCAST_HDR))).dbch_devicetype == 5u)
+			if (((DEV_BROADCAST_HDR)Marshal.PtrToStructure(lparam, typeof(DEV_BROADCAST_HDR))).dbch_devicetype == DBT_DEVTYP_DEVICEINTERFACE)
 			{
 				DEV_BROADCAST_DEVICEINTERFACE dbcd = (DEV_BROADCAST_DEVICEINTERFACE)Marshal.PtrToStructure(lparam, typeof(DEV_BROADCAST_DEVICEINTERFACE));
 				string strName = new string(dbcd.dbcc_name);
@@ -535,10 +532,10 @@ namespace KeyMissionUtility.View
 			return DeviceName;
 		}
 
-		private string GetDeviceName2(IntPtr lparam)
+		private string GetDeviceInterfacePath(IntPtr lparam)
 		{
 			string DeviceName = string.Empty;
-			if (((DEV_BROADCAST_HDR)Marshal.PtrToStructure(lparam, typeof(DEV_BROADCAST_HDR))).dbch_devicetype == 5u)
+			if (((DEV_BROADCAST_HDR)Marshal.PtrToStructure(lparam, typeof(DEV_BROADCAST_HDR))).dbch_devicetype == DBT_DEVTYP_DEVICEINTERFACE)
 			{
 				DEV_BROADCAST_DEVICEINTERFACE dbcd = (DEV_BROADCAST_DEVICEINTERFACE)Marshal.PtrToStructure(lparam, typeof(DEV_BROADCAST_DEVICEINTERFACE));
 				DeviceName = new string(dbcd.dbcc_name);
@@ -807,17 +804,16 @@ namespace KeyMissionUtility.View
 		{
 			lock (syncPtpObject)
 			{
-				int operationId = 4107;
 				uint responder = 0u;
 				int[] inParametor = new int[3] { objId, 0, 0 };
-				XcSendOperation((ushort)operationId, inParametor, 1, ref responder, VARENUM.VT_VOID, MTP_DIRECTION.DIRECT_RI, out var nRet);
-				// Response code 8193 means success and returns 0. Code 8201 returns 1. Any other
+				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_DELETEOBJECT, inParametor, 1, ref responder, VARENUM.VT_VOID, MTP_DIRECTION.DIRECT_RI, out var nRet);
+				// Response OK means success and returns 0. INVALIDOBJECTHANDLE returns 1. Any other
 				// code throws IOException.
 				switch (nRet)
 				{
-				case 8193u:
+				case (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK:
 					return 0;
-				case 8201u:
+				case (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE:
 					return 1;
 				default:
 					throw new IOException();
@@ -827,13 +823,12 @@ namespace KeyMissionUtility.View
 
 		private int PTP_TransferObject(ref PTP_ObjectInfo objinfo, ref string dstPath)
 		{
-			int operationId = 4106;
 			byte[] result = new byte[GlobelDefine.THUMB_MAX_LEN];
 			int[] inParametor = new int[3] { (int)objinfo.Id, 0, 0 };
-			XcSendOperation((ushort)operationId, inParametor, 1, result, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out var nRet);
+			XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETTHUMB, inParametor, 1, result, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out var nRet);
 			switch (nRet)
 			{
-			case 8193u:
+			case (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK:
 			{
 				using (BinaryWriter bw = new BinaryWriter(File.Create(dstPath)))
 				{
@@ -841,7 +836,7 @@ namespace KeyMissionUtility.View
 				}
 				return 0;
 			}
-			case 8201u:
+			case (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE:
 				return 1;
 			default:
 				throw new IOException();
@@ -853,12 +848,11 @@ namespace KeyMissionUtility.View
 			lock (syncPtpObject)
 			{
 				byte[] result = new byte[GlobelDefine.MAX_LEN];
-				int operationId = 4104;
 				uint[] inParameter = new uint[3] { objinfoId, 0u, 0u };
-				XcSendOperation((ushort)operationId, inParameter, 1, result, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out var nRet);
+				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTINFO, inParameter, 1, result, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out var nRet);
 				switch (nRet)
 				{
-				case 8193u:
+				case (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK:
 				{
 					// Bytes 8..11 of the reply are read as a little-endian 32-bit size. The result
 					// is (size / IMAGE_MAX_LEN + 1) * 2, so with IMAGE_MAX_LEN = 1000 a size of
@@ -868,8 +862,8 @@ namespace KeyMissionUtility.View
 					uint len = (uint)((long)dataSize / GlobelDefine.IMAGE_MAX_LEN);
 					return ((int)len + 1) * 2;
 				}
-				case 8201u:
-					// Response 8201 returns 1, which is below the success minimum of 2, so callers
+				case (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE:
+					// INVALIDOBJECTHANDLE returns 1, which is below the success minimum of 2, so callers
 					// can tell the two outcomes apart by value.
 					return 1;
 				default:

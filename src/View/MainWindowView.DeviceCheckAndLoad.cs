@@ -74,13 +74,12 @@ namespace KeyMissionUtility.View
 
                                     uint pTransactionId;
                                     byte[] DeviceInfoData = new byte[GlobelDefine.MAX_LEN];
-                                    int xc_GetDeviceInfo = 0x1001;
                                     int[] param = new int[3];
 
                                     // The return value is not checked. PTP_DeviceInfo is built
                                     // from whatever is in DeviceInfoData, which stays all zero if
                                     // the transfer wrote nothing.
-                                    XcSendOperation((ushort)xc_GetDeviceInfo, param, 0, DeviceInfoData,
+                                    XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param, 0, DeviceInfoData,
                                                                     VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out pTransactionId);
 
                                     PTP_DeviceInfo devInfo = new PTP_DeviceInfo(ref DeviceInfoData);
@@ -113,7 +112,7 @@ namespace KeyMissionUtility.View
                     // code holds it, and a delegate held only by a local could be collected.
                     if (m_bConnectDevice)
                     {
-                        myCameraConnectCallBack = (MainWindowView.CallBackPtr)eventCallback;
+                        myCameraConnectCallBack = eventCallback;
                         XcRegisterForCallback(myCameraConnectCallBack, CALL_TYPE.EVENT_CALL);
                         XcRegisterForEventNotifications();    //預備callback
 
@@ -214,10 +213,9 @@ namespace KeyMissionUtility.View
                                 if (ret >= 0)
                                 {
                                     byte[] DeviceInfoData = new byte[GlobelDefine.MAX_LEN];
-                                    int xc_GetDeviceInfo = 0x1001;
                                     int[] param = new int[3];
 
-                                    XcSendOperation((ushort)xc_GetDeviceInfo, param, 0, DeviceInfoData,
+                                    XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param, 0, DeviceInfoData,
                                                                     VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out uint pTransactionId);
 
                                     PTP_DeviceInfo devInfo = new PTP_DeviceInfo(ref DeviceInfoData);
@@ -414,10 +412,9 @@ namespace KeyMissionUtility.View
                 {
                     uint pTransactionId;
                     byte[] DeviceInfoData = new byte[GlobelDefine.MAX_LEN];
-                    int xc_GetDeviceInfo = 0x1001;
                     int[] param = new int[3];
 
-                    XcSendOperation((ushort)xc_GetDeviceInfo, param, 0, DeviceInfoData,
+                    XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param, 0, DeviceInfoData,
                                                     VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out pTransactionId);
 
                     PTP_DeviceInfo devInfo = new PTP_DeviceInfo(ref DeviceInfoData);
@@ -507,7 +504,7 @@ namespace KeyMissionUtility.View
             // check. The change to isFirstCheck stays local to this method.
             if (m_bConnectDevice && !isFirstCheck)
             {
-                myCameraConnectCallBack = (MainWindowView.CallBackPtr)eventCallback;
+                myCameraConnectCallBack = eventCallback;
                 XcRegisterForCallback(myCameraConnectCallBack, CALL_TYPE.EVENT_CALL);
                 XcRegisterForEventNotifications();    //預備callback
                 isFirstCheck = true;
@@ -540,7 +537,7 @@ namespace KeyMissionUtility.View
             longPressBackNextTimer.Tick += new EventHandler(timerLongClickTick);
             longPressBackNextTimer.Interval = TimeSpan.FromSeconds(0.5);
 
-            myPlayStopCallBack = (MainWindowView.CallBack)CallBackFunc;
+            myPlayStopCallBack = CallBackFunc;
             StopCallBack(myPlayStopCallBack);
 
             btnStartGL.Visibility = Visibility.Visible;
@@ -783,7 +780,7 @@ namespace KeyMissionUtility.View
                 int[] inParametor = new int[3] { (int)PTP_STORAGEID.MAIN_SLOT_AVAILABLE, 0, 0 };
                 XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_FORMATSTORE, inParametor, 1, ref responder, VARENUM.VT_VOID, MTP_DIRECTION.DIRECT_NA, out nRet);
             }
-            if (nRet != 8193u)
+            if (nRet != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
             {
                 SetError set_error = new SetError(0);
                 set_error.ShowDialog();
@@ -1066,7 +1063,6 @@ namespace KeyMissionUtility.View
                         }
                     }
 
-            var now = System.IO.Directory.GetCurrentDirectory();
             
             // The relative placeholder path is taken from the working directory set in
             // mainWindow_Loaded.

@@ -23,15 +23,14 @@ namespace KeyMissionUtility.View
 			lock (syncPtpObject)
 			{
 				byte[] array = new byte[GlobelDefine.MAX_LEN];
-				int operation = 4104;
 				uint[] param = new uint[3]{objinfoId, 0, 0};
 				uint result;
-				XcSendOperation((ushort)operation, param, 1, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
-				// Only 8193 counts as success. 8201 returns 1 with no files touched, and any other
+				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTINFO, param, 1, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+				// Only OK counts as success. INVALIDOBJECTHANDLE returns 1 with no files touched, and any other
 				// code throws to the caller.
-				if (result != 8193)
+				if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 				{
-					if (result == 8201)
+					if (result == (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE)
 					{
 						return 1;
 					}
@@ -39,55 +38,54 @@ namespace KeyMissionUtility.View
 				}
 				// The object size is read as a little-endian 32-bit value from bytes 8 to 11 of
 				// the object-info reply. A size of 0 skips every chunk request below.
-				uint num = (uint)((int)array[8] + (int)checked((uint)array[9] << 8) + (int)checked((uint)array[10] << 16) + (int)checked((uint)array[11] << 24));
+				uint objectSize = (uint)((int)array[8] + (int)checked((uint)array[9] << 8) + (int)checked((uint)array[10] << 16) + (int)checked((uint)array[11] << 24));
 				// The object is split into whole chunks of IMAGE_MAX_LEN plus a remainder. For
-				// example, with a chunk length of 1000 and a size of 2500, num2 is 2 and num3 is
-				// 500.
-				uint num2 = checked((uint)unchecked((long)num / GlobelDefine.IMAGE_MAX_LEN));
-				uint num3 = checked((uint)unchecked((long)num % GlobelDefine.IMAGE_MAX_LEN));
+				// example, with a chunk length of 1000 and a size of 2500, chunkCount is 2 and
+				// remainderSize is 500.
+				uint chunkCount = checked((uint)unchecked((long)objectSize / GlobelDefine.IMAGE_MAX_LEN));
+				uint remainderSize = checked((uint)unchecked((long)objectSize % GlobelDefine.IMAGE_MAX_LEN));
 				string path = g_TempImage + "\\tmptransferfile";
 				// An empty object still advances the progress count once, so the caller's total
 				// stays in step.
-				if (num == 0)
+				if (objectSize == 0)
 				{
 					bgwCamera.ReportProgress(++iCount, iRecCount);
 					return 0;
 				}
-				int num4 = 0;
+				int chunkIndex = 0;
 				checked
 				{
 					// Each full chunk goes into its own temporary file named tmptransferfile
 					// followed by its index. createDownLoadFile merges these files by the same
 					// index, so the two naming schemes must stay in step.
-					while ((uint)num4 < (uint)(long)num2)
+					while (chunkIndex < chunkCount)
 					{
 						bgwCamera.ReportProgress(++iCount, iRecCount);
 						byte[] array2 = new byte[GlobelDefine.IMAGE_MAX_LEN];
-						int operation2 = 4123;
 						// The offset is chunk length times index, computed in a checked block. An
 						// offset that passes int.MaxValue throws OverflowException instead of
 						// wrapping.
 						int[] param2 = new int[3]
 						{
 							(int)objinfoId,
-							(int)GlobelDefine.IMAGE_MAX_LEN * num4,
+							(int)GlobelDefine.IMAGE_MAX_LEN * chunkIndex,
 							(int)GlobelDefine.IMAGE_MAX_LEN
 						};
-						XcSendOperation((ushort)operation2, param2, 3, array2, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
-						if (result != 8193)
+						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param2, 3, array2, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+						if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 						{
-							if (result == 8201)
+							if (result == (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE)
 							{
 								return 1;
 							}
 							// A failed chunk marks the worker as cancelled and empties the whole
 							// temporary folder, including chunks already saved. It returns -1,
-							// unlike the 8201 case.
+							// unlike the INVALIDOBJECTHANDLE case.
 							bgw_e.Cancel = true;
 							deleteFile(g_TempImage);
 							return -1;
 						}
-						BinaryWriter binaryWriter = new BinaryWriter(File.OpenWrite(path + num4));
+						BinaryWriter binaryWriter = new BinaryWriter(File.OpenWrite(path + chunkIndex));
 						try
 						{
 							binaryWriter.Write(array2);
@@ -151,27 +149,26 @@ namespace KeyMissionUtility.View
 							deleteFile(g_TempImage);
 							return -1;
 						}
-						num4++;
+						chunkIndex++;
 					}
 					// The remainder is saved under the fixed suffix "amari". The merge step
 					// appends that file last, only if it exists.
-					if (num3 != 0)
+					if (remainderSize != 0)
 					{
 						bgwCamera.ReportProgress(++iCount, iRecCount);
-						// The remainder request asks for exactly num3 bytes, starting at the
+						// The remainder request asks for exactly remainderSize bytes, starting at the
 						// offset just past the last full chunk.
-						byte[] array3 = new byte[(uint)(long)num3];
-						int operation3 = 4123;
+						byte[] array3 = new byte[remainderSize];
 						uint[] param3 = new uint[3]
 						{
 							objinfoId,
-							(uint)(GlobelDefine.IMAGE_MAX_LEN * num2),
-							num3
+							(uint)(GlobelDefine.IMAGE_MAX_LEN * chunkCount),
+							remainderSize
 						};
-						XcSendOperation((ushort)operation3, param3, 3, array3, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
-						// Here 8201 is not treated apart from other failures: any non-success code
+						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param3, 3, array3, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+						// Here INVALIDOBJECTHANDLE is not treated apart from other failures: any non-success code
 						// cancels and clears the temporary folder.
-						if (result != 8193)
+						if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 						{
 							bgw_e.Cancel = true;
 							deleteFile(g_TempImage);
@@ -234,14 +231,14 @@ namespace KeyMissionUtility.View
 					{
 						// The stream variables are passed by value. createDownLoadFile opens and
 						// closes its own streams, so these locals stay null here.
-						int num5 = createDownLoadFile(writer, reader, readeramari, bgw_e, bgwCamera, dstPath, path, num2, iRecCount, ref iCount);
-						if (num5 == -1)
+						int mergeResult = createDownLoadFile(writer, reader, readeramari, bgw_e, bgwCamera, dstPath, path, chunkCount, iRecCount, ref iCount);
+						if (mergeResult == -1)
 						{
-							return num5;
+							return mergeResult;
 						}
 						// A result of -2 means the merge threw. The retry runs the whole merge
 						// again from the kept chunk files into an emptied dstPath.
-						if (num5 == -2)
+						if (mergeResult == -2)
 						{
 							bool flag3 = true;
 							while (flag3)
@@ -265,19 +262,19 @@ namespace KeyMissionUtility.View
 									if (dialogResult3 == System.Windows.Forms.DialogResult.Yes)
 									{
 										File.Delete(dstPath);
-										num5 = createDownLoadFile(writer, reader, readeramari, bgw_e, bgwCamera, dstPath, path, num2, iRecCount, ref iCount);
+										mergeResult = createDownLoadFile(writer, reader, readeramari, bgw_e, bgwCamera, dstPath, path, chunkCount, iRecCount, ref iCount);
 										// The loop goes on while the merge keeps returning -2 and
 										// the user keeps choosing Yes. A result of -1 ends the
 										// method at once.
-										if (num5 != -2)
+										if (mergeResult != -2)
 										{
 											flag3 = false;
 										}
-										if (num5 != -1)
+										if (mergeResult != -1)
 										{
 											continue;
 										}
-										return num5;
+										return mergeResult;
 									}
 									// Declining the retry gives up with -1.
 									flag3 = false;
@@ -313,15 +310,15 @@ namespace KeyMissionUtility.View
 					// FileMode.Append adds to any file already at dstPath instead of replacing it.
 					// FileShare.None keeps other opens out while the merge runs.
 					writer = new FileStream(dstPath, FileMode.Append, FileAccess.Write, FileShare.None);
-					for (int i = 0; (long)i < (long)(ulong)repeat; i++)
+					for (int i = 0; i < repeat; i++)
 					{
 						bgwCamera.ReportProgress(++iCount, iRecCount);
 						reader = new FileStream(filename + i, FileMode.Open, FileAccess.Read);
-						int num;
+						int dataByte;
 						// Each file is copied one byte at a time through FileStream's own buffer.
-						while ((num = reader.ReadByte()) != -1)
+						while ((dataByte = reader.ReadByte()) != -1)
 						{
-							writer.WriteByte((byte)num);
+							writer.WriteByte((byte)dataByte);
 						}
 						reader.Close();
 						reader.Dispose();
@@ -339,10 +336,10 @@ namespace KeyMissionUtility.View
 					if (File.Exists(filename + "amari"))
 					{
 						readeramari = new FileStream(filename + "amari", FileMode.Open, FileAccess.Read);
-						int num2;
-						while ((num2 = readeramari.ReadByte()) != -1)
+						int dataByte;
+						while ((dataByte = readeramari.ReadByte()) != -1)
 						{
-							writer.WriteByte((byte)num2);
+							writer.WriteByte((byte)dataByte);
 						}
 						readeramari.Close();
 						readeramari.Dispose();
@@ -384,28 +381,27 @@ namespace KeyMissionUtility.View
 			lock (syncPtpObject)
 			{
 				byte[] array = new byte[GlobelDefine.MAX_LEN];
-				int operation = 4104;
 				uint[] param = new uint[3]{objinfoId, 0, 0};
 				uint result;
-				XcSendOperation((ushort)operation, param, 1, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
-				if (result != 8193)
+				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTINFO, param, 1, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+				if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 				{
-					if (result == 8201)
+					if (result == (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE)
 					{
 						return 1;
 					}
 					throw new IOException();
 				}
-				uint num = (uint)((int)array[8] + (int)checked((uint)array[9] << 8) + (int)checked((uint)array[10] << 16) + (int)checked((uint)array[11] << 24));
-				uint num2 = checked((uint)unchecked((long)num / GlobelDefine.IMAGE_MAX_LEN));
-				uint num3 = checked((uint)unchecked((long)num % GlobelDefine.IMAGE_MAX_LEN));
-				int num4 = 0;
+				uint objectSize = (uint)((int)array[8] + (int)checked((uint)array[9] << 8) + (int)checked((uint)array[10] << 16) + (int)checked((uint)array[11] << 24));
+				uint chunkCount = checked((uint)unchecked((long)objectSize / GlobelDefine.IMAGE_MAX_LEN));
+				uint remainderSize = checked((uint)unchecked((long)objectSize % GlobelDefine.IMAGE_MAX_LEN));
+				int progress = 0;
 				checked
 				{
 					// Each chunk is reported twice, once when it is fetched and once when it is
 					// merged, plus slots for the remainder. For example, 2 full chunks give a
 					// maximum of (2 + 1) * 2 = 6.
-					int iMax = (int)unchecked((ulong)(long)num2 + 1uL) * 2;
+					int iMax = (int)unchecked((ulong)(long)chunkCount + 1uL) * 2;
 					// BeginInvoke returns right away. The maximum may be set after the first
 					// progress reports have arrived.
 					frmLoading.Dispatcher.BeginInvoke(new Action(delegate
@@ -413,21 +409,20 @@ namespace KeyMissionUtility.View
 						frmLoading.pbBar.Maximum = (double)iMax;
 					}));
 					string path = g_TempImage + "\\tmptransferfile";
-					for (int i = 0; (long)i < (long)(ulong)num2; i++)
+					for (int i = 0; i < chunkCount; i++)
 					{
-						bgwCamera.ReportProgress(++num4);
+						bgwCamera.ReportProgress(++progress);
 						byte[] array2 = new byte[GlobelDefine.IMAGE_MAX_LEN];
-						int num5 = 4123;
 						int[] param2 = new int[3]
 						{
 							(int)objinfoId,
 							(int)GlobelDefine.IMAGE_MAX_LEN * i,
 							(int)GlobelDefine.IMAGE_MAX_LEN
 						};
-						XcSendOperation((ushort)num5, param2, 3, array2, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
-						if (result != 8193)
+						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param2, 3, array2, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+						if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 						{
-							if (result == 8201)
+							if (result == (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE)
 							{
 								return 1;
 							}
@@ -446,19 +441,18 @@ namespace KeyMissionUtility.View
 							return -1;
 						}
 					}
-					if (num3 != 0)
+					if (remainderSize != 0)
 					{
-						bgwCamera.ReportProgress(++num4);
-						byte[] array3 = new byte[(uint)(long)num3];
-						int num6 = 4123;
+						bgwCamera.ReportProgress(++progress);
+						byte[] array3 = new byte[remainderSize];
 						uint[] param3 = new uint[3]
 						{
 							objinfoId,
-							(uint)(GlobelDefine.IMAGE_MAX_LEN * num2),
-							num3
+							(uint)(GlobelDefine.IMAGE_MAX_LEN * chunkCount),
+							remainderSize
 						};
-						XcSendOperation((ushort)num6, param3, 3, array3, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
-						if (result != 8193)
+						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param3, 3, array3, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+						if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 						{
 							bgw_e.Cancel = true;
 							deleteFile(g_TempImage);
@@ -475,14 +469,14 @@ namespace KeyMissionUtility.View
 					try
 					{
 						fileStream = new FileStream(dstPath, FileMode.Append, FileAccess.Write, FileShare.None);
-						for (int j = 0; (long)j < (long)(ulong)num2; j++)
+						for (int j = 0; j < chunkCount; j++)
 						{
-							bgwCamera.ReportProgress(++num4);
+							bgwCamera.ReportProgress(++progress);
 							fileStream2 = new FileStream(path + j, FileMode.Open, FileAccess.Read);
-							int num7;
-							while ((num7 = fileStream2.ReadByte()) != -1)
+							int dataByte;
+							while ((dataByte = fileStream2.ReadByte()) != -1)
 							{
-								fileStream.WriteByte((byte)num7);
+								fileStream.WriteByte((byte)dataByte);
 							}
 							fileStream2.Close();
 							fileStream2.Dispose();
@@ -495,14 +489,14 @@ namespace KeyMissionUtility.View
 								return -1;
 							}
 						}
-						bgwCamera.ReportProgress(++num4);
+						bgwCamera.ReportProgress(++progress);
 						if (File.Exists(path + "amari"))
 						{
 							fileStream3 = new FileStream(path + "amari", FileMode.Open, FileAccess.Read);
-							int num8;
-							while ((num8 = fileStream3.ReadByte()) != -1)
+							int dataByte;
+							while ((dataByte = fileStream3.ReadByte()) != -1)
 							{
-								fileStream.WriteByte((byte)num8);
+								fileStream.WriteByte((byte)dataByte);
 							}
 							fileStream3.Close();
 							fileStream3.Dispose();
@@ -558,22 +552,20 @@ namespace KeyMissionUtility.View
 		{
 			lock (syncPtpObject)
 			{
-				int operation = 4106;
 				int[] param = new int[3]{(int)objinfoId, 0, 0};
 				uint result;
-				XcSendOperation((ushort)operation, param, 1, data, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
-				// While the reply is 8201, the thumbnail request is sent again with no delay or
+				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETTHUMB, param, 1, data, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+				// While the reply is INVALIDOBJECTHANDLE, the thumbnail request is sent again with no delay or
 				// limit. Only a success answer is saved.
-				if (result == 8201)
+				if (result == (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE)
 				{
-					while (result == 8201)
+					while (result == (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE)
 					{
-						int operation2 = 4106;
 						int[] param2 = new int[3]{(int)objinfoId, 0, 0};
-						XcSendOperation((ushort)operation2, param2, 1, data, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETTHUMB, param2, 1, data, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
 					}
 				}
-				if (result != 8193)
+				if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 				{
 					return 1;
 				}
@@ -591,9 +583,9 @@ namespace KeyMissionUtility.View
 				switch (type)
 				{
 				case MTP_FORMATCODE.MTP_FORMATCODE_ALLIMAGES:
-					return ptpObjType == 14337 || ptpObjType == 47490 || ptpObjType == 12299;
+					return ptpObjType == (ushort)MTP_FORMATCODE.MTP_FORMATCODE_IMAGE_EXIF || ptpObjType == (ushort)MTP_FORMATCODE.MTP_FORMATCODE_MP4 || ptpObjType == (ushort)MTP_FORMATCODE.MTP_FORMATCODE_MPEG;
 				case MTP_FORMATCODE.MTP_FORMATCODE_ASSOCIATION:
-					return ptpObjType == 12289;
+					return ptpObjType == (ushort)MTP_FORMATCODE.MTP_FORMATCODE_ASSOCIATION;
 				default:
 					return false;
 				}
@@ -614,7 +606,6 @@ namespace KeyMissionUtility.View
 						return -1;
 					}
 					byte[] array = new byte[GlobelDefine.MAX_LEN];
-					int operation = 4103;
 					uint[] param = new uint[3]
 					{
 						uint.MaxValue,
@@ -622,10 +613,10 @@ namespace KeyMissionUtility.View
 						parentObjId
 					};
 					uint result;
-					XcSendOperation((ushort)operation, param, 3, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+					XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTHANDLES, param, 3, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
 					// Only a result of 0 marks the device as disconnected. Other failure codes go
 					// on to parse the handle array.
-					if (result != 8193 && result == 0)
+					if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK && result == 0)
 					{
 						m_bConnectDevice = false;
 						m_bConnectDeviceForSetting = false;
@@ -639,17 +630,16 @@ namespace KeyMissionUtility.View
 						for (int i = 1; (long)i <= (long)unchecked((ulong)BitConverter.ToUInt32(array, 0)); i++)
 						{
 							uint objInfoId = BitConverter.ToUInt32(array, i * 4);
-							int operation2 = 4104;
 							uint[] param2 = new uint[3]
 							{
 								objInfoId,
 								0,
 								0
 							};
-							XcSendOperation((ushort)operation2, param2, 1, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
-							if (result != 8193)
+							XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTINFO, param2, 1, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+							if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 							{
-								if (result == 8201)
+								if (result == (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE)
 								{
 									return 1;
 								}
@@ -793,10 +783,9 @@ namespace KeyMissionUtility.View
 													m_deviceName = text;
 												}
 												byte[] array = new byte[GlobelDefine.MAX_LEN];
-												int operation = 4097;
 												int[] param = new int[3];
 												uint result;
-												XcSendOperation((ushort)operation, param, 0, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+												XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param, 0, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
 												PTP_DeviceInfo pTP_DeviceInfo = new PTP_DeviceInfo(ref array);
 												DeviceVersion = pTP_DeviceInfo.DeviceVersion;
 												m_deviceName_first = string.Empty;
@@ -814,10 +803,9 @@ namespace KeyMissionUtility.View
 												m_deviceName = text;
 											}
 											byte[] array2 = new byte[GlobelDefine.MAX_LEN];
-											int operation2 = 4097;
 											int[] param2 = new int[3];
 											uint result2;
-											XcSendOperation((ushort)operation2, param2, 0, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result2);
+											XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param2, 0, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result2);
 											PTP_DeviceInfo pTP_DeviceInfo2 = new PTP_DeviceInfo(ref array2);
 											DeviceVersion = pTP_DeviceInfo2.DeviceVersion;
 											m_SerialNumber = pTP_DeviceInfo2.SerialNumber;
@@ -913,10 +901,9 @@ namespace KeyMissionUtility.View
 													m_deviceName = text;
 												}
 												byte[] array = new byte[GlobelDefine.MAX_LEN];
-												int operation = 4097;
 												int[] param = new int[3];
 												uint result;
-												XcSendOperation((ushort)operation, param, 0, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+												XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param, 0, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
 												PTP_DeviceInfo pTP_DeviceInfo = new PTP_DeviceInfo(ref array);
 												DeviceVersion = pTP_DeviceInfo.DeviceVersion;
 												m_deviceName_first = string.Empty;
@@ -934,10 +921,9 @@ namespace KeyMissionUtility.View
 												m_deviceName = text;
 											}
 											byte[] array2 = new byte[GlobelDefine.MAX_LEN];
-											int operation2 = 4097;
 											int[] param2 = new int[3];
 											uint result2;
-											XcSendOperation((ushort)operation2, param2, 0, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result2);
+											XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param2, 0, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result2);
 											PTP_DeviceInfo pTP_DeviceInfo2 = new PTP_DeviceInfo(ref array2);
 											DeviceVersion = pTP_DeviceInfo2.DeviceVersion;
 											m_SerialNumber = pTP_DeviceInfo2.SerialNumber;
