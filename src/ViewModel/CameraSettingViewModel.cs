@@ -23,7 +23,7 @@ namespace KeyMissionUtility.ViewModel
         [DllImport("XcMtpApi.dll", CallingConvention = CallingConvention.Cdecl,
                         CharSet = CharSet.Ansi)]
         public static extern int XcSendOperation(
-                                ushort wOpCode, // Operation Code// Operation Code
+                                ushort wOpCode, // Operation Code
                                 int[] pOpParam, //Operation parameter area
                                 int lOpParamNum, //Number of operation parameters
                                 ref uint lpData, // Write data storage destination
@@ -294,7 +294,7 @@ namespace KeyMissionUtility.ViewModel
                 // interval uses bit 8.
                 uiData = (uint)GlobelDefine.VIDEO_SUPERLAPSE_SPEED[UpdateData.SuperLapseIndex];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD322, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -312,7 +312,7 @@ namespace KeyMissionUtility.ViewModel
                 // lookup, unlike the other properties.
                 uiData = (uint)(UpdateData.LoopTime);
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD323, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -328,7 +328,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.VIDEO_LAPSE_TIME[UpdateData.TimeLapsIndex];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD324, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -349,7 +349,7 @@ namespace KeyMissionUtility.ViewModel
                 {
                     uiData = (uint)GlobelDefine.VIDEO_RESOLUTION[UpdateData.ResolutionIndex];
                     XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD0A0, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -363,7 +363,7 @@ namespace KeyMissionUtility.ViewModel
                 {
                     uiData = (uint)GlobelDefine.VIDEO_RESOLUTION170[UpdateData.ResolutionIndex];
                     XcSendOperationWrap(
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD0A0, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -385,7 +385,7 @@ namespace KeyMissionUtility.ViewModel
                 {
                     uiData = (uint)GlobelDefine.AEL[UpdateData.AELIndex];
                     XcSendOperationWrap( 
-                               (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                               (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                                new int[3] { 0xD349, 0, 0 }, //Operation parameter area
                                1, //Number of operation parameters
                                ref uiData, // Write data storage destination
@@ -404,7 +404,7 @@ namespace KeyMissionUtility.ViewModel
                 {
                     uiData = (uint)GlobelDefine.AEL[UpdateData.AELIndex];
                     XcSendOperationWrap( 
-                               (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                               (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                                new int[3] { 0xD349, 0, 0 }, //Operation parameter area
                                1, //Number of operation parameters
                                ref uiData, // Write data storage destination
@@ -421,7 +421,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.VIDEO_FORMAT_STANDARD[UpdateData.TVStandardIndex];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD325, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -441,7 +441,7 @@ namespace KeyMissionUtility.ViewModel
                 {
                     uiData = (uint)GlobelDefine.MOVIE_WIND_NOISE_REDUCTION[UpdateData.NoiseReduceIndex];
                     XcSendOperationWrap( 
-                               (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                               (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                                new int[3] { 0xD0AA, 0, 0 }, //Operation parameter area
                                1, //Number of operation parameters
                                ref uiData, // Write data storage destination
@@ -458,7 +458,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.IMAGE_SIZE[UpdateData.PixelSizeIndex];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD326, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -474,7 +474,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.ELECTRONICVR[UpdateData.ElectronicVR];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD314, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -493,7 +493,7 @@ namespace KeyMissionUtility.ViewModel
                 {
                     uiData = (uint)GlobelDefine.STILLCAPTUREMODE[UpdateData.StillCaptureMode];
                     XcSendOperationWrap( 
-                               (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                               (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                                new int[3] { 0x5013, 0, 0 }, //Operation parameter area
                                1, //Number of operation parameters
                                ref uiData, // Write data storage destination
@@ -507,7 +507,7 @@ namespace KeyMissionUtility.ViewModel
                 {
                     uiData = (uint)GlobelDefine.STILLCAPTUREMODE[UpdateData.StillCaptureMode];
                     XcSendOperationWrap(
-                               (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                               (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                                new int[3] { 0x5013, 0, 0 }, //Operation parameter area
                                1, //Number of operation parameters
                                ref uiData, // Write data storage destination
@@ -526,7 +526,7 @@ namespace KeyMissionUtility.ViewModel
                 // The model field is the position in the table, not the timer value.
                 uiData = (uint)GlobelDefine.MOVIEWITHIMAGETIMER[UpdateData.MovieWithImageTimer];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD348, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -577,7 +577,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.ACTIVE_DLIGHTING[UpdateData.ActDLightIndex];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD327, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -593,7 +593,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.WATERMODE[UpdateData.WaterMode];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD321, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -611,7 +611,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.IMAGE_COLOR[UpdateData.ColorIndex];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD328, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -673,7 +673,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.SYNC_TIME_WITH_SMARTPHONE[UpdateData.SynchronousIndex];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD329, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -689,7 +689,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.BUTTON_SOUND_VOL[UpdateData.OprtnSoundIndex];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD320, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -705,7 +705,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.AUTO_POWER_OFF[UpdateData.AutoPowerOffIndex];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD331, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -737,7 +737,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.CHARGE_WITH_PC[UpdateData.PCConnectChargeIndex];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD333, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -753,7 +753,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.GET_LOCATION_FROM_SMARTPHONE[UpdateData.SmartPhoneFromIndex];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD334, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -769,7 +769,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.AUTO_SEND_PIC_AFTER_CAPTURE[UpdateData.PictureSendIndex];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD335, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -788,7 +788,7 @@ namespace KeyMissionUtility.ViewModel
                 // there) from different model fields.
                 uiData = (uint)GlobelDefine.ENABLE_BT_IN_POWEROFF[UpdateData.PowerOffCmmIndex];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD347, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -804,7 +804,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.DISPLAYDATEFORMAT[UpdateData.DisplayDateFormat];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD330, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -820,7 +820,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.BUTTON_STATUS_IN_MOVIEW_CAPTURE[UpdateData.btnControl];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xDF65, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -838,7 +838,7 @@ namespace KeyMissionUtility.ViewModel
                 // one-byte body properties.
                 uiData = (uint)GlobelDefine.MONITOR_POWEROFF_IN_MOVIE_CAPTURE[UpdateData.lcdAutoOff];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xDF66, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -854,7 +854,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.UPDOWNSENSOR[UpdateData.inverted];
                 XcSendOperationWrap(
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD319, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -872,7 +872,7 @@ namespace KeyMissionUtility.ViewModel
                 // MENULANGUAGE.
                 uiData = (uint)GlobelDefine.MENULANGUAGE[UpdateData.language];
                 XcSendOperationWrap(
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD34F, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -888,7 +888,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.IMAGEREVIEWSTATUS[UpdateData.imageReviewStatus];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD34A, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -904,7 +904,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.MONITORBRIGHTNESS[UpdateData.monitorBrightness];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD34B, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -920,7 +920,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.MONITOR[UpdateData.monitor];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD34C, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -936,7 +936,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.REMOTECONTROLLERSTATUS[UpdateData.remoteControllerStatus];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD344, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -952,7 +952,7 @@ namespace KeyMissionUtility.ViewModel
             {
                 uiData = (uint)GlobelDefine.REMOTECONTROLFUNCTIONBUTTON[UpdateData.remoteControlFunctionButton];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD34E, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -969,7 +969,7 @@ namespace KeyMissionUtility.ViewModel
                 // The auto upload type is declared as a two-byte value (VT_UI2).
                 uiData = (uint)GlobelDefine.AUTOUPLOADIMAGETYPE[UpdateData.pictureTrans];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD350, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -987,7 +987,7 @@ namespace KeyMissionUtility.ViewModel
                 // property 0xD346.
                 uiData = (uint)GlobelDefine.ENABLE_BT_IN_POWEROFF[UpdateData.BluetoohComIndex];
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD346, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            ref uiData, // Write data storage destination
@@ -1023,7 +1023,7 @@ namespace KeyMissionUtility.ViewModel
             PTP_String ssidPtpStr = new PTP_String(ref ssidStr);
             byte[] bySsid = ssidPtpStr.GetBytes_without_Header();
             XcSendOperationWrap( 
-                       (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                       (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                        new int[3] { 0xD338, 0, 0 }, //Operation parameter area
                        1, //Number of operation parameters
                        bySsid, // Write data storage destination
@@ -1037,7 +1037,7 @@ namespace KeyMissionUtility.ViewModel
 
             // Upload and set secure method
             XcSendOperationWrap( 
-                       (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                       (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                        new int[3] { 0xD339, 0, 0 }, //Operation parameter area
                        1, //Number of operation parameters
                        ref secureMethod, // Write data storage destination
@@ -1049,7 +1049,7 @@ namespace KeyMissionUtility.ViewModel
 
             // Upload and set channel
             XcSendOperationWrap( 
-                       (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                       (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                        new int[3] { 0xD341, 0, 0 }, //Operation parameter area
                        1, //Number of operation parameters
                        ref channel, // Write data storage destination
@@ -1068,7 +1068,7 @@ namespace KeyMissionUtility.ViewModel
                 PTP_String sbPtpStr = new PTP_String(ref SubnetMask);
                 byte[] bySb = sbPtpStr.GetBytes_without_Header();
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD343, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            bySb, // Write data storage destination
@@ -1082,7 +1082,7 @@ namespace KeyMissionUtility.ViewModel
                 PTP_String dhcpPtpStr = new PTP_String(ref DhcpServer);
                 byte[] byDhcp = dhcpPtpStr.GetBytes_without_Header();
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD342, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            byDhcp, // Write data storage destination
@@ -1099,7 +1099,7 @@ namespace KeyMissionUtility.ViewModel
                 PTP_String pwdPtpStr = new PTP_String(ref PassWord);
                 byte[] byPwd = pwdPtpStr.GetBytes_without_Header();
                 XcSendOperationWrap( 
-                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                           (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                            new int[3] { 0xD340, 0, 0 }, //Operation parameter area
                            1, //Number of operation parameters
                            byPwd, // Write data storage destination
@@ -1130,7 +1130,7 @@ namespace KeyMissionUtility.ViewModel
             PTP_String dtPtpStr = new PTP_String(ref dateTime);
             byte[] byDt = dtPtpStr.GetBytes_without_Header();
             XcSendOperationWrap( 
-                       (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code// Operation Code
+                       (ushort)KMPTPOPERATIONCODE.S1_SET_PROP_VALUE, // Operation Code
                        new int[3] { 0x5011, 0, 0 }, //Operation parameter area
                        1, //Number of operation parameters
                        byDt, // Write data storage destination
