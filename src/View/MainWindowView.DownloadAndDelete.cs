@@ -865,7 +865,7 @@ namespace KeyMissionUtility.View
 							// only JPEG-type names, together with a companion named
 							// "<id>_<name>.mp4", where the full JPEG name includes its extension.
 							// Other files are left in place.
-							if (lstPTP_ObjectInfoSelected[iCount].ExtensionId != 12288)
+							if (lstPTP_ObjectInfoSelected[iCount].ExtensionId != (int)MTP_FORMATCODE.MTP_FORMATCODE_UNDEFINED)
 							{
 								fileNameSubstring = fileName.ToUpper();
 								fileNameSubstring = fileNameSubstring.Substring(fileNameSubstring.IndexOf("_") + 1);
@@ -886,7 +886,7 @@ namespace KeyMissionUtility.View
 
 
 
-						if (lstPTP_ObjectInfoSelected[iCount].ExtensionId != 12288)
+						if (lstPTP_ObjectInfoSelected[iCount].ExtensionId != (int)MTP_FORMATCODE.MTP_FORMATCODE_UNDEFINED)
 						{
 							fileNameSubstring = fileName.ToUpper();
 							fileNameSubstring = fileNameSubstring.Substring(fileNameSubstring.IndexOf("_") + 1);
@@ -1056,7 +1056,7 @@ namespace KeyMissionUtility.View
 
 						}
 
-						if (lstPTP_ObjectInfoSelected[iCount].ExtensionId != 12288)
+						if (lstPTP_ObjectInfoSelected[iCount].ExtensionId != (int)MTP_FORMATCODE.MTP_FORMATCODE_UNDEFINED)
 						{
 							fileNameSubstring = fileName.ToUpper();
 							if (Path.GetExtension(fileNameSubstring) == ".JPG" || Path.GetExtension(fileNameSubstring) == ".JPE" || Path.GetExtension(fileNameSubstring) == ".JPEG")
