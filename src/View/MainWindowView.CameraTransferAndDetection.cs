@@ -714,12 +714,12 @@ namespace KeyMissionUtility.View
 
 		public static unsafe string GetRegistryProperty(IntPtr PnPHandle, ref SetupAPI.SP_DEVINFO_DATA DeviceInfoData, SetupAPI.RegPropertyType Property)
 		{
-			int num = 0;
-			SetupAPI.DATA_BUFFER dATA_BUFFER = default(SetupAPI.DATA_BUFFER);
+			int requiredSize = 0;
+			SetupAPI.DATA_BUFFER buffer = default(SetupAPI.DATA_BUFFER);
 			// The property is read into a fixed 1024-byte buffer, and the call's result is not
 			// checked.
-			SetupAPI.SetupDiGetDeviceRegistryProperty(PnPHandle, ref DeviceInfoData, Property, null, ref dATA_BUFFER, 1024, ref num);
-			return dATA_BUFFER.Buffer;
+			SetupAPI.SetupDiGetDeviceRegistryProperty(PnPHandle, ref DeviceInfoData, Property, null, ref buffer, 1024, ref requiredSize);
+			return buffer.Buffer;
 		}
 
 		public void DetectDevice(bool isFirstCheck, IntPtr lparam)
@@ -730,57 +730,55 @@ namespace KeyMissionUtility.View
 				{
 					if (!m_bConnectDevice)
 					{
-						uint num = 0u;
-						int num2 = -1;
+						uint deviceCount = 0u;
+						int ret = -1;
 						// Enumeration is tried up to 100 times, 10 ms apart, which allows about
 						// one second for the camera to appear.
 						for (int i = 0; i < 100; i++)
 						{
-							num2 = XcEnumerateAllDevices(-1, ref num);
-							if (num2 == 0 && num > 0)
+							ret = XcEnumerateAllDevices(-1, ref deviceCount);
+							if (ret == 0 && deviceCount > 0)
 							{
 								break;
 							}
 							Thread.Sleep(10);
 						}
-						if (num2 == 0 && num > 0)
+						if (ret == 0 && deviceCount > 0)
 						{
 							// Each device name takes a 512-byte slot in the allocated block.
-							IntPtr intPtr = Marshal.AllocHGlobal(512 * (int)num);
-							num2 = XcEnumerateAllDevices_2(num, intPtr);
-							if (num2 >= 0)
+							IntPtr deviceNames = Marshal.AllocHGlobal(512 * (int)deviceCount);
+							ret = XcEnumerateAllDevices_2(deviceCount, deviceNames);
+							if (ret >= 0)
 							{
-								uint num3 = 0u;
-								int num4 = 0;
-								num3 = 0u;
-								num4 = 0;
-								while (num3 < num)
+								uint deviceIndex = 0u;
+								int nameOffset = 0;
+								while (deviceIndex < deviceCount)
 								{
-									string text = Marshal.PtrToStringAuto(intPtr + num4);
+									string name = Marshal.PtrToStringAuto(deviceNames + nameOffset);
 									// DeviceNameA is accepted for connection but is stored as
 									// DeviceNameB, so later code sees only DeviceName or
 									// DeviceNameB.
-									if (GlobelDefine.DeviceName.Equals(text) || GlobelDefine.DeviceNameB.Equals(text) || GlobelDefine.DeviceNameA.Equals(text))
+									if (GlobelDefine.DeviceName.Equals(name) || GlobelDefine.DeviceNameB.Equals(name) || GlobelDefine.DeviceNameA.Equals(name))
 									{
-										num2 = XcChooseDevice(num3);
-										if (num2 >= 0)
+										ret = XcChooseDevice(deviceIndex);
+										if (ret >= 0)
 										{
 											// A match with m_deviceName_first also clears that
 											// name, so the branch for it runs only once.
-											if (text.Equals(m_deviceName_first))
+											if (name.Equals(m_deviceName_first))
 											{
 												m_bConnectDeviceForSetting = true;
 												// m_bConnectDevice depends on a DCIM folder being
 												// present, while the settings flag is set as soon as
 												// the device is chosen.
 												m_bConnectDevice = GetDCIMFolderExistence();
-												if (GlobelDefine.DeviceNameA.Equals(text))
+												if (GlobelDefine.DeviceNameA.Equals(name))
 												{
 													m_deviceName = GlobelDefine.DeviceNameB;
 												}
 												else
 												{
-													m_deviceName = text;
+													m_deviceName = name;
 												}
 												byte[] array = new byte[GlobelDefine.MAX_LEN];
 												int[] param = new int[3];
@@ -794,13 +792,13 @@ namespace KeyMissionUtility.View
 											}
 											m_bConnectDeviceForSetting = true;
 											m_bConnectDevice = GetDCIMFolderExistence();
-											if (GlobelDefine.DeviceNameA.Equals(text))
+											if (GlobelDefine.DeviceNameA.Equals(name))
 											{
 												m_deviceName = GlobelDefine.DeviceNameB;
 											}
 											else
 											{
-												m_deviceName = text;
+												m_deviceName = name;
 											}
 											byte[] array2 = new byte[GlobelDefine.MAX_LEN];
 											int[] param2 = new int[3];
@@ -812,11 +810,11 @@ namespace KeyMissionUtility.View
 											break;
 										}
 									}
-									num3++;
-									num4 += 512;
+									deviceIndex++;
+									nameOffset += 512;
 								}
 							}
-							Marshal.FreeHGlobal(intPtr);
+							Marshal.FreeHGlobal(deviceNames);
 							// Event callbacks are registered only when a DCIM folder was found.
 							// Otherwise they are unregistered.
 							if (m_bConnectDevice)
@@ -859,46 +857,44 @@ namespace KeyMissionUtility.View
 				{
 					if (!m_bConnectDevice)
 					{
-						uint num = 0u;
-						int num2 = -1;
+						uint deviceCount = 0u;
+						int ret = -1;
 						for (int i = 0; i < 100; i++)
 						{
-							num2 = XcEnumerateAllDevices(-1, ref num);
-							if (num2 == 0 && num > 0)
+							ret = XcEnumerateAllDevices(-1, ref deviceCount);
+							if (ret == 0 && deviceCount > 0)
 							{
 								break;
 							}
 							Thread.Sleep(10);
 						}
-						if (num2 == 0 && num > 0)
+						if (ret == 0 && deviceCount > 0)
 						{
-							IntPtr intPtr = Marshal.AllocHGlobal(512 * (int)num);
-							num2 = XcEnumerateAllDevices_2(num, intPtr);
-							if (num2 >= 0)
+							IntPtr deviceNames = Marshal.AllocHGlobal(512 * (int)deviceCount);
+							ret = XcEnumerateAllDevices_2(deviceCount, deviceNames);
+							if (ret >= 0)
 							{
-								uint num3 = 0u;
-								int num4 = 0;
-								num3 = 0u;
-								num4 = 0;
-								while (num3 < num)
+								uint deviceIndex = 0u;
+								int nameOffset = 0;
+								while (deviceIndex < deviceCount)
 								{
-									string text = Marshal.PtrToStringAuto(intPtr + num4);
-									if (GlobelDefine.DeviceName.Equals(text) || GlobelDefine.DeviceNameB.Equals(text) || GlobelDefine.DeviceNameA.Equals(text))
+									string name = Marshal.PtrToStringAuto(deviceNames + nameOffset);
+									if (GlobelDefine.DeviceName.Equals(name) || GlobelDefine.DeviceNameB.Equals(name) || GlobelDefine.DeviceNameA.Equals(name))
 									{
-										num2 = XcChooseDevice(num3);
-										if (num2 >= 0)
+										ret = XcChooseDevice(deviceIndex);
+										if (ret >= 0)
 										{
-											if (text.Equals(m_deviceName_first))
+											if (name.Equals(m_deviceName_first))
 											{
 												m_bConnectDeviceForSetting = true;
 												m_bConnectDevice = GetDCIMFolderExistence();
-												if (GlobelDefine.DeviceNameA.Equals(text))
+												if (GlobelDefine.DeviceNameA.Equals(name))
 												{
 													m_deviceName = GlobelDefine.DeviceNameB;
 												}
 												else
 												{
-													m_deviceName = text;
+													m_deviceName = name;
 												}
 												byte[] array = new byte[GlobelDefine.MAX_LEN];
 												int[] param = new int[3];
@@ -912,13 +908,13 @@ namespace KeyMissionUtility.View
 											}
 											m_bConnectDeviceForSetting = true;
 											m_bConnectDevice = GetDCIMFolderExistence();
-											if (GlobelDefine.DeviceNameA.Equals(text))
+											if (GlobelDefine.DeviceNameA.Equals(name))
 											{
 												m_deviceName = GlobelDefine.DeviceNameB;
 											}
 											else
 											{
-												m_deviceName = text;
+												m_deviceName = name;
 											}
 											byte[] array2 = new byte[GlobelDefine.MAX_LEN];
 											int[] param2 = new int[3];
@@ -930,11 +926,11 @@ namespace KeyMissionUtility.View
 											break;
 										}
 									}
-									num3++;
-									num4 += 512;
+									deviceIndex++;
+									nameOffset += 512;
 								}
 							}
-							Marshal.FreeHGlobal(intPtr);
+							Marshal.FreeHGlobal(deviceNames);
 							if (m_bConnectDevice)
 							{
 								Camera_Enable(isFirstCheck);
