@@ -22,10 +22,10 @@ namespace KeyMissionUtility.View
 		{
 			lock (syncPtpObject)
 			{
-				byte[] array = new byte[GlobelDefine.MAX_LEN];
+				byte[] objectInfo = new byte[GlobelDefine.MAX_LEN];
 				uint[] param = new uint[3]{objinfoId, 0, 0};
 				uint result;
-				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTINFO, param, 1, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTINFO, param, 1, objectInfo, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
 				// Only OK counts as success. INVALIDOBJECTHANDLE returns 1 with no files touched, and any other
 				// code throws to the caller.
 				if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
@@ -38,7 +38,7 @@ namespace KeyMissionUtility.View
 				}
 				// The object size is read as a little-endian 32-bit value from bytes 8 to 11 of
 				// the object-info reply. A size of 0 skips every chunk request below.
-				uint objectSize = (uint)((int)array[8] + (int)checked((uint)array[9] << 8) + (int)checked((uint)array[10] << 16) + (int)checked((uint)array[11] << 24));
+				uint objectSize = (uint)((int)objectInfo[8] + (int)checked((uint)objectInfo[9] << 8) + (int)checked((uint)objectInfo[10] << 16) + (int)checked((uint)objectInfo[11] << 24));
 				// The object is split into whole chunks of IMAGE_MAX_LEN plus a remainder. For
 				// example, with a chunk length of 1000 and a size of 2500, chunkCount is 2 and
 				// remainderSize is 500.
@@ -61,7 +61,7 @@ namespace KeyMissionUtility.View
 					while (chunkIndex < chunkCount)
 					{
 						bgwCamera.ReportProgress(++iCount, iRecCount);
-						byte[] array2 = new byte[GlobelDefine.IMAGE_MAX_LEN];
+						byte[] chunkData = new byte[GlobelDefine.IMAGE_MAX_LEN];
 						// The offset is chunk length times index, computed in a checked block. An
 						// offset that passes int.MaxValue throws OverflowException instead of
 						// wrapping.
@@ -71,7 +71,7 @@ namespace KeyMissionUtility.View
 							(int)GlobelDefine.IMAGE_MAX_LEN * chunkIndex,
 							(int)GlobelDefine.IMAGE_MAX_LEN
 						};
-						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param2, 3, array2, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param2, 3, chunkData, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
 						if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 						{
 							if (result == (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE)
@@ -88,15 +88,15 @@ namespace KeyMissionUtility.View
 						BinaryWriter binaryWriter = new BinaryWriter(File.OpenWrite(path + chunkIndex));
 						try
 						{
-							binaryWriter.Write(array2);
+							binaryWriter.Write(chunkData);
 						}
 						catch
 						{
 							// The retry loop only ends once the dialog call and the optional
 							// second write finish without throwing. A throw inside the loop shows
 							// the dialog again; No gives the transfer up.
-							bool flag = true;
-							while (flag)
+							bool retry = true;
+							while (retry)
 							{
 								try
 								{
@@ -119,7 +119,7 @@ namespace KeyMissionUtility.View
 									}
 									if (dialogResult == System.Windows.Forms.DialogResult.Yes)
 									{
-										binaryWriter.Write(array2);
+										binaryWriter.Write(chunkData);
 									}
 									else
 									{
@@ -129,7 +129,7 @@ namespace KeyMissionUtility.View
 										deleteFile(g_TempImage);
 										return -1;
 									}
-									flag = false;
+									retry = false;
 								}
 								catch
 								{
@@ -158,14 +158,14 @@ namespace KeyMissionUtility.View
 						bgwCamera.ReportProgress(++iCount, iRecCount);
 						// The remainder request asks for exactly remainderSize bytes, starting at the
 						// offset just past the last full chunk.
-						byte[] array3 = new byte[remainderSize];
+						byte[] remainderData = new byte[remainderSize];
 						uint[] param3 = new uint[3]
 						{
 							objinfoId,
 							(uint)(GlobelDefine.IMAGE_MAX_LEN * chunkCount),
 							remainderSize
 						};
-						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param3, 3, array3, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param3, 3, remainderData, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
 						// Here INVALIDOBJECTHANDLE is not treated apart from other failures: any non-success code
 						// cancels and clears the temporary folder.
 						if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
@@ -177,12 +177,12 @@ namespace KeyMissionUtility.View
 						BinaryWriter binaryWriter2 = new BinaryWriter(File.OpenWrite(path + "amari"));
 						try
 						{
-							binaryWriter2.Write(array3);
+							binaryWriter2.Write(remainderData);
 						}
 						catch
 						{
-							bool flag2 = true;
-							while (flag2)
+							bool retry = true;
+							while (retry)
 							{
 								try
 								{
@@ -202,7 +202,7 @@ namespace KeyMissionUtility.View
 									}
 									if (dialogResult2 == System.Windows.Forms.DialogResult.Yes)
 									{
-										binaryWriter2.Write(array3);
+										binaryWriter2.Write(remainderData);
 									}
 									else
 									{
@@ -211,7 +211,7 @@ namespace KeyMissionUtility.View
 										deleteFile(g_TempImage);
 										return -1;
 									}
-									flag2 = false;
+									retry = false;
 								}
 								catch
 								{
@@ -240,8 +240,8 @@ namespace KeyMissionUtility.View
 						// again from the kept chunk files into an emptied dstPath.
 						if (mergeResult == -2)
 						{
-							bool flag3 = true;
-							while (flag3)
+							bool retry = true;
+							while (retry)
 							{
 								try
 								{
@@ -268,7 +268,7 @@ namespace KeyMissionUtility.View
 										// method at once.
 										if (mergeResult != -2)
 										{
-											flag3 = false;
+											retry = false;
 										}
 										if (mergeResult != -1)
 										{
@@ -277,7 +277,7 @@ namespace KeyMissionUtility.View
 										return mergeResult;
 									}
 									// Declining the retry gives up with -1.
-									flag3 = false;
+									retry = false;
 									deleteFile(g_TempImage);
 									return -1;
 								}
@@ -380,10 +380,10 @@ namespace KeyMissionUtility.View
 		{
 			lock (syncPtpObject)
 			{
-				byte[] array = new byte[GlobelDefine.MAX_LEN];
+				byte[] objectInfo = new byte[GlobelDefine.MAX_LEN];
 				uint[] param = new uint[3]{objinfoId, 0, 0};
 				uint result;
-				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTINFO, param, 1, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+				XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTINFO, param, 1, objectInfo, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
 				if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 				{
 					if (result == (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE)
@@ -392,7 +392,7 @@ namespace KeyMissionUtility.View
 					}
 					throw new IOException();
 				}
-				uint objectSize = (uint)((int)array[8] + (int)checked((uint)array[9] << 8) + (int)checked((uint)array[10] << 16) + (int)checked((uint)array[11] << 24));
+				uint objectSize = (uint)((int)objectInfo[8] + (int)checked((uint)objectInfo[9] << 8) + (int)checked((uint)objectInfo[10] << 16) + (int)checked((uint)objectInfo[11] << 24));
 				uint chunkCount = checked((uint)unchecked((long)objectSize / GlobelDefine.IMAGE_MAX_LEN));
 				uint remainderSize = checked((uint)unchecked((long)objectSize % GlobelDefine.IMAGE_MAX_LEN));
 				int progress = 0;
@@ -412,14 +412,14 @@ namespace KeyMissionUtility.View
 					for (int i = 0; i < chunkCount; i++)
 					{
 						bgwCamera.ReportProgress(++progress);
-						byte[] array2 = new byte[GlobelDefine.IMAGE_MAX_LEN];
+						byte[] chunkData = new byte[GlobelDefine.IMAGE_MAX_LEN];
 						int[] param2 = new int[3]
 						{
 							(int)objinfoId,
 							(int)GlobelDefine.IMAGE_MAX_LEN * i,
 							(int)GlobelDefine.IMAGE_MAX_LEN
 						};
-						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param2, 3, array2, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param2, 3, chunkData, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
 						if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 						{
 							if (result == (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE)
@@ -432,7 +432,7 @@ namespace KeyMissionUtility.View
 						}
 						using (BinaryWriter binaryWriter = new BinaryWriter(File.OpenWrite(path + i)))
 						{
-							binaryWriter.Write(array2);
+							binaryWriter.Write(chunkData);
 						}
 						if (bgwCamera.CancellationPending)
 						{
@@ -444,14 +444,14 @@ namespace KeyMissionUtility.View
 					if (remainderSize != 0)
 					{
 						bgwCamera.ReportProgress(++progress);
-						byte[] array3 = new byte[remainderSize];
+						byte[] remainderData = new byte[remainderSize];
 						uint[] param3 = new uint[3]
 						{
 							objinfoId,
 							(uint)(GlobelDefine.IMAGE_MAX_LEN * chunkCount),
 							remainderSize
 						};
-						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param3, 3, array3, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
+						XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETPARTIALOBJECT, param3, 3, remainderData, VARENUM.VT_STREAM, MTP_DIRECTION.DIRECT_RI, out result);
 						if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 						{
 							bgw_e.Cancel = true;
@@ -460,7 +460,7 @@ namespace KeyMissionUtility.View
 						}
 						using (BinaryWriter binaryWriter2 = new BinaryWriter(File.OpenWrite(path + "amari")))
 						{
-							binaryWriter2.Write(array3);
+							binaryWriter2.Write(remainderData);
 						}
 					}
 					FileStream fileStream = null;
@@ -605,7 +605,7 @@ namespace KeyMissionUtility.View
 						ret = new List<PTP_ObjectInfo>();
 						return -1;
 					}
-					byte[] array = new byte[GlobelDefine.MAX_LEN];
+					byte[] handles = new byte[GlobelDefine.MAX_LEN];
 					uint[] param = new uint[3]
 					{
 						uint.MaxValue,
@@ -613,7 +613,7 @@ namespace KeyMissionUtility.View
 						parentObjId
 					};
 					uint result;
-					XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTHANDLES, param, 3, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+					XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTHANDLES, param, 3, handles, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
 					// Only a result of 0 marks the device as disconnected. Other failure codes go
 					// on to parse the handle array.
 					if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK && result == 0)
@@ -622,21 +622,21 @@ namespace KeyMissionUtility.View
 						m_bConnectDeviceForSetting = false;
 						return 1;
 					}
-					byte[] array2 = new byte[GlobelDefine.MAX_LEN];
+					byte[] objectInfo = new byte[GlobelDefine.MAX_LEN];
 					checked
 					{
 						// The handle reply starts with a 32-bit count, followed by that many
 						// 32-bit handles starting at offset 4.
-						for (int i = 1; (long)i <= (long)unchecked((ulong)BitConverter.ToUInt32(array, 0)); i++)
+						for (int i = 1; (long)i <= (long)unchecked((ulong)BitConverter.ToUInt32(handles, 0)); i++)
 						{
-							uint objInfoId = BitConverter.ToUInt32(array, i * 4);
+							uint objInfoId = BitConverter.ToUInt32(handles, i * 4);
 							uint[] param2 = new uint[3]
 							{
 								objInfoId,
 								0,
 								0
 							};
-							XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTINFO, param2, 1, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+							XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETOBJECTINFO, param2, 1, objectInfo, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
 							if (result != (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_OK)
 							{
 								if (result == (uint)MTP_RESPONSECODE.MTP_RESPONSECODE_INVALIDOBJECTHANDLE)
@@ -647,10 +647,10 @@ namespace KeyMissionUtility.View
 							}
 							// The object's format code is the 16-bit value at offset 4 of the
 							// object-info reply.
-							ushort ptpObjType = BitConverter.ToUInt16(array2, 4);
+							ushort ptpObjType = BitConverter.ToUInt16(objectInfo, 4);
 							if (PTP_IsMatchedFormatType(ptpObjType, type))
 							{
-								ret.Add(new PTP_ObjectInfo(ref array2, objInfoId));
+								ret.Add(new PTP_ObjectInfo(ref objectInfo, objInfoId));
 							}
 						}
 					}
@@ -780,14 +780,14 @@ namespace KeyMissionUtility.View
 												{
 													m_deviceName = name;
 												}
-												byte[] array = new byte[GlobelDefine.MAX_LEN];
+												byte[] deviceInfoData = new byte[GlobelDefine.MAX_LEN];
 												int[] param = new int[3];
 												uint result;
-												XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param, 0, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
-												PTP_DeviceInfo pTP_DeviceInfo = new PTP_DeviceInfo(ref array);
-												DeviceVersion = pTP_DeviceInfo.DeviceVersion;
+												XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param, 0, deviceInfoData, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+												PTP_DeviceInfo deviceInfo = new PTP_DeviceInfo(ref deviceInfoData);
+												DeviceVersion = deviceInfo.DeviceVersion;
 												m_deviceName_first = string.Empty;
-												m_SerialNumber = pTP_DeviceInfo.SerialNumber;
+												m_SerialNumber = deviceInfo.SerialNumber;
 												break;
 											}
 											m_bConnectDeviceForSetting = true;
@@ -800,13 +800,13 @@ namespace KeyMissionUtility.View
 											{
 												m_deviceName = name;
 											}
-											byte[] array2 = new byte[GlobelDefine.MAX_LEN];
+											byte[] deviceInfoData2 = new byte[GlobelDefine.MAX_LEN];
 											int[] param2 = new int[3];
 											uint result2;
-											XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param2, 0, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result2);
-											PTP_DeviceInfo pTP_DeviceInfo2 = new PTP_DeviceInfo(ref array2);
-											DeviceVersion = pTP_DeviceInfo2.DeviceVersion;
-											m_SerialNumber = pTP_DeviceInfo2.SerialNumber;
+											XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param2, 0, deviceInfoData2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result2);
+											PTP_DeviceInfo deviceInfo2 = new PTP_DeviceInfo(ref deviceInfoData2);
+											DeviceVersion = deviceInfo2.DeviceVersion;
+											m_SerialNumber = deviceInfo2.SerialNumber;
 											break;
 										}
 									}
@@ -896,14 +896,14 @@ namespace KeyMissionUtility.View
 												{
 													m_deviceName = name;
 												}
-												byte[] array = new byte[GlobelDefine.MAX_LEN];
+												byte[] deviceInfoData = new byte[GlobelDefine.MAX_LEN];
 												int[] param = new int[3];
 												uint result;
-												XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param, 0, array, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
-												PTP_DeviceInfo pTP_DeviceInfo = new PTP_DeviceInfo(ref array);
-												DeviceVersion = pTP_DeviceInfo.DeviceVersion;
+												XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param, 0, deviceInfoData, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result);
+												PTP_DeviceInfo deviceInfo = new PTP_DeviceInfo(ref deviceInfoData);
+												DeviceVersion = deviceInfo.DeviceVersion;
 												m_deviceName_first = string.Empty;
-												m_SerialNumber = pTP_DeviceInfo.SerialNumber;
+												m_SerialNumber = deviceInfo.SerialNumber;
 												break;
 											}
 											m_bConnectDeviceForSetting = true;
@@ -916,13 +916,13 @@ namespace KeyMissionUtility.View
 											{
 												m_deviceName = name;
 											}
-											byte[] array2 = new byte[GlobelDefine.MAX_LEN];
+											byte[] deviceInfoData2 = new byte[GlobelDefine.MAX_LEN];
 											int[] param2 = new int[3];
 											uint result2;
-											XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param2, 0, array2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result2);
-											PTP_DeviceInfo pTP_DeviceInfo2 = new PTP_DeviceInfo(ref array2);
-											DeviceVersion = pTP_DeviceInfo2.DeviceVersion;
-											m_SerialNumber = pTP_DeviceInfo2.SerialNumber;
+											XcSendOperation((ushort)MTP_OPCODE.MTP_OPCODE_GETDEVICEINFO, param2, 0, deviceInfoData2, VARENUM.VT_ARRAY, MTP_DIRECTION.DIRECT_RI, out result2);
+											PTP_DeviceInfo deviceInfo2 = new PTP_DeviceInfo(ref deviceInfoData2);
+											DeviceVersion = deviceInfo2.DeviceVersion;
+											m_SerialNumber = deviceInfo2.SerialNumber;
 											break;
 										}
 									}
