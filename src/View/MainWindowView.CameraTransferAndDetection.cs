@@ -401,7 +401,7 @@ namespace KeyMissionUtility.View
 					// Each chunk is reported twice, once when it is fetched and once when it is
 					// merged, plus slots for the remainder. For example, 2 full chunks give a
 					// maximum of (2 + 1) * 2 = 6.
-					int iMax = (int)unchecked((ulong)(long)chunkCount + 1uL) * 2;
+					int iMax = (int)(chunkCount + 1) * 2;
 					// BeginInvoke returns right away. The maximum may be set after the first
 					// progress reports have arrived.
 					frmLoading.Dispatcher.BeginInvoke(new Action(delegate
@@ -627,7 +627,7 @@ namespace KeyMissionUtility.View
 					{
 						// The handle reply starts with a 32-bit count, followed by that many
 						// 32-bit handles starting at offset 4.
-						for (int i = 1; (long)i <= (long)unchecked((ulong)BitConverter.ToUInt32(handles, 0)); i++)
+						for (int i = 1; i <= BitConverter.ToUInt32(handles, 0); i++)
 						{
 							uint objInfoId = BitConverter.ToUInt32(handles, i * 4);
 							uint[] param2 = new uint[3]
