@@ -562,15 +562,15 @@ namespace KeyMissionUtility.View
                                 string resultName = string.Empty;
                                 string resultSrc = string.Empty;
                                 string resultDst = string.Empty;
-                                string resultDstType = string.Empty;
-                                string rdata1 = string.Empty;
-                                string rtype = string.Empty;
+                                string resultRealPath = string.Empty;
+                                string result360Path = string.Empty;
+                                string resultType = string.Empty;
                                 resultId = resultRow[0].Trim();
                                 resultName = resultRow[1];
                                 resultSrc = resultRow[2];
-                                resultDstType = resultRow[3];
-                                rdata1 = resultRow[4];
-                                rtype = resultRow[5];
+                                resultRealPath = resultRow[3];
+                                result360Path = resultRow[4];
+                                resultType = resultRow[5];
 
                                 // The file is renamed from "Id_FileName" to the plain file name.
                                 // An existing file with that name is deleted first, since
@@ -592,13 +592,13 @@ namespace KeyMissionUtility.View
 
                                             // For 360 images the Mrk1 and Mrk2 values are put back
                                             // in the opposite order from other file types.
-                                            if (rtype == THUMBNAIL_FILETYPE_360_IMAGE)
+                                            if (resultType == THUMBNAIL_FILETYPE_360_IMAGE)
                                             {
-                                                ViewFileMediaCamera(listMediaCamera, new LVData { FileId = uint.Parse(resultId), Name = resultName, Pic = resultName, Mrk1 = rdata1, Mrk2 = resultDstType, Type = rtype }, false);
+                                                ViewFileMediaCamera(listMediaCamera, new LVData { FileId = uint.Parse(resultId), Name = resultName, Pic = resultName, Mrk1 = result360Path, Mrk2 = resultRealPath, Type = resultType }, false);
                                             }
                                             else
                                             {
-                                                ViewFileMediaCamera(listMediaCamera, new LVData { FileId = uint.Parse(resultId), Name = resultName, Pic = resultName, Mrk1 = resultDstType, Mrk2 = rdata1, Type = rtype }, false);
+                                                ViewFileMediaCamera(listMediaCamera, new LVData { FileId = uint.Parse(resultId), Name = resultName, Pic = resultName, Mrk1 = resultRealPath, Mrk2 = result360Path, Type = resultType }, false);
                                             }
                                         }
 
@@ -1055,15 +1055,15 @@ namespace KeyMissionUtility.View
                             string resultName = string.Empty;
                             string resultSrc = string.Empty;
                             string resultDst = string.Empty;
-                            string resultDstType = string.Empty;
-                            string rdata1 = string.Empty;
-                            string rtype = string.Empty;
+                            string resultRealPath = string.Empty;
+                            string result360Path = string.Empty;
+                            string resultType = string.Empty;
                             resultId = resultRow[0].Trim();
                             resultName = resultRow[1];
                             resultSrc = resultRow[2];
-                            resultDstType = resultRow[3];
-                            rdata1 = resultRow[4];
-                            rtype = resultRow[5];
+                            resultRealPath = resultRow[3];
+                            result360Path = resultRow[4];
+                            resultType = resultRow[5];
 
                             resultDst = globalPathFolderCameraLocal + "\\" + resultName;
                             if (System.IO.File.Exists(resultDst))
@@ -1079,13 +1079,13 @@ namespace KeyMissionUtility.View
                                     if (listMediaCamera.SelectedItems.Count == 1 && isChecked == true)
                                     {
 
-                                        if (rtype == THUMBNAIL_FILETYPE_360_IMAGE)
+                                        if (resultType == THUMBNAIL_FILETYPE_360_IMAGE)
                                         {
-                                            ViewFileMediaCamera(listMediaCamera, new LVData { FileId = uint.Parse(resultId), Name = resultName, Pic = resultName, Mrk1 = rdata1, Mrk2 = resultDstType, Type = rtype }, false);
+                                            ViewFileMediaCamera(listMediaCamera, new LVData { FileId = uint.Parse(resultId), Name = resultName, Pic = resultName, Mrk1 = result360Path, Mrk2 = resultRealPath, Type = resultType }, false);
                                         }
                                         else
                                         {
-                                            ViewFileMediaCamera(listMediaCamera, new LVData { FileId = uint.Parse(resultId), Name = resultName, Pic = resultName, Mrk1 = resultDstType, Mrk2 = rdata1, Type = rtype }, false);
+                                            ViewFileMediaCamera(listMediaCamera, new LVData { FileId = uint.Parse(resultId), Name = resultName, Pic = resultName, Mrk1 = resultRealPath, Mrk2 = result360Path, Type = resultType }, false);
                                         }
                                     }
                                     else
